@@ -1,0 +1,6 @@
+using UnityEngine;
+public class ScrabbleSolitaireLevel : MonoBehaviour {
+
+	public int ScoreToReach;
+	public int WordCount;
+}

@@ -1,0 +1,8 @@
+public class ScrabbleLetter
+{
+
+	public SpecialLetterType LetterType;
+	public char Letter;
+	public int Points;
+	
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIDeckLetterDisplayer : MonoBehaviour
+{
+    public Image TileBackground;
+
+    void Start ()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BouncePlatform : MonoBehaviour
+{
+    public float BounceMagnitude = 20f;
+}

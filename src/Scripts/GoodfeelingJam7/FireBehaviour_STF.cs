@@ -1,0 +1,46 @@
+using UnityEngine;
+
+public class FireBehaviour_STF : MonoBehaviour
+{
+    public float waterNeeded = 25;
+    float currentCounterWater;
+    float lastTime;
+    bool isWate;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (currentCounterWater > 0)
+        {
+            if (!isWate && Time.time - lastTime > 1f) { currentCounterWater--; lastTime = Time.time; }
+        }
+
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.CompareTag("Water"))
+        {
+            currentCounterWater++;
+            if (currentCounterWater >= waterNeeded)
+            {
+                Destroy(gameObject);
+                Singleton<GameManager_STF>.Instance.ManagefireCount(-1);
+            }
+            isWate = true;
+            CancelInvoke("StopWait");
+            Invoke("StopWait", 2f);
+        }
+    }
+
+    private void StopWait()
+    {
+        isWate = false;
+    }
+
+}
