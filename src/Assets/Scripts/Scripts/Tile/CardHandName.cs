@@ -1,0 +1,4 @@
+public enum CardHandName
+{
+    FOUR_LETTERS
+}

@@ -1,0 +1,4 @@
+public enum GameplayMode
+{
+    REPLACE_LETTERS
+}

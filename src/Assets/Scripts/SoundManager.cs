@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays the UI sound effects
+/// </summary>
+public class SoundManager : MonoBehaviour
+{
+    public static SoundManager Instance;
+
+    public AudioSource SFXSource;
+
+    [Header("Clips")]
+    public AudioClip BuyUpgrade;
+    public AudioClip FailedUpgrade;
+    public AudioClip ClickSound;
+
+    private void Awake()
+    {
+        Instance = this;
+        if (SFXSource == null)
+        {
+            SFXSource = GetComponent<AudioSource>();
+        }
+    }
+
+    public void Play(AudioClip clip)
+    {
+        if (clip == null || SFXSource == null || !UserConfig.SoundFX)
+        {
+            return;
+        }
+        SFXSource.PlayOneShot(clip);
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Globalization;
+
+/// <summary>
+/// Formats big values for display : 999, 1.5K, 2.3M, 4.0B
+/// </summary>
+public static class ValueConvertor
+{
+    private static readonly string[] suffixes = new string[] { "K", "M", "B" };
+
+    public static string ConvertDoubleToString(double value)
+    {
+        string sign = value < 0 ? "-" : "";
+        double v = Math.Abs(value);
+
+        if (v < 1000)
+        {
+            return sign + Math.Floor(v).ToString("0", CultureInfo.InvariantCulture);
+        }
+
+        int i = -1;
+        while (v >= 1000 && i < suffixes.Length - 1)
+        {
+            v /= 1000;
+            i++;
+        }
+        // one decimal, cut (not rounded) so that 999999 stays 999.9K
+        v = Math.Floor(v * 10) / 10;
+        return sign + v.ToString("0.0", CultureInfo.InvariantCulture) + suffixes[i];
+    }
+}

@@ -1,0 +1,10 @@
+public static class GameData {
+
+    public enum UI_Types {
+        Menu,
+        Star,
+        GamePlay,
+        Retry,
+        GameOver
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class HUDElement : MonoBehaviour {
+
+    public GameData.UI_Types UIType;
+
+    public virtual void Display(bool display) {
+        gameObject.SetActive(display);
+    }
+}

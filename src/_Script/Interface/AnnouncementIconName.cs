@@ -1,0 +1,7 @@
+public enum AnnouncementIconName {
+	LEVEL_UP,
+	TIMER_UPDATE,
+	KILLED_SOMEONE,
+	TOOK_FRIST_PLACE,
+	REMAINING_PLAYERS
+}
