@@ -45,6 +45,5 @@ public class BehaviourBall_STK : MonoBehaviour {
         gm.SetScore();
         gm.ScoreBall();
         gm.ManageTimer();
-        basket.Scored();
     }
 }

@@ -142,6 +142,7 @@ public class GameManager_STK : Singleton<GameManager_STK> {
         currentTimerShoot = BeginTimerShoot;
         currentScoreToADD = scoreBegin;
         lastGoalTime = -1;
+        BreakCombo();
         controlManager.shake = true;
         ShakeBall(true);
         gameOn = false;
@@ -166,6 +167,7 @@ public class GameManager_STK : Singleton<GameManager_STK> {
         hudM.DisplayElement(GameData.UI_Types.GamePlay, true, true);
         hudM.CancelTimerRetry();
         controlManager.CompleteStopShoot = false;
+        hudM.StartTimerGamePlay(currentTimerShoot, timeMaxForCombo);
     }
 
     public void ManageTimer() {
@@ -178,6 +180,8 @@ public class GameManager_STK : Singleton<GameManager_STK> {
     }
 
     public void ShakeBall(bool start){
+        LeanTween.cancel(listBall[0]);
+        if(start) LeanTween.rotateZ(listBall[0], 15f, 0.25f).setLoopPingPong().setEase(LeanTweenType.easeInOutSine);
     }
 
     public void RotateBallAngle(float angle) {
