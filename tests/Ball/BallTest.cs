@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using Xunit;
 
 // Scene-building and input helpers shared by the ball, physics and control game tests.
 public abstract class BallTest : HostTest
@@ -60,6 +61,8 @@ public abstract class BallTest : HostTest
 			Add<UIPanel>(n.ToString(), ui.transform).PanelName = n;
 		return Add<GameManager>("GameManager");
 	}
+
+	protected static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 1e-3f, $"expected {expected}, got {actual}");
 
 	protected static bool Shown(UIPanelName n) => UIController.Instance.GetPanel(n).gameObject.activeSelf;
 }
