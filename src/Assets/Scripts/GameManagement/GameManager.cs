@@ -101,7 +101,8 @@ public class GameManager : MonoBehaviour
 
     public void Revive ()
     {
-        
+        CurrentGameState = GameState.IN_GAME;
+        UIController.Instance.ShowPanel(UIPanelName.GAMEPLAY);
     }
 
     public void GameOver()

@@ -1,0 +1,262 @@
+using System;
+using System.IO;
+using UnityEngine;
+using GameAnalyticsSDK;
+using GoogleMobileAds.Api;
+using Xunit;
+
+public class FrameworkGameJobTests : FrameworkTest
+{
+	[Fact]
+	public void F1_GameLoop_TitleStartGameOverReviveAndReload()
+	{
+		var g = LoadGame();
+		Host.Step();
+		Assert.True(g.Panel(UIPanelName.TITLE_SCREEN).activeSelf);
+		Assert.False(g.Panel(UIPanelName.GAMEPLAY).activeSelf);
+
+		g.GM.StartSession();
+		g.GM.AddScore(3);
+		Assert.Equal(GameState.IN_GAME, g.GM.CurrentGameState);
+		Assert.True(g.Panel(UIPanelName.GAMEPLAY).activeSelf);
+		Assert.False(g.Panel(UIPanelName.TITLE_SCREEN).activeSelf);
+		Assert.Equal((1, 3), (Started, Score));
+
+		RewardBasedVideoAd.TestLoad(true);
+		Host.Step();
+		g.GM.GameOver();
+		Assert.Equal(GameState.ASK_REVIVE, g.GM.CurrentGameState);
+		Assert.True(g.Revive.gameObject.activeInHierarchy);
+		g.Revive.ShowRewardedVideo("gameoverreward");
+		Host.Step();
+		Assert.Equal(GameState.IN_GAME, g.GM.CurrentGameState);
+		Assert.True(g.Panel(UIPanelName.GAMEPLAY).activeSelf);
+		Assert.False(g.Panel(UIPanelName.ASK_REVIVE).activeSelf);
+		Assert.Equal(0, Ended);
+
+		g.GM.GameOver();
+		Assert.Equal(GameState.GAME_OVER, g.GM.CurrentGameState);
+		Assert.True(g.Panel(UIPanelName.GAME_OVER).activeSelf);
+		Assert.Equal(1, Ended);
+
+		Host.Press(KeyCode.Escape);
+		Host.Step(2);
+		Assert.NotSame(g.GM, GameManager.Instance);
+		Assert.Equal(GameState.MAIN_MENU, G.GM.CurrentGameState);
+		Assert.True(G.Panel(UIPanelName.TITLE_SCREEN).activeSelf);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	static void AssertTheme(Game g, LevelTheme t)
+	{
+		Assert.Equal(t.BackgroundColor, g.Cam.backgroundColor);
+		Assert.Equal(t.GradientColor, g.Gradient.color);
+		Assert.Equal(t.FogColor, RenderSettings.fogColor);
+		Assert.Same(t.GroundMaterial, g.Ground.sharedMaterial);
+		Assert.Equal(t.GroundGradientsColor, g.GroundGradient.color);
+		Assert.Same(t.PinColor, g.Levels.PinMaterial.mainTexture);
+		Assert.Same(t.PinStripeColor, g.Levels.PinStripeMaterial.mainTexture);
+		Assert.Same(t.GroundLineRendererTexture, g.Levels.GroundLineRendererMaterial.mainTexture);
+	}
+
+	[Fact]
+	public void F2_LevelsAndThemes_LevelRestoredThemeAppliedFireAndDebugTools()
+	{
+		PlayerPrefs.SetInt("LM_CurrentLevel", 1);
+		var g = LoadGame();
+		Host.Step();
+		Assert.Equal(1, g.Levels.CurrentLevelIndex);
+		AssertTheme(g, g.Themes[1]);
+
+		g.Levels.LevelUp();
+		Assert.Equal(2, PlayerPrefs.GetInt("LM_CurrentLevel"));
+		g.Levels.SetFire(true);
+		AssertTheme(g, g.Fire);
+		g.Levels.SetFire(false);
+		AssertTheme(g, g.Themes[1]);
+
+		g.Levels.DEBUG_SaveToDEBUGTheme();
+		g.Levels.SetFire(true);
+		g.Levels.ApplyDEBUGTheme();
+		Assert.Equal(g.Themes[1].BackgroundColor, g.Cam.backgroundColor);
+		Assert.Equal(g.Themes[1].FogColor, RenderSettings.fogColor);
+		Assert.Same(g.Themes[1].GroundMaterial, g.Ground.sharedMaterial);
+		Assert.Same(g.Themes[1].PinStripeColor, g.Levels.PinStripeMaterial.mainTexture);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void F3_Money_AddedInstantOrCountedUpWithTicks_KeptAcrossLoads()
+	{
+		var g = LoadGame();
+		Host.Step();
+		g.Money.AddCash(1500, true);
+		Assert.Equal(" <size=100>$</size>1.5K", g.Cash.text);
+
+		g.Money.AddCash(500, false);
+		Assert.Equal("+$500", g.Money.AddCashValueDisplayer.text);
+		Host.Run(0.5f);
+		Assert.InRange(int.Parse(g.Cash.text.Substring("<size=100>$</size>".Length)), 1501, 1999);
+		Assert.NotEmpty(g.Money.CashTickAudioSource.played);
+		Host.Run(1f);
+		Assert.Equal("<size=100>$</size>2.0K", g.Cash.text);
+		Assert.Equal(2000, g.Money.CurrentMoney);
+
+		Host.Press(KeyCode.Escape);
+		Host.Step(2);
+		Assert.Equal(2000, G.Money.CurrentMoney);
+		Assert.StartsWith("2000", G.Cash.text);
+	}
+
+	// Into the lottery through the game-over wheel offer, as the player gets there.
+	protected static void OpenLottery(Game g)
+	{
+		g.GM.StartSession();
+		g.GM.GameOver();
+		Watch(g.LotteryAd, "boostreward");
+	}
+
+	[Fact]
+	public void F4_Lottery_RewardsLaidOutSpinPicksAndPaysMoney()
+	{
+		var g = LoadGame();
+		Host.Step();
+		OpenLottery(g);
+		Assert.True(g.Panel(UIPanelName.LOTTERY).activeSelf);
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.Equal(120f * i, g.Rewards[i].transform.localEulerAngles.z, 2);
+			Assert.Equal(1f / 3, g.Rewards[i].rewardWheelPart.fillAmount, 3);
+			Assert.Equal("+" + g.Rewards[i].rewardValue, g.Rewards[i].rewardText.text);
+		}
+		int won = g.Rewards[0].rewardValue;
+		Assert.Contains(won, new[] { 75, 150, 225 });
+
+		g.Lottery.SpinWheel();
+		Assert.False(g.Lottery.spinButton.activeSelf);
+		Host.Run(3.1f);
+		Assert.Same(g.Rewards[0], g.Lottery.wonReward);
+		float pointer = g.Wheel.transform.localEulerAngles.z + g.Rewards[0].rewardPivot.transform.localEulerAngles.z;
+		Assert.Equal(0f, Mathf.DeltaAngle(0f, pointer), 1);
+		Assert.Equal(won, g.Money.CurrentMoney);
+		Assert.True(g.Lottery.continueButton.activeSelf);
+		Assert.True(g.Lottery.collectRewardParticles.isPlaying);
+	}
+
+	[Fact]
+	public void F5_RewardedAds_ButtonShownOnlyWithAdAndWatchedAdPays()
+	{
+		var g = LoadGame();
+		Host.Step();
+		Assert.False(g.Bonus.gameObject.activeSelf);
+		RewardBasedVideoAd.TestLoad(true);
+		Host.Step();
+		Assert.True(g.Bonus.gameObject.activeSelf);
+		Assert.Equal("+$75", g.Bonus.startRewardText.text);
+
+		g.Bonus.ShowRewardedVideo("startreward");
+		Host.Step();
+		Assert.Equal(75, g.Money.CurrentMoney);
+		Assert.False(g.Bonus.gameObject.activeSelf);
+		Assert.Equal(new[] { "Rewarded:Displayed:StartCashBonus", "Rewarded:Watched:StartCashBonus" }, GameAnalytics.DesignEvents);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void F6_Interstitials_ShownAfterFrequencyAndReloadedAfterClose()
+	{
+		InterstitialAd.TestLoad();
+		InterstitialAd.TestLoad();
+		var g = LoadGame();
+		Host.Step();
+		g.Ads.ShowInterstitial();
+		Assert.Empty(GameAnalytics.DesignEvents);
+
+		Host.Run(30.1f);
+		g.Ads.ShowInterstitial();
+		Assert.Equal(new[] { "Interstitial:Displayed" }, GameAnalytics.DesignEvents);
+		Host.Step();
+		Assert.True(g.Ads.AdmobInterstitial.IsLoaded());
+		g.Ads.ShowInterstitial();
+		Assert.Single(GameAnalytics.DesignEvents);
+		Host.Run(30.1f);
+		g.Ads.ShowInterstitial();
+		Assert.Equal(2, GameAnalytics.DesignEvents.Count);
+	}
+
+	[Fact]
+	public void F7_OfflineEarnings_ShownThenPaidDoubleAfterAdAndClockReset()
+	{
+		using (var file = new BinaryWriter(File.Create(Path.Combine(Application.persistentDataPath, "dr.sec"))))
+			file.Write(DateTime.Now.AddMinutes(-30).ToBinary());
+		RewardBasedVideoAd.TestLoad(true);
+		var g = LoadGame();
+		Host.Step();
+		Assert.True(g.OfflinePanel.activeSelf);
+		Assert.Equal("+$300", g.OfflineText.text);
+
+		g.OfflineAd.ShowRewardedVideo("offlinereward");
+		Host.Step();
+		Assert.Equal(600, g.Money.CurrentMoney);
+		Assert.False(g.OfflinePanel.activeSelf);
+		Host.Press(KeyCode.Escape);
+		Host.Step(2);
+		Assert.Equal(0, OfflineManager.Instance.MinutesSinceLastReward);
+	}
+
+	[Fact]
+	public void F8_Shop_FreeFirstItemEquipped_BuyEquipsAndIsKept()
+	{
+		PlayerPrefs.SetString("Key_CurrentMoney", "150");
+		var g = LoadGame();
+		Host.Step();
+		Assert.True(g.Skins[0].activeSelf);
+		Assert.False(g.Skins[1].activeSelf);
+		Assert.True(g.Items[0].EquippedGO.activeSelf);
+		Assert.Equal("$100", g.Items[1].PriceDisplayer.text);
+		Assert.Equal("LVL 3", g.Items[3].PriceDisplayer.text);
+		Assert.True(g.Shop.shopRedDot.activeSelf);
+
+		g.Items[1].Action();
+		Assert.Equal(50, g.Money.CurrentMoney);
+		Assert.True(g.Skins[1].activeSelf);
+		Assert.False(g.Skins[0].activeSelf);
+		Assert.True(g.Items[1].EquippedGO.activeSelf);
+		Assert.False(g.Items[0].EquippedGO.activeSelf);
+		Assert.False(g.Shop.shopRedDot.activeSelf);
+
+		Host.Press(KeyCode.Escape);
+		Host.Step(2);
+		Assert.True(G.Skins[1].activeSelf);
+		Assert.False(G.Skins[0].activeSelf);
+		G.Items[0].Action();
+		Assert.True(G.Skins[0].activeSelf);
+		Assert.False(G.Skins[1].activeSelf);
+		Assert.Equal(50, G.Money.CurrentMoney);
+	}
+
+	[Fact]
+	public void F9_FakeProgress_PercentageFromLevel_SameForSameLevel()
+	{
+		PlayerPrefs.SetInt("LM_CurrentLevel", 10);
+		var g = LoadGame();
+		Host.Step();
+		g.GM.StartSession();
+		g.GM.LevelSuccess();
+		string shown = g.Progress.text;
+		Assert.EndsWith("% of players\ncompleted this level", shown);
+		Assert.InRange(float.Parse(shown.Substring(0, 4)), 87.5f, 92.5f);
+
+		Host.Press(KeyCode.Escape);
+		Host.Step(2);
+		G.GM.StartSession();
+		G.GM.LevelSuccess();
+		Assert.Equal(shown, G.Progress.text);
+		G.Levels.LevelUp();
+		Host.Press(KeyCode.Escape);
+		Host.Step(2);
+		G.GM.StartSession();
+		G.GM.LevelSuccess();
+		Assert.NotEqual(shown, G.Progress.text);
+	}
+}
