@@ -24,8 +24,8 @@ public class GridCellAutoAdjust : MonoBehaviour {
 	void updateSize()
 	{
 		Vector2 newSize;
-		newSize.x = GetComponent<RectTransform>().rect.width / Columns - G.spacing.x/(Columns-1);
-		newSize.y = GetComponent<RectTransform>().rect.height / Rows - G.spacing.y/(Rows-1);
+		newSize.x = GetComponent<RectTransform>().rect.width / Columns - G.spacing.x*(Columns-1)/Columns;
+		newSize.y = GetComponent<RectTransform>().rect.height / Rows - G.spacing.y*(Rows-1)/Rows;
 		Debug.Log("cellsize : " + newSize.ToString());
 		G.cellSize = newSize;
 	}
