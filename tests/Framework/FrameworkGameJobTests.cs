@@ -108,14 +108,6 @@ public class FrameworkGameJobTests : FrameworkTest
 		Assert.StartsWith("2000", G.Cash.text);
 	}
 
-	// Into the lottery through the game-over wheel offer, as the player gets there.
-	protected static void OpenLottery(Game g)
-	{
-		g.GM.StartSession();
-		g.GM.GameOver();
-		Watch(g.LotteryAd, "boostreward");
-	}
-
 	[Fact]
 	public void F4_Lottery_RewardsLaidOutSpinPicksAndPaysMoney()
 	{

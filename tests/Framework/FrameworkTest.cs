@@ -49,6 +49,14 @@ public abstract class FrameworkTest : HostTest, IDisposable
 		Host.Step();
 	}
 
+	// Into the lottery through the game-over wheel offer, as the player gets there.
+	protected static void OpenLottery(Game g)
+	{
+		g.GM.StartSession();
+		g.GM.GameOver();
+		Watch(g.LotteryAd, "boostreward");
+	}
+
 	protected class Game
 	{
 		public UIController UI; public GameManager GM; public MonetizationManager Ads; public MoneyManager Money; public Text Cash;

@@ -28,7 +28,7 @@ public class MoneyManager : MonoBehaviour
             int v = PlayerPrefs.GetInt("Key_CurrentCash", 0);
             if (v != 0)
             {
-                m_currentMoney = v;
+                CurrentMoney = v;
                 PlayerPrefs.SetInt("Key_CurrentCash", 0);
             }
             else

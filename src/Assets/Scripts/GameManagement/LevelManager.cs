@@ -88,7 +88,7 @@ public class LevelManager : MonoBehaviour {
             return;
         }
 
-        if (i < AvailableThemes.Count)
+        if (AvailableThemes.Count > 0)
         {
             LevelTheme lt = AvailableThemes[ i % AvailableThemes.Count];
             CurrentTheme = lt;
