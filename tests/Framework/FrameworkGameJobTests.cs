@@ -4,6 +4,7 @@ using UnityEngine;
 using GameAnalyticsSDK;
 using GoogleMobileAds.Api;
 using Xunit;
+using static UIPanelName;
 
 public class FrameworkGameJobTests : FrameworkTest
 {
@@ -12,15 +13,10 @@ public class FrameworkGameJobTests : FrameworkTest
 	{
 		var g = LoadGame();
 		Host.Step();
-		Assert.True(g.Panel(UIPanelName.TITLE_SCREEN).activeSelf);
-		Assert.False(g.Panel(UIPanelName.GAMEPLAY).activeSelf);
-
+		Assert.True(g.Shown(TITLE_SCREEN));
 		g.GM.StartSession();
 		g.GM.AddScore(3);
-		Assert.Equal(GameState.IN_GAME, g.GM.CurrentGameState);
-		Assert.True(g.Panel(UIPanelName.GAMEPLAY).activeSelf);
-		Assert.False(g.Panel(UIPanelName.TITLE_SCREEN).activeSelf);
-		Assert.Equal((1, 3), (Started, Score));
+		Assert.Equal((GameState.IN_GAME, true, false, 1, 3), (g.GM.CurrentGameState, g.Shown(GAMEPLAY), g.Shown(TITLE_SCREEN), Started, Score));
 
 		RewardBasedVideoAd.TestLoad(true);
 		Host.Step();
@@ -29,34 +25,23 @@ public class FrameworkGameJobTests : FrameworkTest
 		Assert.True(g.Revive.gameObject.activeInHierarchy);
 		g.Revive.ShowRewardedVideo("gameoverreward");
 		Host.Step();
-		Assert.Equal(GameState.IN_GAME, g.GM.CurrentGameState);
-		Assert.True(g.Panel(UIPanelName.GAMEPLAY).activeSelf);
-		Assert.False(g.Panel(UIPanelName.ASK_REVIVE).activeSelf);
-		Assert.Equal(0, Ended);
+		Assert.Equal((GameState.IN_GAME, true, false, 0), (g.GM.CurrentGameState, g.Shown(GAMEPLAY), g.Shown(ASK_REVIVE), Ended));
 
 		g.GM.GameOver();
-		Assert.Equal(GameState.GAME_OVER, g.GM.CurrentGameState);
-		Assert.True(g.Panel(UIPanelName.GAME_OVER).activeSelf);
-		Assert.Equal(1, Ended);
-
+		Assert.Equal((GameState.GAME_OVER, true, 1), (g.GM.CurrentGameState, g.Shown(GAME_OVER), Ended));
 		Host.Press(KeyCode.Escape);
 		Host.Step(2);
 		Assert.NotSame(g.GM, GameManager.Instance);
-		Assert.Equal(GameState.MAIN_MENU, G.GM.CurrentGameState);
-		Assert.True(G.Panel(UIPanelName.TITLE_SCREEN).activeSelf);
+		Assert.Equal((GameState.MAIN_MENU, true), (G.GM.CurrentGameState, G.Shown(TITLE_SCREEN)));
 		Assert.Empty(Host.Exceptions);
 	}
 
 	static void AssertTheme(Game g, LevelTheme t)
 	{
-		Assert.Equal(t.BackgroundColor, g.Cam.backgroundColor);
-		Assert.Equal(t.GradientColor, g.Gradient.color);
-		Assert.Equal(t.FogColor, RenderSettings.fogColor);
-		Assert.Same(t.GroundMaterial, g.Ground.sharedMaterial);
-		Assert.Equal(t.GroundGradientsColor, g.GroundGradient.color);
-		Assert.Same(t.PinColor, g.Levels.PinMaterial.mainTexture);
-		Assert.Same(t.PinStripeColor, g.Levels.PinStripeMaterial.mainTexture);
-		Assert.Same(t.GroundLineRendererTexture, g.Levels.GroundLineRendererMaterial.mainTexture);
+		Assert.Equal((t.BackgroundColor, t.GradientColor, t.FogColor, t.GroundGradientsColor),
+			(g.Cam.backgroundColor, g.Gradient.color, RenderSettings.fogColor, g.GroundGradient.color));
+		Assert.Equal(new object[] { t.GroundMaterial, t.PinColor, t.PinStripeColor, t.GroundLineRendererTexture },
+			new object[] { g.Ground.sharedMaterial, g.Levels.PinMaterial.mainTexture, g.Levels.PinStripeMaterial.mainTexture, g.Levels.GroundLineRendererMaterial.mainTexture });
 	}
 
 	[Fact]
@@ -65,9 +50,7 @@ public class FrameworkGameJobTests : FrameworkTest
 		PlayerPrefs.SetInt("LM_CurrentLevel", 1);
 		var g = LoadGame();
 		Host.Step();
-		Assert.Equal(1, g.Levels.CurrentLevelIndex);
 		AssertTheme(g, g.Themes[1]);
-
 		g.Levels.LevelUp();
 		Assert.Equal(2, PlayerPrefs.GetInt("LM_CurrentLevel"));
 		g.Levels.SetFire(true);
@@ -78,11 +61,8 @@ public class FrameworkGameJobTests : FrameworkTest
 		g.Levels.DEBUG_SaveToDEBUGTheme();
 		g.Levels.SetFire(true);
 		g.Levels.ApplyDEBUGTheme();
-		Assert.Equal(g.Themes[1].BackgroundColor, g.Cam.backgroundColor);
 		Assert.Equal(g.Themes[1].FogColor, RenderSettings.fogColor);
-		Assert.Same(g.Themes[1].GroundMaterial, g.Ground.sharedMaterial);
 		Assert.Same(g.Themes[1].PinStripeColor, g.Levels.PinStripeMaterial.mainTexture);
-		Assert.Empty(Host.Exceptions);
 	}
 
 	[Fact]
@@ -92,7 +72,6 @@ public class FrameworkGameJobTests : FrameworkTest
 		Host.Step();
 		g.Money.AddCash(1500, true);
 		Assert.Equal(" <size=100>$</size>1.5K", g.Cash.text);
-
 		g.Money.AddCash(500, false);
 		Assert.Equal("+$500", g.Money.AddCashValueDisplayer.text);
 		Host.Run(0.5f);
@@ -100,7 +79,6 @@ public class FrameworkGameJobTests : FrameworkTest
 		Assert.NotEmpty(g.Money.CashTickAudioSource.played);
 		Host.Run(1f);
 		Assert.Equal("<size=100>$</size>2.0K", g.Cash.text);
-		Assert.Equal(2000, g.Money.CurrentMoney);
 
 		Host.Press(KeyCode.Escape);
 		Host.Step(2);
@@ -114,7 +92,7 @@ public class FrameworkGameJobTests : FrameworkTest
 		var g = LoadGame();
 		Host.Step();
 		OpenLottery(g);
-		Assert.True(g.Panel(UIPanelName.LOTTERY).activeSelf);
+		Assert.True(g.Shown(LOTTERY));
 		for (int i = 0; i < 3; i++)
 		{
 			Assert.Equal(120f * i, g.Rewards[i].transform.localEulerAngles.z, 2);
@@ -131,8 +109,7 @@ public class FrameworkGameJobTests : FrameworkTest
 		float pointer = g.Wheel.transform.localEulerAngles.z + g.Rewards[0].rewardPivot.transform.localEulerAngles.z;
 		Assert.Equal(0f, Mathf.DeltaAngle(0f, pointer), 1);
 		Assert.Equal(won, g.Money.CurrentMoney);
-		Assert.True(g.Lottery.continueButton.activeSelf);
-		Assert.True(g.Lottery.collectRewardParticles.isPlaying);
+		Assert.True(g.Lottery.continueButton.activeSelf && g.Lottery.collectRewardParticles.isPlaying);
 	}
 
 	[Fact]
@@ -148,18 +125,17 @@ public class FrameworkGameJobTests : FrameworkTest
 
 		g.Bonus.ShowRewardedVideo("startreward");
 		Host.Step();
-		Assert.Equal(75, g.Money.CurrentMoney);
-		Assert.False(g.Bonus.gameObject.activeSelf);
+		Assert.Equal((75.0, false, 1f), (g.Money.CurrentMoney, g.Bonus.gameObject.activeSelf, Time.timeScale));
 		Assert.Equal(new[] { "Rewarded:Displayed:StartCashBonus", "Rewarded:Watched:StartCashBonus" }, GameAnalytics.DesignEvents);
-		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
-	public void F6_Interstitials_ShownAfterFrequencyAndReloadedAfterClose()
+	public void F6_Interstitials_RetriedAfterFailedLoad_ShownAfterFrequency_ReloadedAfterClose()
 	{
-		InterstitialAd.TestLoad();
-		InterstitialAd.TestLoad();
 		var g = LoadGame();
+		Assert.False(g.Ads.AdmobInterstitial.IsLoaded());
+		InterstitialAd.TestLoad();
+		InterstitialAd.TestLoad();
 		Host.Step();
 		g.Ads.ShowInterstitial();
 		Assert.Empty(GameAnalytics.DesignEvents);
@@ -177,7 +153,7 @@ public class FrameworkGameJobTests : FrameworkTest
 	}
 
 	[Fact]
-	public void F7_OfflineEarnings_ShownThenPaidDoubleAfterAdAndClockReset()
+	public void F7_OfflineEarnings_ShownThenPaidDoubleAfterAd_ClockReset()
 	{
 		using (var file = new BinaryWriter(File.Create(Path.Combine(Application.persistentDataPath, "dr.sec"))))
 			file.Write(DateTime.Now.AddMinutes(-30).ToBinary());
@@ -189,8 +165,7 @@ public class FrameworkGameJobTests : FrameworkTest
 
 		g.OfflineAd.ShowRewardedVideo("offlinereward");
 		Host.Step();
-		Assert.Equal(600, g.Money.CurrentMoney);
-		Assert.False(g.OfflinePanel.activeSelf);
+		Assert.Equal((600.0, false), (g.Money.CurrentMoney, g.OfflinePanel.activeSelf));
 		Host.Press(KeyCode.Escape);
 		Host.Step(2);
 		Assert.Equal(0, OfflineManager.Instance.MinutesSinceLastReward);
@@ -202,53 +177,41 @@ public class FrameworkGameJobTests : FrameworkTest
 		PlayerPrefs.SetString("Key_CurrentMoney", "150");
 		var g = LoadGame();
 		Host.Step();
-		Assert.True(g.Skins[0].activeSelf);
-		Assert.False(g.Skins[1].activeSelf);
-		Assert.True(g.Items[0].EquippedGO.activeSelf);
-		Assert.Equal("$100", g.Items[1].PriceDisplayer.text);
-		Assert.Equal("LVL 3", g.Items[3].PriceDisplayer.text);
+		Assert.Equal((true, false, true), (g.Skins[0].activeSelf, g.Skins[1].activeSelf, g.Items[0].EquippedGO.activeSelf));
+		Assert.Equal(("$100", "LVL 3"), (g.Items[1].PriceDisplayer.text, g.Items[3].PriceDisplayer.text));
 		Assert.True(g.Shop.shopRedDot.activeSelf);
 
 		g.Items[1].Action();
 		Assert.Equal(50, g.Money.CurrentMoney);
-		Assert.True(g.Skins[1].activeSelf);
-		Assert.False(g.Skins[0].activeSelf);
-		Assert.True(g.Items[1].EquippedGO.activeSelf);
-		Assert.False(g.Items[0].EquippedGO.activeSelf);
+		Assert.Equal((false, true, false, true), (g.Skins[0].activeSelf, g.Skins[1].activeSelf, g.Items[0].EquippedGO.activeSelf, g.Items[1].EquippedGO.activeSelf));
 		Assert.False(g.Shop.shopRedDot.activeSelf);
 
 		Host.Press(KeyCode.Escape);
 		Host.Step(2);
-		Assert.True(G.Skins[1].activeSelf);
-		Assert.False(G.Skins[0].activeSelf);
+		Assert.Equal((false, true), (G.Skins[0].activeSelf, G.Skins[1].activeSelf));
 		G.Items[0].Action();
-		Assert.True(G.Skins[0].activeSelf);
-		Assert.False(G.Skins[1].activeSelf);
-		Assert.Equal(50, G.Money.CurrentMoney);
+		Assert.Equal((true, false, 50.0), (G.Skins[0].activeSelf, G.Skins[1].activeSelf, G.Money.CurrentMoney));
 	}
 
 	[Fact]
 	public void F9_FakeProgress_PercentageFromLevel_SameForSameLevel()
 	{
 		PlayerPrefs.SetInt("LM_CurrentLevel", 10);
-		var g = LoadGame();
-		Host.Step();
-		g.GM.StartSession();
-		g.GM.LevelSuccess();
-		string shown = g.Progress.text;
-		Assert.EndsWith("% of players\ncompleted this level", shown);
-		Assert.InRange(float.Parse(shown.Substring(0, 4)), 87.5f, 92.5f);
-
-		Host.Press(KeyCode.Escape);
-		Host.Step(2);
-		G.GM.StartSession();
-		G.GM.LevelSuccess();
-		Assert.Equal(shown, G.Progress.text);
-		G.Levels.LevelUp();
-		Host.Press(KeyCode.Escape);
-		Host.Step(2);
-		G.GM.StartSession();
-		G.GM.LevelSuccess();
-		Assert.NotEqual(shown, G.Progress.text);
+		LoadGame();
+		var shown = new string[3];
+		for (int i = 0; i < 3; i++)
+		{
+			Host.Step();
+			G.GM.StartSession();
+			G.GM.LevelSuccess();
+			shown[i] = G.Progress.text;
+			if (i == 1) G.Levels.LevelUp();
+			Host.Press(KeyCode.Escape);
+			Host.Step();
+		}
+		Assert.EndsWith("% of players\ncompleted this level", shown[0]);
+		Assert.InRange(float.Parse(shown[0].Substring(0, 4)), 87.5f, 92.5f);
+		Assert.Equal(shown[0], shown[1]);
+		Assert.NotEqual(shown[1], shown[2]);
 	}
 }

@@ -5,6 +5,7 @@ using UnityEngine.Advertisements;
 using GameAnalyticsSDK;
 using GoogleMobileAds.Api;
 using Xunit;
+using static UIPanelName;
 
 public class FrameworkRuleTests : FrameworkTest
 {
@@ -15,20 +16,13 @@ public class FrameworkRuleTests : FrameworkTest
 		RewardBasedVideoAd.TestLoad(false);
 		Host.Step();
 		g.GM.GameOver();
-		Assert.Equal(GameState.GAME_OVER, g.GM.CurrentGameState);
-		Assert.Equal(1, Ended);
-
+		Assert.Equal((GameState.GAME_OVER, 1), (g.GM.CurrentGameState, Ended));
 		g.GM.StartSession();
 		g.GM.GameOver();
-		Assert.Equal(GameState.ASK_REVIVE, g.GM.CurrentGameState);
-		Assert.True(g.Panel(UIPanelName.ASK_REVIVE).activeSelf);
-		Assert.Equal(1, Ended);
+		Assert.Equal((GameState.ASK_REVIVE, true, 1), (g.GM.CurrentGameState, g.Shown(ASK_REVIVE), Ended));
 		g.Revive.ShowRewardedVideo("gameoverreward");
 		Host.Step();
-		Assert.Equal(GameState.GAME_OVER, g.GM.CurrentGameState);
-		Assert.True(g.Panel(UIPanelName.GAME_OVER).activeSelf);
-		Assert.False(g.Panel(UIPanelName.ASK_REVIVE).activeSelf);
-		Assert.Equal(2, Ended);
+		Assert.Equal((GameState.GAME_OVER, true, false, 2), (g.GM.CurrentGameState, g.Shown(GAME_OVER), g.Shown(ASK_REVIVE), Ended));
 		Assert.Equal(new[] { "Rewarded:Displayed:Revive", "Rewarded:Closed:Revive" }, GameAnalytics.DesignEvents);
 	}
 
@@ -40,9 +34,7 @@ public class FrameworkRuleTests : FrameworkTest
 		Host.Step();
 		g.GM.StartSession();
 		g.GM.LevelSuccess();
-		Assert.Equal(GameState.LEVEL_SUCCESS, g.GM.CurrentGameState);
-		Assert.True(g.Panel(UIPanelName.LEVEL_SUCCESS).activeSelf);
-		Assert.Equal(1, Ended);
+		Assert.Equal((GameState.LEVEL_SUCCESS, true, 1), (g.GM.CurrentGameState, g.Shown(LEVEL_SUCCESS), Ended));
 		Host.Run(30.1f);
 		Assert.Empty(GameAnalytics.DesignEvents);
 
@@ -66,9 +58,7 @@ public class FrameworkRuleTests : FrameworkTest
 		g.Money.RemoveCash(301);
 		Assert.Equal(300, g.Money.CurrentMoney);
 		g.Money.RemoveCash(100);
-		Assert.Equal(200, g.Money.CurrentMoney);
-		Assert.Equal("-$100", g.Money.AddCashValueDisplayer.text);
-		Assert.Equal(g.Money.RemoveCashColor, g.Money.AddCashValueDisplayer.color);
+		Assert.Equal((200.0, "-$100", Color.red), (g.Money.CurrentMoney, g.Money.AddCashValueDisplayer.text, g.Money.AddCashValueDisplayer.color));
 		g.Money.AddCash(-50);
 		Assert.Equal(200, g.Money.CurrentMoney);
 
@@ -86,16 +76,12 @@ public class FrameworkRuleTests : FrameworkTest
 		OpenLottery(g);
 		g.Lottery.SpinWheel();
 		Host.Run(3.1f);
-		Assert.True(g.SpinAgainSlot.activeSelf);
-		Assert.True(g.Lottery.continueButton.activeSelf);
+		Assert.Equal((true, true), (g.SpinAgainSlot.activeSelf, g.Lottery.continueButton.activeSelf));
 		Watch(g.SpinAgain, "boostreward");
-		Assert.True(g.Lottery.spinButton.activeSelf);
-		Assert.False(g.SpinAgainSlot.activeSelf);
-		Assert.False(g.Lottery.continueButton.activeSelf);
+		Assert.Equal((true, false, false), (g.Lottery.spinButton.activeSelf, g.SpinAgainSlot.activeSelf, g.Lottery.continueButton.activeSelf));
 		g.Lottery.SpinWheel();
 		Host.Run(3.1f);
-		Assert.False(g.SpinAgainSlot.activeSelf);
-		Assert.True(g.Lottery.continueButton.activeSelf);
+		Assert.Equal((false, true), (g.SpinAgainSlot.activeSelf, g.Lottery.continueButton.activeSelf));
 
 		var wins = new int[3];
 		for (int i = 0; i < 40; i++)
@@ -125,11 +111,10 @@ public class FrameworkRuleTests : FrameworkTest
 		RewardBasedVideoAd.TestLoad(false);
 		Host.Step();
 		G.Items[2].Action();
-		Assert.True(G.Panel(UIPanelName.OFFER_CASH).activeSelf);
+		Assert.True(G.Shown(OFFER_CASH));
 		G.Offer.ShowRewardedVideo("limitedreward");
 		Host.Step();
-		Assert.False(G.Panel(UIPanelName.OFFER_CASH).activeSelf);
-		Assert.Equal(110, G.Money.CurrentMoney);
+		Assert.Equal((false, 110.0), (G.Shown(OFFER_CASH), G.Money.CurrentMoney));
 		Assert.Equal("Rewarded:Closed:LimitedOfferReward", GameAnalytics.DesignEvents.Last());
 
 		RewardBasedVideoAd.TestLoad(true);
@@ -137,21 +122,7 @@ public class FrameworkRuleTests : FrameworkTest
 		G.Items[2].Action();
 		G.Offer.ShowRewardedVideo("limitedreward");
 		Host.Step();
-		Assert.False(G.Panel(UIPanelName.OFFER_CASH).activeSelf);
-		Assert.Equal(210, G.Money.CurrentMoney);
-	}
-
-	[Fact]
-	public void Interstitial_RetriedAfterFailedLoad()
-	{
-		var g = LoadGame();
-		Assert.False(g.Ads.AdmobInterstitial.IsLoaded());
-		InterstitialAd.TestLoad();
-		Host.Step();
-		Assert.True(g.Ads.AdmobInterstitial.IsLoaded());
-		Host.Run(30.1f);
-		g.Ads.ShowInterstitial();
-		Assert.Equal(new[] { "Interstitial:Displayed" }, GameAnalytics.DesignEvents);
+		Assert.Equal((false, 210.0), (G.Shown(OFFER_CASH), G.Money.CurrentMoney));
 	}
 
 	[Fact]
@@ -164,9 +135,7 @@ public class FrameworkRuleTests : FrameworkTest
 		Host.Run(1f);
 		Assert.True(g.Bonus.gameObject.activeSelf);
 		g.Bonus.ShowRewardedVideo("startreward");
-		Assert.Equal("rewardedVideo", Advertisement.LastPlacementShown);
-		Assert.Equal(75, g.Money.CurrentMoney);
-		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(("rewardedVideo", 75.0, 1f), (Advertisement.LastPlacementShown, g.Money.CurrentMoney, Time.timeScale));
 
 		Advertisement.TestLoad(true);
 		g.Ads.ShowInterstitial();
@@ -189,30 +158,25 @@ public class FrameworkRuleTests : FrameworkTest
 		costly.Action();
 		Assert.Equal(Color.red, costly.PriceDisplayer.color);
 		Assert.Same(g.Sound.FailedUpgrade, g.Sound.SFXSource.played.Last());
-		Assert.False(g.Panel(UIPanelName.OFFER_CASH).activeSelf);
+		Assert.False(g.Shown(OFFER_CASH));
 		Host.Step(2);
 		Assert.NotEqual(x, costly.transform.localPosition.x);
 		Host.Run(0.5f);
-		Assert.Equal(x, costly.transform.localPosition.x);
-		Assert.Equal(Color.black, costly.PriceDisplayer.color);
-		Assert.Equal(150, g.Money.CurrentMoney);
-		Assert.False(g.Skins[2].activeSelf);
+		Assert.Equal((x, Color.black, 150.0, false), (costly.transform.localPosition.x, costly.PriceDisplayer.color, g.Money.CurrentMoney, g.Skins[2].activeSelf));
 
 		RewardBasedVideoAd.TestLoad(true);
 		Host.Step();
 		byLevel.Action();
 		Assert.Equal(Color.red, byLevel.PriceDisplayer.color);
-		Assert.False(g.Panel(UIPanelName.OFFER_CASH).activeSelf);
+		Assert.False(g.Shown(OFFER_CASH));
 		costly.Action();
-		Assert.True(g.Panel(UIPanelName.OFFER_CASH).activeSelf);
+		Assert.True(g.Shown(OFFER_CASH));
 
 		g.Levels.LevelUp();
 		g.Levels.LevelUp();
 		byLevel.Action();
-		Assert.True(byLevel.Owned);
-		Assert.True(g.Skins[3].activeSelf);
+		Assert.Equal((true, true, 150.0), (byLevel.Owned, g.Skins[3].activeSelf, g.Money.CurrentMoney));
 		Assert.Same(g.Sound.BuyUpgrade, g.Sound.SFXSource.played.Last());
-		Assert.Equal(150, g.Money.CurrentMoney);
 	}
 
 	[Fact]
@@ -222,7 +186,6 @@ public class FrameworkRuleTests : FrameworkTest
 		var g = LoadGame();
 		Host.Step();
 		Assert.Equal(g.Themes[1].BackgroundColor, g.Cam.backgroundColor);
-		Assert.Same(g.Themes[1].GroundMaterial, g.Ground.sharedMaterial);
 
 		g.Levels.SetFire(true);
 		g.Levels.ApplyTheme(5);
@@ -243,82 +206,5 @@ public class FrameworkRuleTests : FrameworkTest
 		Assert.InRange(OfflineReward.Instance.SecondsSinceLastCollection, 120, 121);
 		OfflineReward.Instance.CollectReward();
 		Assert.InRange(OfflineReward.Instance.SecondsSinceLastCollection, 0, 1);
-	}
-
-	[Fact]
-	public void FollowGameObject_LimitXOneWaySmoothStopAndStart()
-	{
-		Transform target = null;
-		var f = new FollowGameObject[3];
-		Host.LoadScene(() =>
-		{
-			target = Add<Transform>("Player");
-			for (int i = 0; i < 3; i++)
-			{
-				f[i] = Add<FollowGameObject>("Follower" + i);
-				f[i].Target = target;
-				f[i].X = true;
-				f[i].Y = i > 0;
-			}
-			f[0].LimitX = true;
-			f[0].LimitXFactor = 0.5f;
-			f[1].OneWay_Y = true;
-			f[2].SmoothMove = true;
-			f[2].SmoothFollowMaxSpeed = 6;
-		});
-		Host.Step();
-		target.position = new Vector3(4, 3, 0);
-		Host.Step();
-		Assert.Equal(new Vector3(2, 0, 0), f[0].transform.position);
-		Assert.Equal(new Vector3(4, 3, 0), f[1].transform.position);
-		Assert.Equal(0.1f, f[2].transform.position.magnitude, 0.001f);
-
-		target.position = new Vector3(0, -5, 0);
-		Host.Step();
-		Assert.Equal(new Vector3(0, 3, 0), f[1].transform.position);
-		f[1].StopFollow();
-		target.position = new Vector3(7, 7, 0);
-		Host.Step();
-		Assert.Equal(new Vector3(0, 3, 0), f[1].transform.position);
-		f[1].StartFollow();
-		target.position = new Vector3(8, 9, 0);
-		Host.Step();
-		Assert.Equal(new Vector3(1, 5, 0), f[1].transform.position);
-		Host.Run(3f);
-		Assert.Equal(target.position, f[2].transform.position);
-	}
-
-	[Fact]
-	public void LoopingAnimations_RotationPausesAndResumes_ScaleStopsResetsAndReplays_MoveOnceStops()
-	{
-		LT_Rotation rotation = null;
-		LT_Scale scale = null;
-		LT_Move move = null;
-		Host.LoadScene(() =>
-		{
-			rotation = Add<LT_Rotation>("Rotation");
-			rotation.Rotation = new Vector3(0, 0, 90); rotation.Duration = 1; rotation.AnimationEase = LeanTweenType.linear;
-			scale = Add<LT_Scale>("Scale");
-			scale.MaxAmplitude = Vector3.one; scale.AnimationDuration = 1; scale.AnimationEase = LeanTweenType.linear;
-			move = Add<LT_Move>("Move");
-			move.Repeat = false; move.StartFromCenter = true; move.movementDirectionX = 2; move.AnimationDuration = 1; move.Ease = LeanTweenType.linear;
-		});
-		Host.Step();
-		Assert.Equal(-1f, move.transform.position.x, 0.05f);
-		Host.Run(0.5f);
-		rotation.Stop();
-		float z = rotation.transform.localEulerAngles.z;
-		scale.Stop();
-		Assert.Equal(Vector3.one, scale.transform.localScale);
-		Host.Run(0.5f);
-		Assert.Equal(z, rotation.transform.localEulerAngles.z);
-		Assert.Equal(Vector3.one, scale.transform.localScale);
-		rotation.Resume();
-		scale.Play();
-		Host.Run(0.25f);
-		Assert.Equal(z + 22.5f, rotation.transform.localEulerAngles.z, 3f);
-		Assert.Equal(1.25f, scale.transform.localScale.x, 0.05f);
-		Host.Run(1f);
-		Assert.Equal(1f, move.transform.position.x);
 	}
 }

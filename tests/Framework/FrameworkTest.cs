@@ -36,8 +36,6 @@ public abstract class FrameworkTest : HostTest, IDisposable
 		return go.GetComponent<T>() ?? go.AddComponent<T>();
 	}
 
-	protected static Text Label(string name, Component parent) => Add<Text>(name, parent);
-
 	protected static Material Mat(string name) => new Material(Shader.Find(name)) { name = name };
 
 	// The player watches the ad a rewarded button offers (to the end or not), as its button's OnClick does.
@@ -68,7 +66,7 @@ public abstract class FrameworkTest : HostTest, IDisposable
 		public UpgradeManager Upgrades; public OfflineRewardedButton OfflineAd; public GameObject OfflinePanel; public Text OfflineText;
 		public CustomizationManager Shop; public CI_SwitchGameObject[] Items = new CI_SwitchGameObject[4]; public GameObject[] Skins = new GameObject[4];
 		public SoundManager Sound; public Text Progress;
-		public GameObject Panel(UIPanelName n) => UI.GetPanel(n).gameObject;
+		public bool Shown(UIPanelName n) => UI.GetPanel(n).gameObject.activeSelf;
 	}
 
 	// The framework scene: UI panels, game loop, ads, money, levels and themes, lottery, offline earnings, shop.
@@ -97,15 +95,15 @@ public abstract class FrameworkTest : HostTest, IDisposable
 			}
 
 			g.Money = Add<MoneyManager>("Money", g.UI);
-			g.Money.CurrentCashDisplayer = g.Cash = Label("Cash", g.Money);
-			g.Money.AddCashValueDisplayer = Label("AddedCash", g.Money);
+			g.Money.CurrentCashDisplayer = g.Cash = Add<Text>("Cash", g.Money);
+			g.Money.AddCashValueDisplayer = Add<Text>("AddedCash", g.Money);
 			g.Money.CashTickAudioSource = Add<AudioSource>("Tick", g.Money);
 			g.Money.CashTickAudioSource.clip = AudioClip.Create("tick", 4410, 1, 44100, false);
 			Upgrade pinCash = Add<Upgrade>("PinCash"), offline = Add<Upgrade>("OfflineEarnings");
 			offline.BaseCost = 200;
 
 			g.Bonus = Add<StartRewardedButton>("StartBonus", panel[(int)UIPanelName.TITLE_SCREEN]);
-			g.Bonus.startRewardText = Label("Reward", g.Bonus);
+			g.Bonus.startRewardText = Add<Text>("Reward", g.Bonus);
 			g.Bonus.pinCashUpgrade = pinCash;
 			g.Bonus.offlineUpgrade = offline;
 			g.Revive = Add<GameOverRewardedButton>("Revive", panel[(int)UIPanelName.ASK_REVIVE]);
@@ -113,9 +111,9 @@ public abstract class FrameworkTest : HostTest, IDisposable
 			g.LotteryAd.wheelIcon = new GameObject("WheelIcon");
 			g.LotteryAd.wheelIcon.transform.SetParent(g.LotteryAd.transform, false);
 			g.Triple = Add<LevelSuccessRewardedButton>("TripleCash", panel[(int)UIPanelName.LEVEL_SUCCESS]);
-			g.Triple.tripleRewardText = Label("Reward", g.Triple);
+			g.Triple.tripleRewardText = Add<Text>("Reward", g.Triple);
 			g.Offer = Add<LimitedCashRewardedButton>("Offer", panel[(int)UIPanelName.OFFER_CASH]);
-			g.Offer.limitedRewardText = Label("Reward", g.Offer);
+			g.Offer.limitedRewardText = Add<Text>("Reward", g.Offer);
 			g.Offer.CashReward = 100;
 
 			g.Lottery = panel[(int)UIPanelName.LOTTERY].gameObject.AddComponent<LotteryManager>();
@@ -137,7 +135,7 @@ public abstract class FrameworkTest : HostTest, IDisposable
 				r.rewardImage = Add<Image>("Icon", r);
 				r.rewardPivot = new GameObject("Pivot");
 				r.rewardPivot.transform.SetParent(r.transform, false);
-				r.rewardText = Label("Value", r);
+				r.rewardText = Add<Text>("Value", r);
 				g.Lottery.currentLotteryRewards.Add(r);
 				g.Lottery.LotteryRewardsRarityOrder.Add(r);
 			}
@@ -147,7 +145,7 @@ public abstract class FrameworkTest : HostTest, IDisposable
 			g.Upgrades = Add<UpgradeManager>("Upgrades");
 			g.Upgrades.OfflineCashPerMinute = 10;
 			g.OfflinePanel = g.Upgrades.OfflineRewardPanel = Add<Transform>("OfflinePanel", g.UI).gameObject;
-			g.OfflineText = g.Upgrades.OfflineRewardText = Label("Earned", g.OfflinePanel.transform);
+			g.OfflineText = g.Upgrades.OfflineRewardText = Add<Text>("Earned", g.OfflinePanel.transform);
 			g.OfflineAd = Add<OfflineRewardedButton>("DoubleIt", g.OfflinePanel.transform);
 			Add<OfflineManager>("Offline");
 			g.Sound = Add<SoundManager>("Sound");
@@ -190,7 +188,7 @@ public abstract class FrameworkTest : HostTest, IDisposable
 			{
 				CI_SwitchGameObject item = g.Items[i] = Add<CI_SwitchGameObject>("Item" + i, skins);
 				item.gameObject.AddComponent<Image>();
-				item.PriceDisplayer = Label("Price", item);
+				item.PriceDisplayer = Add<Text>("Price", item);
 				item.EquippedGO = new GameObject("Equipped");
 				item.EquippedGO.transform.SetParent(item.transform, false);
 				item.TargetGameObject = g.Skins[i] = new GameObject("Skin" + i);

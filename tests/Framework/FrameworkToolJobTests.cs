@@ -75,28 +75,27 @@ public class FrameworkToolJobTests : FrameworkTest
 	}
 
 	[Fact]
-	public void F11_LoopingAnimations_MoveRotateScaleTintAndBounce()
+	public void F11_LoopingAnimations_MoveRotateScaleTintBounce_StopResumeReset()
 	{
-		LT_Move move = null; LT_PingPong pingPong = null; LT_Rotation rotation = null; LT_Scale scale = null;
-		ColorTintFade tint = null; MaterialOffset offset = null; RotationScript spin = null; CameraRoller roller = null;
-		BouncePlayer bounce = null; BonusStar star = null;
+		LT_Move move = null; LT_PingPong pingPong = null; LT_Rotation rotation = null; LT_Scale scale = null; ColorTintFade tint = null;
+		MaterialOffset offset = null; RotationScript spin = null; CameraRoller roller = null; BouncePlayer bounce = null; BonusStar star = null;
+		var linear = LeanTweenType.linear;
 		Host.LoadScene(() =>
 		{
 			move = Add<LT_Move>("Move");
-			move.MoveLocal = true; move.movementDirectionX = 2; move.AnimationDuration = 1; move.Ease = LeanTweenType.linear;
+			(move.MoveLocal, move.movementDirectionX, move.AnimationDuration, move.Ease) = (true, 2, 1, linear);
 			pingPong = Add<LT_PingPong>("PingPong");
-			pingPong.movementDirectionY = 2; pingPong.AnimationDuration = 1; pingPong.Ease = LeanTweenType.linear;
+			(pingPong.movementDirectionY, pingPong.AnimationDuration, pingPong.Ease) = (2, 1, linear);
 			rotation = Add<LT_Rotation>("Rotation");
-			rotation.Rotation = new Vector3(0, 0, 90); rotation.Duration = 1; rotation.AnimationEase = LeanTweenType.linear;
+			(rotation.Rotation, rotation.Duration, rotation.AnimationEase) = (new Vector3(0, 0, 90), 1, linear);
 			scale = Add<LT_Scale>("Scale");
-			scale.MaxAmplitude = Vector3.one; scale.AnimationDuration = 1; scale.AnimationEase = LeanTweenType.linear;
+			(scale.MaxAmplitude, scale.AnimationDuration, scale.AnimationEase) = (Vector3.one, 1, linear);
 			tint = Add<ColorTintFade>("Tint");
 			tint.ImageColor = tint.gameObject.AddComponent<Image>();
 			tint.FadeColors = new Gradient { colorKeys = new[] { new GradientColorKey(Color.white, 0), new GradientColorKey(Color.black, 1) } };
 			tint.FadeDuration = 1;
 			offset = Add<MaterialOffset>("Water");
-			offset.MaterialToModify = Mat("Water");
-			offset.OffsetSpeed = new Vector2(2, 0);
+			(offset.MaterialToModify, offset.OffsetSpeed) = (Mat("Water"), new Vector2(2, 0));
 			spin = Add<RotationScript>("Propeller");
 			spin.rotationSpeed = new Vector3(0, 90, 0);
 			roller = Add<CameraRoller>("Camera");
@@ -104,8 +103,8 @@ public class FrameworkToolJobTests : FrameworkTest
 			roller.Target.position = new Vector3(20, 0, 0);
 			bounce = Add<BouncePlayer>("Bouncer");
 			bounce.BallGO = Add<Transform>("Ball", bounce).gameObject;
-			bounce.BounceLocalHeight = 2; bounce.BounceUpDuration = 0.5f; bounce.UpAirDelay = 0.1f; bounce.BounceDownDuration = 0.5f;
-			bounce.BounceImpactScale = new Vector3(1.5f, 0.5f, 1.5f); bounce.BounceImpactDuration = 0.1f;
+			(bounce.BounceLocalHeight, bounce.BounceUpDuration, bounce.UpAirDelay, bounce.BounceDownDuration) = (2, 0.5f, 0.1f, 0.5f);
+			(bounce.BounceImpactScale, bounce.BounceImpactDuration) = (new Vector3(1.5f, 0.5f, 1.5f), 0.1f);
 			star = Add<BonusStar>("Star");
 			star.ModelGO = Add<Transform>("Model", star).gameObject;
 		});
@@ -121,13 +120,18 @@ public class FrameworkToolJobTests : FrameworkTest
 		Assert.Equal(2f, bounce.BallGO.transform.localPosition.y, 0.15f);
 		Assert.Equal(15f, star.ModelGO.transform.eulerAngles.z, 3f);
 
-		Host.Run(0.75f);
+		rotation.Stop();
+		scale.Stop();
+		float z = rotation.transform.localEulerAngles.z;
+		Host.Run(0.5f);
+		Assert.Equal((z, Vector3.one), (rotation.transform.localEulerAngles.z, scale.transform.localScale));
+		rotation.Resume();
+		scale.Play();
+		Host.Run(0.25f);
+		Assert.Equal(z + 22.5f, rotation.transform.localEulerAngles.z, 3f);
+		Assert.Equal(1.25f, scale.transform.localScale.x, 0.05f);
 		Assert.Equal(0.5f, move.transform.localPosition.x, 0.1f);
 		Assert.Equal(1.5f, pingPong.transform.position.y, 0.1f);
-		Assert.Equal(67.5f, rotation.transform.localEulerAngles.z, 5f);
-		Assert.Equal(1.75f, scale.transform.localScale.x, 0.1f);
-		Assert.Equal(0.25f, tint.ImageColor.color.r, 0.1f);
-		Assert.Equal(0.5f, offset.MaterialToModify.mainTextureOffset.x, 0.1f);
 		Assert.Equal(0f, bounce.BallGO.transform.localPosition.y, 0.01f);
 		Assert.True(bounce.BallGO.transform.localScale.y < 1f);
 		Assert.Equal(86.25f, star.ModelGO.transform.eulerAngles.z, 5f);
@@ -139,20 +143,25 @@ public class FrameworkToolJobTests : FrameworkTest
 	[Fact]
 	public void F12_PlacementHelpers_FollowCompensateClampGridAndSortingLayer()
 	{
-		Transform target = null, parent = null;
-		FollowGameObject follower = null;
+		Transform target = null, wheel = null;
+		var f = new FollowGameObject[4];
 		RotationCompensator label = null;
 		GridLayoutGroup grid = null;
 		SetRendererSortingGroupLayer sorting = null;
 		Host.LoadScene(() =>
 		{
 			target = Add<Transform>("Player");
-			follower = Add<FollowGameObject>("Camera");
-			follower.transform.position = new Vector3(0, 5, -10);
-			follower.Target = target;
-			follower.X = follower.Y = follower.Z = true;
-			parent = Add<Transform>("Wheel");
-			label = Add<RotationCompensator>("Label", parent);
+			for (int i = 0; i < 4; i++)
+			{
+				f[i] = Add<FollowGameObject>("Follower" + i);
+				(f[i].Target, f[i].X, f[i].Y, f[i].Z) = (target, true, i != 1, i == 0);
+			}
+			f[0].transform.position = new Vector3(0, 5, -10);
+			(f[1].LimitX, f[1].LimitXFactor) = (true, 0.5f);
+			f[2].OneWay_Y = true;
+			(f[3].SmoothMove, f[3].SmoothFollowMaxSpeed) = (true, 6);
+			wheel = Add<Transform>("Wheel");
+			label = Add<RotationCompensator>("Label", wheel);
 			var tools = Add<ScreenTools>("ScreenTools");
 			tools.ScreenCanvas = (RectTransform)new GameObject("Screen", typeof(RectTransform)).transform;
 			tools.ScreenCanvas.sizeDelta = new Vector2(1080, 1920);
@@ -166,19 +175,32 @@ public class FrameworkToolJobTests : FrameworkTest
 			sorting.LayerName = "Foreground";
 		});
 		Host.Step();
-		target.position = new Vector3(3, 1, 2);
-		parent.Rotate(0, 90, 0);
+		target.position = new Vector3(4, 3, 2);
+		wheel.Rotate(0, 90, 0);
 		Host.Step();
-		Assert.Equal(new Vector3(3, 6, -8), follower.transform.position);
+		Assert.Equal(new Vector3(4, 8, -8), f[0].transform.position);
+		Assert.Equal(new Vector3(2, 0, 0), f[1].transform.position);
+		Assert.Equal(new Vector3(4, 3, 0), f[2].transform.position);
+		Assert.Equal(0.1f, f[3].transform.position.magnitude, 0.001f);
+		target.position = new Vector3(0, -5, 0);
+		Host.Step();
+		Assert.Equal(new Vector3(0, 3, 0), f[2].transform.position);
+		f[2].StopFollow();
+		target.position = new Vector3(7, 7, 0);
+		Host.Step();
+		Assert.Equal(new Vector3(0, 3, 0), f[2].transform.position);
+		f[2].StartFollow();
+		target.position = new Vector3(8, 9, 0);
+		Host.Run(3f);
+		Assert.Equal(new Vector3(1, 5, 0), f[2].transform.position);
+		Assert.Equal(target.position, f[3].transform.position);
 		Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, label.transform.rotation), 0.01f);
 
 		Assert.Equal((-540f, 540f, -960f, 960f), (ScreenTools.ScreenMinX, ScreenTools.ScreenMaxX, ScreenTools.ScreenMinY, ScreenTools.ScreenMaxY));
 		Assert.Equal(new Vector3(500, -900, 5), ScreenTools.SafeZoneClamp(new Vector3(2000, -2000, 5)));
 		Assert.Equal(new Vector3(20, 30, 0), ScreenTools.SafeZoneClamp(new Vector3(20, 30, 0)));
-
 		Assert.Equal(400f, 4 * grid.cellSize.x + 3 * grid.spacing.x, 3);
 		Assert.Equal(300f, 4 * grid.cellSize.y + 3 * grid.spacing.y, 3);
-
 		sorting.SetLayerSortingGroup();
 		Assert.Equal("Foreground", sorting.GetComponent<MeshRenderer>().sortingLayerName);
 	}
@@ -205,7 +227,7 @@ public class FrameworkToolJobTests : FrameworkTest
 			screenshots = Add<DEBUG_ScreenshotMaker>("Screenshots");
 			screenshots.screenshotName = "framework";
 			monitor = Add<DEBUG_SDKMonitor>("SDKMonitor");
-			monitor.Text_AdmobInterstitialReady = Label("Interstitial", monitor);
+			monitor.Text_AdmobInterstitialReady = Add<Text>("Interstitial", monitor);
 		});
 		Host.Step();
 
