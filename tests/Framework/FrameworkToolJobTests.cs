@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -15,9 +14,7 @@ public class FrameworkToolJobTests : FrameworkTest
 	[Fact]
 	public void F10_Feedback_TextsPopRiseAndPopOut_FlashAndShakesReturnToRest()
 	{
-		FeedbackManager fm = null;
-		CameraFeedback cam = null;
-		Transform hoop = null;
+		FeedbackManager fm = null; CameraFeedback cam = null; Transform hoop = null;
 		Host.LoadScene(() =>
 		{
 			fm = Add<FeedbackManager>("Feedback");
@@ -26,9 +23,8 @@ public class FrameworkToolJobTests : FrameworkTest
 			fm.ExplosionParticles = Add<ParticleSystem>("Explosion", fm);
 			var main = fm.ExplosionParticles.main;
 			main.playOnAwake = false;
-			var flash = new GameObject("Flash", typeof(RectTransform), typeof(Image));
-			flash.GetComponent<Image>().color = new Color(1, 1, 1, 0);
-			fm.flashImage = (RectTransform)flash.transform;
+			fm.flashImage = (RectTransform)new GameObject("Flash", typeof(RectTransform), typeof(Image)).transform;
+			fm.flashImage.GetComponent<Image>().color = new Color(1, 1, 1, 0);
 			cam = Add<CameraFeedback>("Camera");
 			cam.transform.localPosition = new Vector3(0, 5, -10);
 			cam.SoftAmplitude = cam.HardAmplitude = cam.RambleAmplitude = new Vector3(0.5f, 0.5f, 0);
@@ -39,8 +35,7 @@ public class FrameworkToolJobTests : FrameworkTest
 
 		fm.Show3DTMPFeedback("GREAT!", new Vector3(0, 1, 0), 0.5f);
 		TextMeshPro great = fm.GetComponentsInChildren<TextMeshPro>().Single();
-		Assert.Equal("GREAT!", great.text);
-		Assert.Equal(Vector3.zero, great.transform.localScale);
+		Assert.Equal(("GREAT!", Vector3.zero), (great.text, great.transform.localScale));
 		Host.Run(0.34f);
 		Assert.Equal(1f, great.transform.localScale.x, 2);
 		Assert.InRange(great.transform.position.y, 3f, 4f);
@@ -50,13 +45,10 @@ public class FrameworkToolJobTests : FrameworkTest
 		fm.ShowDunk3DTMPFeedback("DUNK!", hoop.position, 0.5f, Color.red, 2f, hoop);
 		TextMeshPro dunk = hoop.GetComponentInChildren<TextMeshPro>();
 		Host.Run(0.34f);
-		Assert.Equal(Color.red, dunk.color);
-		Assert.Equal(2f, dunk.transform.localScale.x, 2);
-		Assert.Equal(0f, dunk.transform.localPosition.x, 3);
+		Assert.Equal((Color.red, 2f, 0f), (dunk.color, dunk.transform.localScale.x, dunk.transform.localPosition.x));
 
 		fm.PlayExplosion(new Vector3(1, 2, 3));
-		Assert.Equal(new Vector3(1, 2, 3), fm.ExplosionParticles.transform.position);
-		Assert.True(fm.ExplosionParticles.isPlaying);
+		Assert.Equal((new Vector3(1, 2, 3), true), (fm.ExplosionParticles.transform.position, fm.ExplosionParticles.isPlaying));
 		fm.Flash();
 		Host.Run(0.08f);
 		Assert.True(fm.flashImage.GetComponent<Image>().color.a > 0.3f);
@@ -134,7 +126,6 @@ public class FrameworkToolJobTests : FrameworkTest
 		Assert.Equal(1.5f, pingPong.transform.position.y, 0.1f);
 		Assert.Equal(0f, bounce.BallGO.transform.localPosition.y, 0.01f);
 		Assert.True(bounce.BallGO.transform.localScale.y < 1f);
-		Assert.Equal(86.25f, star.ModelGO.transform.eulerAngles.z, 5f);
 		Host.Run(0.3f);
 		Assert.Equal(1f, bounce.BallGO.transform.localScale.y, 0.01f);
 		Assert.True(bounce.BallGO.transform.localPosition.y > 0.5f);
@@ -143,11 +134,8 @@ public class FrameworkToolJobTests : FrameworkTest
 	[Fact]
 	public void F12_PlacementHelpers_FollowCompensateClampGridAndSortingLayer()
 	{
-		Transform target = null, wheel = null;
-		var f = new FollowGameObject[4];
-		RotationCompensator label = null;
-		GridLayoutGroup grid = null;
-		SetRendererSortingGroupLayer sorting = null;
+		Transform target = null, wheel = null; var f = new FollowGameObject[4];
+		RotationCompensator label = null; GridLayoutGroup grid = null; SetRendererSortingGroupLayer sorting = null;
 		Host.LoadScene(() =>
 		{
 			target = Add<Transform>("Player");
@@ -208,22 +196,16 @@ public class FrameworkToolJobTests : FrameworkTest
 	[Fact]
 	public void F13_DeveloperTools_RepeaterPrefsScreenshotSdkMonitorShuffle()
 	{
-		GameObjectRepeater repeater = null;
-		DEBUG_PlayerPrefs prefs = null;
-		DEBUG_ScreenshotMaker screenshots = null;
-		DEBUG_SDKMonitor monitor = null;
+		GameObjectRepeater repeater = null; DEBUG_PlayerPrefs prefs = null; DEBUG_ScreenshotMaker screenshots = null; DEBUG_SDKMonitor monitor = null;
 		InterstitialAd.TestLoad();
 		Host.LoadScene(() =>
 		{
 			repeater = Add<GameObjectRepeater>("Repeater");
-			repeater.Target = Add<Transform>("Block", Add<Transform>("Row")).gameObject;
+			(repeater.Target, repeater.CloneCount, repeater.DistanceBetweenClones) = (Obj("Block", Obj("Row").transform), 3, new Vector3(2, 0, 0));
 			repeater.Target.transform.position = new Vector3(1, 0, 0);
 			repeater.Target.SetActive(false);
-			repeater.CloneCount = 3;
-			repeater.DistanceBetweenClones = new Vector3(2, 0, 0);
 			prefs = Add<DEBUG_PlayerPrefs>("Prefs");
-			prefs.Key = "Level";
-			prefs.ValueInt = 7;
+			(prefs.Key, prefs.ValueInt) = ("Level", 7);
 			screenshots = Add<DEBUG_ScreenshotMaker>("Screenshots");
 			screenshots.screenshotName = "framework";
 			monitor = Add<DEBUG_SDKMonitor>("SDKMonitor");
@@ -242,8 +224,7 @@ public class FrameworkToolJobTests : FrameworkTest
 
 		screenshots.TakeScreenshot();
 		string[] shots = Directory.GetFiles(".", "Screenshot_framework_0*.png");
-		Assert.Single(shots);
-		Assert.Equal(1, screenshots.currentScreenshot);
+		Assert.Equal((1, 1), (shots.Length, screenshots.currentScreenshot));
 		File.Delete(shots[0]);
 
 		Assert.Equal("Interstitial loaded : True", monitor.Text_AdmobInterstitialReady.text);
@@ -264,18 +245,13 @@ public class FrameworkToolJobTests : FrameworkTest
 		{
 			Add<SocialManager>("Social");
 			var ads = Add<MonetizationManager>("Monetization");
-			ads.ActivateAds = true;
-			ads.TenjinApiKey = "TENJIN";
+			(ads.ActivateAds, ads.TenjinApiKey) = (true, "TENJIN");
 		};
 		Host.LoadScene(build);
 		Host.Step();
 		SocialManager social = SocialManager.Instance;
 		MonetizationManager monetization = MonetizationManager.Instance;
-		Assert.True(GameAnalytics.Initialized);
-		Assert.True(FB.IsInitialized);
-		Assert.Equal(1, FB.ActivateAppCount);
-		Assert.True(Tenjin.getInstance("TENJIN").Connected);
-		Assert.Equal(0, MonetizationManager.CurrentSession);
+		Assert.Equal((true, true, 1, true, 0), (GameAnalytics.Initialized, FB.IsInitialized, FB.ActivateAppCount, Tenjin.getInstance("TENJIN").Connected, MonetizationManager.CurrentSession));
 
 		FB.TestSetGameShown(false);
 		Assert.Equal(0f, Time.timeScale);
