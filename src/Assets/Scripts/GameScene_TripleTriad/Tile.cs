@@ -232,6 +232,8 @@ public class Tile : MonoBehaviour,
 					ParentHolder.SetCard(CurrentlyDragged);
 					origin.SetCard(this);
 					origin.Replaceable = false;
+					if (TileTable.Instance != null && TileTable.Instance.Tiles.Contains(CurrentlyDragged.ParentHolder))
+						TileTable.Instance.ModifiedHolders.Add(CurrentlyDragged.ParentHolder);
 
 				} else
 				{

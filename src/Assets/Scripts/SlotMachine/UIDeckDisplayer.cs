@@ -44,7 +44,7 @@ public class UIDeckDisplayer : MonoBehaviour
     {
         for (int i = 0; i < TileDisplayers.Count; i++)
         {
-            if (i > LettersInDeck.Count)
+            if (i >= LettersInDeck.Count)
             {
                 TileDisplayers[i].gameObject.SetActive(false);
             }
@@ -63,6 +63,7 @@ public class UIDeckDisplayer : MonoBehaviour
         {
             Debug.Log("draw");
             ScrabbleSolitaire.Instance.InitRandomLetter(LettersInDeck.Pop(), 0f);
+            UpdateTileDisplayers(false);
         }
         else
         {

@@ -39,7 +39,7 @@ public class TileHolder : MonoBehaviour , IDropHandler
             return;
         }
         c.gameObject.SetActive(true);
-        if(c.ParentHolder!= null)
+        if(c.ParentHolder!= null && c.ParentHolder.CurrentCard == c)
         {
             c.ParentHolder.CurrentCard = null;
         }
