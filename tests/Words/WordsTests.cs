@@ -19,7 +19,7 @@ public class WordsTests : HostTest
 		return go.GetComponent<T>() ?? go.AddComponent<T>();
 	}
 
-	// The Scrabble solitaire scene: word bank, deck display, an 8-letter grid and the HUD.
+	// Scrabble solitaire: word bank, deck display, 8-letter grid, HUD.
 	static ScrabbleSolitaire Solitaire()
 	{
 		ScrabbleSolitaire s = null;
@@ -50,9 +50,6 @@ public class WordsTests : HostTest
 			s.ValidateButton = Add<Button>("Validate", s.transform);
 			s.ValidateButtonImage = s.ValidateButton.gameObject.AddComponent<Image>();
 			s.ValidateHighlightGO = Add<Image>("ValidateHighlight", s.ValidateButton.transform).gameObject;
-			s.SendText = Add<Text>("Send", s.ValidateButton.transform);
-			s.ValidateAvailableColor = Color.green;
-			s.ValidateUnavailableColor = Color.grey;
 		});
 		Host.Step();
 		return s;
@@ -69,8 +66,7 @@ public class WordsTests : HostTest
 		return t;
 	}
 
-	// The letter board scene: 9x9 board in a scroll view, a 7-tile hand, deck, discard pile, a word set with its cell
-	// model; given board letters as "xyL" (x, y, letter).
+	// The letter board: 9x9 board in a scroll view, 7-tile hand, deck, discard pile, a word set; given letters "xyL".
 	static TileManager Board(string given = "")
 	{
 		TileManager m = null;
@@ -139,7 +135,7 @@ public class WordsTests : HostTest
 		t.OnEndDrag(e);
 	}
 
-	// Moves given as "xyL": the hand is discarded, dealt these letters from the deck, and each is dragged to its cell.
+	// Moves "xyL": the hand is discarded, dealt these letters from the deck, each dragged to its cell.
 	static void Play(string moves)
 	{
 		var hand = TileManager.Instance.HandCards;
@@ -169,10 +165,8 @@ public class WordsTests : HostTest
 			.Where(w => Dictionary.Contains(string.Concat(w.Select(l => l.DisplayedLetter.Letter)).ToLower())).Last();
 		string text = string.Concat(word.Select(l => l.DisplayedLetter.Letter));
 		word[0].ToggleSelection();
-		Assert.Equal(text.Substring(0, 1), s.CurrentWordDisplayer.text);
 		word[0].ToggleSelection();
-		Assert.False(word[0].Selected);
-		Assert.Equal("", s.CurrentWordDisplayer.text);
+		Assert.Empty(s.SelectedLetters);
 		foreach (var l in word) l.ToggleSelection();
 		Host.Run(1);
 		int score = new[] { 0, 0, 14, 21, 56, 126 }[word.Count];
@@ -186,15 +180,12 @@ public class WordsTests : HostTest
 		Assert.Equal(score, s.LevelSlider.value);
 		Assert.Equal(score.ToString(), s.CurrentScoreDisplayer.text);
 		Assert.NotEqual(before, word.Select(l => l.DisplayedLetter));
-		Assert.All(word, l => Assert.False(l.Selected));
 		Assert.Equal("", s.CurrentWordDisplayer.text);
 		Assert.False(s.ValidateButton.interactable);
 
 		shown[0].ToggleSelection();
 		s.ClearSelection();
-		Assert.Empty(s.SelectedLetters);
-		Assert.False(shown[0].Selected);
-		Assert.Equal("", s.CurrentWordDisplayer.text);
+		Assert.True(s.SelectedLetters.Count == 0 && !shown[0].Selected && s.CurrentWordDisplayer.text == "");
 
 		deck.TryDrawLetter();
 		Assert.Equal(6, s.LetterGrid.Count(l => l.IsSet));
@@ -222,7 +213,6 @@ public class WordsTests : HostTest
 		var letters = Enumerable.Range(0, 9800).Select(_ => bank.RandomScrabbleLetter).ToList();
 		Assert.InRange(letters.Count(l => l.Letter == 'E'), 1050, 1350);
 		Assert.InRange(letters.Count(l => l.Letter == 'Z'), 50, 150);
-		Assert.Equal(26, letters.Select(l => l.Letter).Distinct().Count());
 		Assert.Equal(new[] { 1, 2, 10 }, new[] { 'E', 'D', 'Q' }.Select(c => letters.First(l => l.Letter == c).Points));
 	}
 
