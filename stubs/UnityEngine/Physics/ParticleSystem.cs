@@ -30,6 +30,7 @@ namespace UnityEngine
 			public MinMaxCurve startSpeed { get => ps.m_StartSpeed; set => ps.m_StartSpeed = value.constant; }
 			public float duration { get => ps.m_Duration; set => ps.m_Duration = value; }
 			public bool loop { get => ps.m_Loop; set => ps.m_Loop = value; }
+			public bool playOnAwake { get => ps.m_PlayOnAwake; set => ps.m_PlayOnAwake = value; }
 		}
 
 		public struct EmissionModule

@@ -11,6 +11,7 @@ namespace UnityEngine
 		[System.NonSerialized] Vector3 v, w, force, torque, dv, dw;
 		[System.NonSerialized] int still;
 		[System.NonSerialized] bool sleeping;
+		[System.NonSerialized] Vector3 sleepPosition;
 
 		public float mass { get => m_Mass; set => m_Mass = Mathf.Max(1e-7f, value); }
 		public float drag { get => m_Drag; set => m_Drag = value; }
@@ -41,6 +42,7 @@ namespace UnityEngine
 
 		internal void Integrate(float dt)
 		{
+			if (sleeping && transform.position != sleepPosition) WakeUp(); // moving the transform wakes the body, as in Unity
 			if (m_IsKinematic || sleeping) { force = torque = dv = dw = Vector3.zero; return; }
 			v += (force + (m_UseGravity ? Physics.gravity : Vector3.zero)) * dt + dv;
 			w += torque * dt + dw;
@@ -54,7 +56,7 @@ namespace UnityEngine
 		internal void CheckSleep()
 		{
 			if (m_IsKinematic) return;
-			if (v.magnitude < m_SleepVelocity && w.magnitude < m_SleepVelocity) { if (++still >= 10) sleeping = true; }
+			if (v.magnitude < m_SleepVelocity && w.magnitude < m_SleepVelocity) { if (++still >= 10) { sleeping = true; sleepPosition = transform.position; } }
 			else still = 0;
 		}
 		internal void SetV(Vector3 nv) => v = nv;
