@@ -58,8 +58,8 @@ public class ObstacleManager : MonoBehaviour
             for (int i = 0; i < Random.Range(20, 40); i++)
             {
                 SpawnGoldOnRandomNode();
-                InvokeRepeating("SpawnGoldOnRandomNode", 0.1f, 0.1f);
             }
+            InvokeRepeating("SpawnGoldOnRandomNode", 0.1f, 0.1f);
         }
     }
 
