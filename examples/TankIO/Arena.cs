@@ -190,12 +190,15 @@ public static class Arena
 		var root = Go(name, parent, position.x, position.y, position.z);
 		root.tag = "Tank";
 		root.layer = LayerMask.NameToLayer("Tank");
-		root.AddComponent<Rigidbody>().mass = 2;
+		var rb = root.AddComponent<Rigidbody>();
+		rb.mass = 2;
+		rb.drag = 2;
 		var body = root.AddComponent<BoxCollider>();
-		body.size = new Vector3(2, 1, 2.4f);
+		body.center = new Vector3(0, 1, 0);
+		body.size = new Vector3(2, 3, 2.4f);
 		var t = root.AddComponent<Tank>();
 		t.TankColliders.Add(body);
-		t.ImpactForceMultiplier = 0.5f;
+		t.ImpactForceMultiplier = 1;
 		t.ImpactForceMode = ForceMode.Impulse;
 		t.MovementSpeed = 6;
 		t.GunRotationSpeed = 360;

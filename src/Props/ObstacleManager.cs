@@ -154,7 +154,7 @@ public class ObstacleManager : MonoBehaviour
 
     public void SpawnGoldStash(Vector3 pos, int count, float force = 5)
     {
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < count; i++)
         {
             Cash newCash = Instantiate<Cash>(CashPartModel);
             newCash.gameObject.SetActive(true);

@@ -46,7 +46,8 @@ public abstract class TankIOTest : HostTest
 	protected static void Place(Tank t, float x, float z, float yaw = 0)
 	{
 		t.transform.position = new Vector3(x, 0.5f, z);
-		t.transform.rotation = t.GunTurretGO.transform.rotation = Quaternion.Euler(0, yaw, 0);
+		t.transform.rotation = Quaternion.Euler(0, yaw, 0);
+		t.GunTurretGO.transform.rotation = t.transform.rotation;
 		t.TargetPosition = t.transform.position + t.transform.forward;
 	}
 

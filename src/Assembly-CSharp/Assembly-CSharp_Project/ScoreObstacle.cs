@@ -193,7 +193,7 @@ public class ScoreObstacle : Hittable
                 player.AddScore(added);
         }
 
-        CurrentHealth -= damage;
+        CurrentHealth -= added;
 
         // On DEATH : 
         if (CurrentHealth <= 0)

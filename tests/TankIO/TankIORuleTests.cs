@@ -1,0 +1,264 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+// The rules the Tank.io jobs rest on, in the example's arena.
+public class TankIORuleTests : TankIOTest
+{
+	[Fact]
+	public void ScoreObstacle_Hit_ScoresOnlyWhenGiveScoreOnHit_CappedAtHealth_CashOnImpact_DeadIgnored()
+	{
+		PlayQuiet();
+		IOPlayer you = Arena.Players[0], bot = Arena.Players[1];
+		ScoreObstacle block = Block(-20, -20, 10);
+		block.GiveScoreOnHit = false;
+		block.Hit(3, Vector3.forward, block.transform.position, bot);
+		Assert.Equal(0, bot.CurrentScore);
+		Assert.Equal("7", block.HealthDisplayers[1].text);
+
+		block.GiveScoreOnHit = true;
+		block.SpawnCashOnImpact = true;
+		block.Hit(2, Vector3.forward, block.transform.position, you);
+		Assert.Equal(2, you.CurrentScore);
+		Assert.Single(Object.FindObjectsOfType<Cash>());
+		block.SpawnedCashOnDeath = 0;
+		block.Hit(9, Vector3.forward, block.transform.position, you);
+		Assert.False(block.IsAlive);
+		Assert.Equal(2 + 5 + block.BonusOnKill, you.CurrentScore);
+		Assert.Equal(block.BonusOnKill, bot.CurrentScore);
+
+		block.Hit(5, Vector3.forward, block.transform.position, you);
+		Assert.Equal(12, you.CurrentScore);
+		Assert.Equal(2, Object.FindObjectsOfType<Cash>().Length);
+	}
+
+	[Fact]
+	public void ScoreObstacle_Explode_PaysEveryHitterOnceTheRestPlusBonus_OrSpawnsCashByLevel()
+	{
+		PlayQuiet();
+		ScoreObstacle paying = Block(-20, -20, 30), cashing = Block(20, -20, 30, 2);
+		paying.SpawnedCashOnDeath = 0;
+		foreach (ScoreObstacle b in new[] { paying, cashing })
+		{
+			b.Hit(4, Vector3.forward, b.transform.position, Arena.Players[2]);
+			b.Hit(6, Vector3.forward, b.transform.position, Arena.Players[3]);
+			b.Hit(6, Vector3.forward, b.transform.position, Arena.Players[3]);
+			b.Explode();
+		}
+		Assert.Equal(4 + (14 + 5) + 4, Arena.Players[2].CurrentScore);
+		Assert.Equal(12 + (14 + 5) + 12, Arena.Players[3].CurrentScore);
+		Assert.Equal(3, Object.FindObjectsOfType<Cash>().Length);
+	}
+
+	[Fact]
+	public void ScoreObstacle_FallenOffWithoutATankTouch_PaysItsHittersNotAPusher()
+	{
+		PlayQuiet();
+		ScoreObstacle block = Block(40, 0, 20);
+		block.SpawnedCashOnDeath = 0;
+		block.Hit(5, Vector3.forward, block.transform.position, Arena.Players[1]);
+		Assert.True(RunUntil(() => !block.IsAlive, 15));
+		Assert.Equal(5 + 15 + block.BonusOnKill, Arena.Players[1].CurrentScore);
+		Assert.Equal(0, Arena.Players[0].CurrentScore);
+	}
+
+	[Fact]
+	public void ObstacleManager_BlockLevel_FollowsElapsedSessionTime()
+	{
+		PlayQuiet();
+		var levels = new System.Collections.Generic.List<int>();
+		foreach (float until in new[] { 9.9f, 10.1f, 19.9f, 20.1f, 30.1f, 44.9f, 45.1f })
+		{
+			Host.Run(until - Arena.Game.ElapsedSessionTime);
+			levels.Add(Arena.Obstacles.GetBlockLevel());
+		}
+		Assert.Equal(new[] { 0, 1, 1, 2, 3, 3, 4 }, levels);
+		Arena.Obstacles.SpawnObstacle();
+		ScoreObstacle block = Object.FindObjectsOfType<ScoreObstacle>().Last();
+		Assert.Equal(4, block.BlockLevel);
+		Assert.Equal(5, block.R.mass);
+		Assert.InRange(int.Parse(block.HealthDisplayers[0].text), 60, 120);
+		Host.Run(16);
+		Assert.Equal(0, Arena.Obstacles.GetBlockLevel());
+	}
+
+	[Fact]
+	public void IOPlayer_AddScore_LevelsOnePerScorePastEachThreshold_OnlyInGame_BotsWithoutAnnouncement()
+	{
+		Load();
+		IOPlayer you = Arena.Players[0], bot = Arena.Players[1];
+		you.AddScore(10);
+		Assert.Equal(0, you.CurrentScore);
+		Arena.Game.StartSession();
+		Host.Step(1);
+		bot.AddScore(31);
+		Assert.Equal(2, bot.ControlledTank.CurrentLevel);
+		Assert.False(Arena.Announcements.BannerGO.activeSelf);
+		var levels = new System.Collections.Generic.List<int>();
+		foreach (int n in new[] { 30, 100, 1, 200, 1, 1000 })
+		{
+			you.AddScore(n);
+			levels.Add(Human.CurrentLevel);
+		}
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 5 }, levels);
+		Assert.Equal(1332, you.CurrentScore);
+	}
+
+	[Fact]
+	public void Tank_Missile_CoolsDown_NotFiredEarly_FreezesTheTankWhileFiring()
+	{
+		PlayQuiet();
+		Assert.False(Human.MissileAvailable);
+		Assert.Equal(5 - Arena.Game.ElapsedSessionTime, Human.MissileCooldown, 2);
+		Human.FireMissile();
+		Host.Run(1);
+		Assert.Empty(Object.FindObjectsOfType<Missile>());
+
+		Host.Run(4.1f);
+		Assert.True(Human.MissileAvailable);
+		Assert.Equal(0, Human.MissileCooldown);
+		Human.TargetPosition = Human.transform.position + Vector3.forward * 20;
+		Human.Move = true;
+		Human.FireMissile();
+		Vector3 at = Human.transform.position;
+		Host.Run(0.45f);
+		Assert.Equal(at.z, Human.transform.position.z, 3);
+		Assert.Single(Object.FindObjectsOfType<Missile>());
+		Assert.False(Human.MissileAvailable);
+		Host.Run(0.5f);
+		Assert.True(Human.transform.position.z > at.z + 1);
+	}
+
+	[Fact]
+	public void Missile_ExplodesABlock_DestroysAPropWithTenGold_MissilesDestroyEachOther()
+	{
+		PlayQuiet();
+		Host.Run(5.1f);
+		ScoreObstacle block = Block(0, 0, 20);
+		block.SpawnedCashOnDeath = 0;
+		Human.FireMissile();
+		Assert.True(RunUntil(() => !block.IsAlive, 2));
+		Assert.Empty(Object.FindObjectsOfType<Missile>());
+
+		Tank bot = Arena.Tanks[1];
+		Prop crate = Arena.Props[0];
+		Place(bot, 18, 8);
+		bot.FireMissile();
+		Assert.True(RunUntil(() => crate.Destroyed, 2));
+		Assert.False(crate.gameObject.activeSelf);
+		Assert.Equal(10, Object.FindObjectsOfType<Cash>().Length);
+		Assert.True(Arena.Feedback.ExplosionParticles.isPlaying);
+
+		Tank facing = Arena.Tanks[3];
+		Place(facing, 0, 16, 180);
+		Host.Run(5.1f);
+		facing.FireMissile();
+		Human.FireMissile();
+		Host.Run(2);
+		Assert.True(Human.IsAlive);
+		Assert.True(facing.IsAlive);
+		Assert.Empty(Object.FindObjectsOfType<Missile>());
+	}
+
+	[Fact]
+	public void Tank_Death_RespawnsAfterRespawnDelayOnlyWhenRespawnOnDeath()
+	{
+		Load();
+		Arena.Game.RespawnOnDeath = true;
+		Arena.Game.StartSession();
+		Host.Step(1);
+		Tank bot = Arena.Tanks[1], other = Arena.Tanks[2];
+		bot.Die();
+		Assert.True(bot.R.isKinematic);
+		Host.Run(3.1f);
+		Assert.True(bot.TankModelGO.activeSelf);
+		Assert.False(bot.R.isKinematic);
+		Assert.Equal(Vector2.zero, new Vector2(bot.transform.position.x, bot.transform.position.z));
+		Arena.Game.RespawnOnDeath = false;
+		other.Die();
+		Host.Run(3.1f);
+		Assert.False(other.TankModelGO.activeSelf);
+	}
+
+	[Fact]
+	public void Gunfire_PushesATankOnlyFromAHigherLevel_WearsDownAProp()
+	{
+		PlayQuiet();
+		Tank bot = Arena.Tanks[3];
+		Host.Run(1);
+		Assert.Equal(16, bot.transform.position.z, 2);
+		Arena.Players[0].AddScore(31);
+		Host.Run(1);
+		Assert.True(bot.transform.position.z > 16.5f);
+
+		Prop crate = Arena.Props[1];
+		crate.transform.position = new Vector3(0, 1, 0);
+		Assert.True(RunUntil(() => crate.HealthPoints < 20, 2));
+		Assert.True(crate.gameObject.activeSelf);
+		Assert.True(RunUntil(() => crate.Destroyed, 4));
+		Assert.False(crate.gameObject.activeSelf);
+		Assert.Equal(crate.transform.position, Arena.Feedback.ExplosionParticles.transform.position);
+	}
+
+	[Fact]
+	public void Session_DeathsAnnounceTheRemaining_TheLastAliveEndsIt()
+	{
+		PlayQuiet();
+		Arena.Players[0].AddScore(5);
+		Arena.Tanks[1].Die();
+		Assert.Equal("3 players remaining!", Banner);
+		Arena.Tanks[2].Die();
+		Assert.Equal("2 players remaining!", Banner);
+		Assert.True(Arena.Game.InGame);
+		Arena.Tanks[3].Die();
+		Assert.Equal(UIPanelName.IO_SESSION_END, Shown());
+		Assert.Equal(IOGameState.TIME_UP, Arena.Game.CurrentGameState);
+		Assert.All(Arena.Minds, m => Assert.Equal(AI_MindState.NEUTRAL, m.CurrentMindState));
+		var rows = Arena.Leaderboard.ResultDisplayers;
+		Assert.Equal("You", rows[0].PlayerNameDisplayer.text);
+		Assert.False(rows[0].DeadDisplayerGO.activeSelf);
+		Assert.All(rows.Skip(1), r => Assert.True(r.DeadDisplayerGO.activeSelf));
+	}
+
+	[Fact]
+	public void AI_GoesForGoldInSight_EngagesAnEnemyInRangeAndFiresAMissile()
+	{
+		PlayQuiet();
+		AI_Mind ai = Arena.Minds[0];
+		ai.enabled = true;
+		ai.AttackEnemies = false;
+		Host.Step(1);
+		for (int i = 0; i < 3; i++)
+			Arena.Obstacles.SpawnGoldPart(new Vector3(12 + i * 0.5f, 0.5f, 12), Vector3.zero);
+		Host.Step(1);
+		Assert.Equal(AI_MindState.MOVE_TO_GOLD, ai.CurrentMindState);
+		Assert.Same(Arena.Map.GetNearestNode(new Vector3(12, 1.5f, 16)).transform, ai.CurrentTarget);
+		Assert.True(RunUntil(() => ai.SelfIOPlayer.CurrentScore == 3, 4));
+
+		Host.Run(5);
+		ai.AttackEnemies = true;
+		Place(Arena.Tanks[2], -25, -25);
+		Place(ai.ControlledTank, 0, 7);
+		Host.Step(2);
+		Assert.Equal(AI_MindState.SHOOT_ENEMY, ai.CurrentMindState);
+		Assert.Same(Arena.Tanks[3], ai.EnemyTarget);
+		Assert.True(RunUntil(() => !Arena.Tanks[3].IsAlive, 3));
+		Assert.Equal(53, ai.SelfIOPlayer.CurrentScore);
+	}
+
+	[Fact]
+	public void ControlZone_TwoStepJoystick_MovesOnlyPastTheRatio()
+	{
+		PlayQuiet();
+		Arena.Control.TWO_STEP_JOYSTICK = true;
+		PointerEventData e = FingerDown();
+		Assert.False(Human.Move);
+		Drag(e, new Vector2(0, 100), 0.1f);
+		Assert.False(Human.Move);
+		Drag(e, new Vector2(0, 150), 0.1f);
+		Assert.True(Human.Move);
+		Release(e);
+		Assert.False(Human.Move);
+	}
+}
