@@ -248,7 +248,7 @@ public class TankIORuleTests : TankIOTest
 	}
 
 	[Fact]
-	public void ControlZone_TwoStepJoystick_MovesOnlyPastTheRatio()
+	public void ControlZones_TwoStepMovesOnlyPastTheRatio_CutDunkZoneSteersTheSame()
 	{
 		PlayQuiet();
 		Arena.Control.TWO_STEP_JOYSTICK = true;
@@ -259,6 +259,18 @@ public class TankIORuleTests : TankIOTest
 		Drag(e, new Vector2(0, 150), 0.1f);
 		Assert.True(Human.Move);
 		Release(e);
+		Assert.False(Human.Move);
+
+		var cut = Arena.Control.gameObject.AddComponent<CutDunkControlZone>();
+		cut.MaxPixelAmplitude = new Vector2(200, 200);
+		e.position = e.pressPosition;
+		cut.OnPointerDown(e);
+		cut.OnBeginDrag(e);
+		e.position = e.pressPosition + new Vector2(200, 0);
+		cut.OnDrag(e);
+		Assert.True(Human.Move);
+		Assert.Equal(Human.transform.position + new Vector3(200, 0, 0), Human.TargetPosition);
+		cut.OnPointerUp(e);
 		Assert.False(Human.Move);
 	}
 }
