@@ -58,8 +58,8 @@ public class ObstacleManager : MonoBehaviour
             for (int i = 0; i < Random.Range(20, 40); i++)
             {
                 SpawnGoldOnRandomNode();
-                InvokeRepeating("SpawnGoldOnRandomNode", 0.1f, 0.1f);
             }
+            InvokeRepeating("SpawnGoldOnRandomNode", 0.1f, 0.1f);
         }
     }
 
@@ -154,7 +154,7 @@ public class ObstacleManager : MonoBehaviour
 
     public void SpawnGoldStash(Vector3 pos, int count, float force = 5)
     {
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < count; i++)
         {
             Cash newCash = Instantiate<Cash>(CashPartModel);
             newCash.gameObject.SetActive(true);
