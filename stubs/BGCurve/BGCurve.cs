@@ -7,7 +7,6 @@ namespace BansheeGz.BGSpline.Curve
 {
 	public interface BGCurvePointI
 	{
-		BGCurve Curve { get; }
 		BGCurvePoint.ControlTypeEnum ControlType { get; set; }
 		Vector3 PositionLocal { get; set; }
 		Vector3 PositionWorld { get; set; }
@@ -18,7 +17,7 @@ namespace BansheeGz.BGSpline.Curve
 
 	public class BGCurve : MonoBehaviour
 	{
-		public enum EventModeEnum { Update, LateUpdate, NoEvents }
+		public enum EventModeEnum { Update, NoEvents }
 
 		// NoEvents: line renderers etc. are not refreshed on their own when the points move.
 		public EventModeEnum EventMode = EventModeEnum.Update;
@@ -82,7 +81,6 @@ namespace BansheeGz.BGSpline.Curve
 			}
 		}
 
-		public BGCurve Curve => curve;
 		public ControlTypeEnum ControlType { get => controlType; set => controlType = value; }
 		public Vector3 PositionLocal { get => positionLocal; set => positionLocal = value; }
 		public Vector3 PositionWorld
@@ -109,7 +107,6 @@ namespace BansheeGz.BGSpline.Curve
 		public BGCurvePoint.ControlTypeEnum controlType = BGCurvePoint.ControlTypeEnum.BezierIndependant;
 		public Vector3 controlFirstLocal, controlSecondLocal;
 
-		public BGCurve Curve => curve;
 		public BGCurvePoint.ControlTypeEnum ControlType { get => controlType; set => controlType = value; }
 		public Vector3 PositionWorld { get => transform.position; set => transform.position = value; }
 		public Vector3 PositionLocal

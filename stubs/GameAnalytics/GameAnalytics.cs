@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace GameAnalyticsSDK
 {
-	public enum GAErrorSeverity { Undefined, Debug, Info, Warning, Error, Critical }
+	public enum GAErrorSeverity { Error }
 
 	public static class GameAnalytics
 	{

@@ -24,9 +24,7 @@ public static class LeanTween
 	public static LTDescr scale(GameObject go, Vector3 to, float time) => Add(go, LTDescr.Kind.Scale, to, time);
 	public static LTDescr scaleZ(GameObject go, float to, float time) => Add(go, LTDescr.Kind.ScaleZ, new Vector3(to, 0, 0), time);
 	public static LTDescr move(GameObject go, Vector3 to, float time) => Add(go, LTDescr.Kind.Move, to, time);
-	public static LTDescr move(RectTransform rect, Vector3 to, float time) => Add(rect.gameObject, LTDescr.Kind.Anchored, to, time);
 	public static LTDescr moveLocal(GameObject go, Vector3 to, float time) => Add(go, LTDescr.Kind.MoveLocal, to, time);
-	public static LTDescr moveLocal(RectTransform rect, Vector3 to, float time) => Add(rect.gameObject, LTDescr.Kind.Anchored, to, time);
 	public static LTDescr moveLocalX(GameObject go, float to, float time) => Add(go, LTDescr.Kind.MoveLocalX, new Vector3(to, 0, 0), time);
 	public static LTDescr moveLocalY(GameObject go, float to, float time) => Add(go, LTDescr.Kind.MoveLocalY, new Vector3(to, 0, 0), time);
 	public static LTDescr moveLocalZ(GameObject go, float to, float time) => Add(go, LTDescr.Kind.MoveLocalZ, new Vector3(to, 0, 0), time);

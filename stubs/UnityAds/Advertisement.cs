@@ -16,7 +16,6 @@ namespace UnityEngine.Advertisements
 		public static string LastPlacementShown { get; private set; }
 
 		public static bool IsReady() => ready;
-		public static bool IsReady(string placementId) => ready;
 
 		public static void Show(string placementId) => Show(placementId, null);
 

@@ -13,12 +13,9 @@ namespace UnityEngine
 		public bool CompareTag(string tag) => gameObject.tag == tag;
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-		public void SendMessage(string methodName, object value = null) => gameObject.Message(methodName, value);
 
 		// Hooks for the engine's own parts (physics keeps its registries with them).
 		internal virtual void OnAttached() { }
@@ -49,7 +46,6 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) => World.invokes.Add(new World.Invocation { target = this, method = methodName, time = Time.time + time });
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			World.invokes.Add(new World.Invocation { target = this, method = methodName, time = Time.time + time, repeat = repeatRate });
-		public void CancelInvoke() => World.invokes.RemoveAll(i => i.target == (object)this);
 		public void CancelInvoke(string methodName) => World.invokes.RemoveAll(i => i.target == (object)this && i.method == methodName);
 		public bool IsInvoking(string methodName) => World.invokes.Any(i => i.target == (object)this && i.method == methodName);
 	}

@@ -27,7 +27,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform => (Transform)components[0];
-		public GameObject gameObject => this;
 		public bool activeInHierarchy => !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public bool CompareTag(string tag) => this.tag == tag;
 
@@ -82,7 +81,6 @@ namespace UnityEngine
 			return default;
 		}
 
-		public void SendMessage(string methodName, object value = null) => Message(methodName, value);
 
 		// Calls a message on every MonoBehaviour of this GameObject, as the engine does (any access level, most derived).
 		internal void Message(string method, object arg = null)
@@ -93,6 +91,5 @@ namespace UnityEngine
 
 		public static GameObject Find(string name) => World.objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 		public static GameObject FindGameObjectWithTag(string tag) => World.objects.FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-		public static GameObject[] FindGameObjectsWithTag(string tag) => World.objects.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 	}
 }

@@ -46,11 +46,6 @@ namespace UnityEngine
 		}
 		public static void Touches(params Vector2[] positions) =>
 			Input.m_Touches = positions.Select((p, i) => new Touch { fingerId = i, position = p, phase = TouchPhase.Began }).ToArray();
-		public static void Pause(bool paused)
-		{
-			foreach (GameObject go in World.objects.ToArray())
-				go.Message("OnApplicationPause", paused);
-		}
 
 		// Destroys everything (OnDestroy runs) and clears prefs, time, input and Random for the next test.
 		public static void Reset()

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
+	public enum Space { Self }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -38,7 +38,6 @@ namespace UnityEngine
 
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 		public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
-		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -50,8 +49,6 @@ namespace UnityEngine
 			Vector3 inParent = m_Parent == null ? p : m_Parent.InverseTransformPoint(p);
 			return Div(Quaternion.Inverse(m_Rotation) * (inParent - m_Position), m_Scale);
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		public Transform parent { get => m_Parent; set => SetParent(value, true); }
 		public Transform root => m_Parent == null ? this : m_Parent.root;
@@ -102,8 +99,6 @@ namespace UnityEngine
 			m_Parent.children.Remove(this);
 			m_Parent.children.Insert(Mathf.Clamp(index, 0, m_Parent.children.Count), this);
 		}
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 		public Transform Find(string n)
 		{
 			Transform t = this;
@@ -117,7 +112,6 @@ namespace UnityEngine
 		public bool IsChildOf(Transform p) => this == p || (m_Parent != null && m_Parent.IsChildOf(p));
 
 		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
 			Vector3 dir = worldPosition - position;
@@ -129,8 +123,6 @@ namespace UnityEngine
 			else rotation = Quaternion.Euler(eulers) * rotation;
 		}
 		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
 
 		// AddComponent<RectTransform> on a plain GameObject swaps its Transform for a RectTransform.
 		internal RectTransform BecomeRect()

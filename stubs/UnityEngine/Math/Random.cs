@@ -10,8 +10,6 @@ namespace UnityEngine
 
 		static State st;
 		static Random() { InitState(Environment.TickCount); }
-		// Host.Reset: a fixed seed so each test starts from the same sequence.
-		internal static void Reset() => InitState(0);
 
 		public static State state { get => st; set => st = value; }
 		public static void InitState(int seed)
@@ -50,9 +48,5 @@ namespace UnityEngine
 			}
 		}
 		public static Vector3 insideUnitSphere => onUnitSphere * (float)Math.Cbrt(value);
-		public static Vector2 insideUnitCircle
-		{
-			get { float a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value); return new Vector2(r * Mathf.Cos(a), r * Mathf.Sin(a)); }
-		}
 	}
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
 		[SerializeField] float m_Radius = 0.5f;
 		[SerializeField] Vector3 m_Center;
 		public float radius { get => m_Radius; set => m_Radius = value; }
-		public Vector3 center { get => m_Center; set => m_Center = value; }
 		internal override Shape GetShape()
 		{
 			var s = AbsScale(transform);
@@ -51,7 +50,6 @@ namespace UnityEngine
 		[SerializeField] Vector2 m_Size = Vector2.one;
 		[SerializeField] Vector2 m_Offset;
 		public Vector2 size { get => m_Size; set => m_Size = value; }
-		public Vector2 offset { get => m_Offset; set => m_Offset = value; }
 		// 2D boxes live in the z = 0 plane and reach far along z, so the 3D tests serve for them too.
 		internal override Shape GetShape()
 		{
@@ -76,8 +74,6 @@ namespace UnityEngine
 		public Collider2D collider { get; }
 		public Rigidbody2D rigidbody { get; }
 		public Vector2 relativeVelocity { get; }
-		public Transform transform => rigidbody != null ? rigidbody.transform : collider.transform;
-		public GameObject gameObject => transform.gameObject;
 		internal Collision2D(Collider2D other, Rigidbody2D body, Vector2 relVel) { collider = other; rigidbody = body; relativeVelocity = relVel; }
 	}
 

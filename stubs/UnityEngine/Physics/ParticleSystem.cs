@@ -8,9 +8,7 @@ namespace UnityEngine
 		internal Vector3 m_Intersection, m_Normal, m_Velocity;
 		internal Component m_Collider;
 		public Vector3 intersection => m_Intersection;
-		public Vector3 normal => m_Normal;
 		public Vector3 velocity => m_Velocity;
-		public Component colliderComponent => m_Collider;
 	}
 
 	public class ParticleSystem : Component
@@ -37,7 +35,6 @@ namespace UnityEngine
 		{
 			readonly ParticleSystem ps;
 			internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
-			public bool enabled { get => ps.m_EmissionEnabled; set => ps.m_EmissionEnabled = value; }
 			public float rateOverTimeMultiplier { get => ps.m_Rate; set => ps.m_Rate = value; }
 		}
 
@@ -55,7 +52,6 @@ namespace UnityEngine
 		public EmissionModule emission => new EmissionModule(this);
 		public Color startColor { get => m_StartColor; set => m_StartColor = value; }
 		public bool isPlaying => playing;
-		public bool isPaused => paused;
 		public int particleCount => particles.Count;
 
 		public void Play() { awoken = true; if (!playing && !paused) { time = 0f; toEmit = 0f; } playing = true; paused = false; }

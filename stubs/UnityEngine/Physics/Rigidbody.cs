@@ -1,8 +1,8 @@
 // Stand-in for UnityEngine rigid bodies and joints: Rigidbody, Rigidbody2D, ConfigurableJoint, Cloth (data only).
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-	public enum ForceMode2D { Force = 0, Impulse = 1 }
+	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1 }
+	public enum ForceMode2D { Force = 0 }
 
 	public class Rigidbody : Component
 	{
@@ -70,7 +70,6 @@ namespace UnityEngine
 
 		public float mass { get => m_Mass; set => m_Mass = Mathf.Max(1e-7f, value); }
 		public float drag { get => m_Drag; set => m_Drag = value; }
-		public float gravityScale { get => m_GravityScale; set => m_GravityScale = value; }
 		public bool isKinematic { get => m_IsKinematic; set => m_IsKinematic = value; }
 		/// <summary>False: the body takes no part in physics (no motion, no contacts).</summary>
 		public bool simulated { get => m_Simulated; set => m_Simulated = value; }

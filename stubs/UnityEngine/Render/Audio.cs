@@ -17,8 +17,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public float pitch = 1f;
+		public bool loop;
 		bool m_Playing;
 		float m_End;
 		List<AudioClip> m_Played;
@@ -41,7 +41,5 @@ namespace UnityEngine
 		{
 			if (clip != null) played.Add(clip);
 		}
-
-		public void Stop() => m_Playing = false;
 	}
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		public Shader shader;
 		readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color> { ["_Color"] = Color.white };
-		readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 		readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
 		readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
 
@@ -23,7 +22,6 @@ namespace UnityEngine
 			name = source.name;
 			shader = source.shader;
 			m_Colors = new Dictionary<string, Color>(source.m_Colors);
-			m_Floats = new Dictionary<string, float>(source.m_Floats);
 			m_Textures = new Dictionary<string, Texture>(source.m_Textures);
 			m_Offsets = new Dictionary<string, Vector2>(source.m_Offsets);
 		}
@@ -34,8 +32,6 @@ namespace UnityEngine
 
 		public void SetColor(string name, Color value) => m_Colors[name] = value;
 		public Color GetColor(string name) => m_Colors.TryGetValue(name, out var c) ? c : new Color(0, 0, 0, 0);
-		public void SetFloat(string name, float value) => m_Floats[name] = value;
-		public float GetFloat(string name) => m_Floats.TryGetValue(name, out var f) ? f : 0f;
 		public void SetTexture(string name, Texture value) => m_Textures[name] = value;
 		public Texture GetTexture(string name) => m_Textures.TryGetValue(name, out var t) ? t : null;
 		public void SetTextureOffset(string name, Vector2 value) => m_Offsets[name] = value;
@@ -53,12 +49,5 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
-	public class Sprite : Object
-	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, pivot = pivot };
-	}
+	public class Sprite : Object { }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
 		// Getters return copies, as Unity's do; setting vertices or triangles recalculates the bounds.
 		public Vector3[] vertices { get => (Vector3[])m_Vertices.Clone(); set { m_Vertices = (Vector3[])value.Clone(); RecalculateBounds(); } }
 		public int[] triangles { get => (int[])m_Triangles.Clone(); set { m_Triangles = (int[])value.Clone(); RecalculateBounds(); } }
-		public Vector3[] normals { get => (Vector3[])m_Normals.Clone(); set => m_Normals = (Vector3[])value.Clone(); }
 
 		public void RecalculateBounds()
 		{

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public string sortingLayerName = "Default";
-		public int sortingOrder;
 		[SerializeField] Material m_Material;
 		[NonSerialized] bool m_Own;
 
@@ -35,14 +34,12 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite;
 		public Color color = Color.white;
 	}
 
 	public class LineRenderer : Renderer
 	{
 		[SerializeField] Vector3[] m_Positions = { new Vector3(0, 0, 0), new Vector3(0, 0, 1) };
-		public bool useWorldSpace = true;
 		public Color startColor = Color.white, endColor = Color.white;
 
 		public int positionCount { get => m_Positions.Length; set => Array.Resize(ref m_Positions, Math.Max(0, value)); }
@@ -56,41 +53,23 @@ namespace UnityEngine
 		}
 
 		public Vector3 GetPosition(int index) => m_Positions[index];
-
-		// As in Unity, positionCount is not changed: set it first.
-		public void SetPositions(Vector3[] positions) => Array.Copy(positions, m_Positions, Math.Min(positions.Length, m_Positions.Length));
-
-		public int GetPositions(Vector3[] positions)
-		{
-			int n = Math.Min(positions.Length, m_Positions.Length);
-			Array.Copy(m_Positions, positions, n);
-			return n;
-		}
 	}
 
 	public class TrailRenderer : Renderer
 	{
-		public float time = 5f;
-		public bool emitting = true;
 		[NonSerialized] List<Vector3> m_Points;
 		List<Vector3> points => m_Points ??= new List<Vector3>();
 
-		public int positionCount => points.Count;
-		public void AddPosition(Vector3 position) => points.Add(position);
-		public Vector3 GetPosition(int index) => points[index];
 		public void Clear() => points.Clear();
 	}
 
 	public class TextMesh : Component
 	{
-		public string text = "";
 		public Color color = Color.white;
 	}
 
 	public static class RenderSettings
 	{
-		public static bool fog;
 		public static Color fogColor = new Color(0.5f, 0.5f, 0.5f, 1f);
-		public static float fogDensity = 0.01f;
 	}
 }

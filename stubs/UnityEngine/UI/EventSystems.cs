@@ -20,7 +20,6 @@ namespace UnityEngine.EventSystems
 	{
 		public Vector2 position, pressPosition, delta;
 		public bool dragging;
-		public int pointerId;
 
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 	}

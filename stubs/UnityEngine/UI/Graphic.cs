@@ -17,8 +17,6 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
-		public int fontSize = 14;
-		public TextAnchor alignment;
 	}
 
 	public class Image : MaskableGraphic
@@ -34,10 +32,7 @@ namespace TMPro
 	public abstract class TMP_Text : UnityEngine.UI.MaskableGraphic
 	{
 		public string text = "";
-		public float fontSize = 36f;
 	}
 
 	public class TextMeshPro : TMP_Text { }
-
-	public class TextMeshProUGUI : TMP_Text { }
 }
