@@ -21,22 +21,30 @@ public static class Program
 			if (w.Length == 0 || w[0].StartsWith("#")) continue;
 			switch (w[0])
 			{
-				case "play": Arena.Game.StartSession(); Frames(1); break;
-				case "drag": Drag(new Vector2(Num(w, 1), Num(w, 2))); Frames(1); break;
+				case "play": Arena.Game.StartSession(); Host.Step(1); break;
+				case "drag": Drag(new Vector2(Num(w, 1), Num(w, 2))); Host.Step(1); break;
 				case "release": Release(); break;
 				case "missile":
 					if (Arena.FireButton.isActiveAndEnabled) Arena.FireButton.FireMissile();
 					else Console.WriteLine("(the missile button is not on screen)");
-					Frames(1);
+					Host.Step(1);
 					break;
-				case "wait": Frames(Mathf.CeilToInt(Num(w, 1) * 60 - 0.001f)); break;
+				case "wait": Host.Step(Mathf.CeilToInt(Num(w, 1) * 60 - 0.001f)); break;
 				case "state": State(); break;
 				default: Console.WriteLine("unknown command: " + line + " (play, drag DX DY, release, missile, wait SECONDS, state)"); break;
 			}
 		}
 		Release();
-		for (int i = 0; Arena.Game.InGame && i < 60 * (Arena.Game.SessionTime + 10); i++) Frames(1);
-		Frames(30);
+		for (int i = 0; Arena.Game.InGame && i < 60 * (Arena.Game.SessionTime + 10); i++) Host.Step(1);
+		Host.Step(30);
+		if (Arena.Game.CurrentGameState == IOGameState.MAIN_MENU) Console.WriteLine("No session was played (the input has no play command).");
+		else Results();
+		if (Host.Exceptions.Count > 0) Console.WriteLine(Host.Exceptions.Count + " script exceptions (see the log)");
+		return Host.Exceptions.Count > 0 ? 1 : 0;
+	}
+
+	static void Results()
+	{
 		Console.WriteLine("Session over: " + Shown());
 		if (Shown() == UIPanelName.IO_DEAD.ToString()) Console.WriteLine("  " + Arena.KilledByText.text);
 		var rows = Arena.Leaderboard.ResultDisplayers.Where(r => r.gameObject.activeSelf).ToList();
@@ -44,23 +52,12 @@ public static class Program
 			Console.WriteLine("  #" + (r.RankDisplayer.gameObject.activeSelf ? r.RankDisplayer.text : "-") + " " + r.PlayerNameDisplayer.text.PadRight(16) + " " + r.ScoreDisplayer.text.PadLeft(5)
 				+ (r.DeadDisplayerGO.activeSelf ? "  (dead)" : ""));
 		if (rows.Count > 0) Console.WriteLine("Winner: " + rows[0].PlayerNameDisplayer.text + " with " + rows[0].ScoreDisplayer.text + " points");
-		if (Host.Exceptions.Count > 0) Console.WriteLine(Host.Exceptions.Count + " script exceptions (see the log)");
-		return Host.Exceptions.Count > 0 ? 1 : 0;
 	}
 
 	static float Num(string[] w, int i) => w.Length > i ? float.Parse(w[i], CultureInfo.InvariantCulture) : 0f;
 
-	// A held finger is dragged again each frame, as the event system does while it is down.
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			if (finger != null && Arena.Control.isActiveAndEnabled) { finger.delta = Vector2.zero; Arena.Control.OnDrag(finger); }
-			Host.Step(1);
-		}
-	}
-
 	// Finger down on the ControlZone (only while it is on screen), then moved by d pixels from where it went down.
+	// As with Unity's event system, OnDrag comes only when the finger moves; held still, the tank keeps moving.
 	static void Drag(Vector2 d)
 	{
 		if (!Arena.Control.isActiveAndEnabled) { Console.WriteLine("(the ControlZone is not on screen)"); return; }

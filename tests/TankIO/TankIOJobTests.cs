@@ -59,15 +59,12 @@ public abstract class TankIOTest : HostTest
 		return e;
 	}
 
-	// The finger held at press position + d for the given time, dragged again each frame.
+	// The finger moved to press position + d (one OnDrag, as the event system sends on a move), then held still.
 	protected static void Drag(PointerEventData e, Vector2 d, float seconds)
 	{
 		e.position = e.pressPosition + d;
-		for (int i = 0; i < Mathf.CeilToInt(seconds * 60); i++)
-		{
-			Arena.Control.OnDrag(e);
-			Host.Step(1);
-		}
+		Arena.Control.OnDrag(e);
+		Host.Step(Mathf.CeilToInt(seconds * 60));
 	}
 
 	protected static void Release(PointerEventData e)
@@ -134,6 +131,7 @@ public class TankIOJobTests : TankIOTest
 		Arena.MainCamera.transform.rotation = Quaternion.Euler(50, 90, 0);
 		Host.Step(1);
 		Vector3 start = Human.transform.position;
+		Vector3 fingerAt = Arena.MainCamera.ScreenToWorldPoint(new Vector3(540, 800, 10));
 		PointerEventData e = FingerDown();
 		Drag(e, new Vector2(0, 200), 1.5f);
 		Assert.True(Vector3.Dot(Human.transform.forward, Vector3.right) > 0.99f);
@@ -142,7 +140,7 @@ public class TankIOJobTests : TankIOTest
 		Assert.True(Arena.Control.UI_Joystick.gameObject.activeSelf);
 		Assert.Equal(new Vector2(0, 75), Arena.Control.UI_JoystickHead.anchoredPosition);
 		Assert.True(Arena.Finger.Visual.activeSelf);
-		Assert.True(Vector3.Distance(Arena.MainCamera.ScreenToWorldPoint(new Vector3(540, 800, 10)), Arena.Finger.transform.position) < 0.2f);
+		Assert.True(Vector3.Distance(fingerAt, Arena.Finger.transform.position) < 0.2f);
 
 		Release(e);
 		Vector3 stopped = Human.transform.position;
@@ -301,7 +299,13 @@ public class TankIOJobTests : TankIOTest
 		Assert.True(RunUntil(() => !Human.IsAlive, 3));
 		Assert.Same(killer.Pilot, Missile.HumanKiller);
 		Assert.Equal(UIPanelName.GAMEPLAY, Shown());
-		Host.Run(2);
+		Tank late = Arena.Tanks[2];
+		Place(late, 0, -20);
+		late.FireMissile();
+		Host.Run(1);
+		Assert.Empty(Object.FindObjectsOfType<Missile>());
+		Assert.Equal(0, late.Pilot.CurrentScore);
+		Host.Run(1);
 		Assert.Equal(UIPanelName.IO_DEAD, Shown());
 		Assert.Equal(IOGameState.HUMAN_DEAD, Arena.Game.CurrentGameState);
 		Assert.Equal(killer.Pilot.PlayerName + " killed YOU!", Arena.KilledByText.text);

@@ -162,19 +162,33 @@ public class TankIORuleTests : TankIOTest
 	}
 
 	[Fact]
-	public void Tank_Death_RespawnsAfterRespawnDelayOnlyWhenRespawnOnDeath()
+	public void Tank_Death_RespawnsAliveAfterRespawnDelayOnlyWhenRespawnOnDeath()
 	{
-		Load();
+		PlayQuiet();
 		Arena.Game.RespawnOnDeath = true;
-		Arena.Game.StartSession();
-		Host.Step(1);
 		Tank bot = Arena.Tanks[1], other = Arena.Tanks[2];
 		bot.Die();
 		Assert.True(bot.R.isKinematic);
 		Host.Run(3.1f);
+		Assert.True(bot.IsAlive);
+		Assert.True(bot.Pilot.IsAlive);
 		Assert.True(bot.TankModelGO.activeSelf);
+		Assert.False(bot.Tomb.activeSelf);
 		Assert.False(bot.R.isKinematic);
 		Assert.Equal(Vector2.zero, new Vector2(bot.transform.position.x, bot.transform.position.z));
+		Place(bot, 20, -20);
+		bot.TargetPosition = new Vector3(20, 0, 0);
+		bot.Move = true;
+		Arena.Obstacles.SpawnGoldPart(bot.transform.position + new Vector3(0, 1, 2), Vector3.zero);
+		Host.Run(0.5f);
+		Assert.True(bot.transform.position.z > -18);
+		Assert.Equal(1, bot.Pilot.CurrentScore);
+		Assert.Equal(Vector3.one, bot.InfoDisplayer3D.transform.localScale);
+		Assert.DoesNotContain(Arena.Leaderboard.PlayerScoreDisplayers, r => r.DeadDisplayerGO.activeSelf);
+		bot.Die();
+		Assert.False(bot.Pilot.IsAlive);
+		Assert.True(bot.Tomb.activeSelf);
+
 		Arena.Game.RespawnOnDeath = false;
 		other.Die();
 		Host.Run(3.1f);
@@ -272,5 +286,25 @@ public class TankIORuleTests : TankIOTest
 		Assert.Equal(Human.transform.position + new Vector3(200, 0, 0), Human.TargetPosition);
 		cut.OnPointerUp(e);
 		Assert.False(Human.Move);
+	}
+
+	[Fact]
+	public void Start_PlaysTheCommandsThenTheSessionToItsWinner_WithoutPlayNoSession()
+	{
+		Assert.Matches("Session over: IO_(SESSION_END|DEAD)(.|\n)*Winner: ", RunStart("play\ndrag 0 200\nwait 1\nstate\n"));
+		string none = RunStart("");
+		Assert.Contains("No session was played", none);
+		Assert.DoesNotContain("Winner", none);
+	}
+
+	static string RunStart(string input)
+	{
+		System.IO.TextWriter console = System.Console.Out;
+		var output = new System.IO.StringWriter();
+		System.Console.SetIn(new System.IO.StringReader(input));
+		System.Console.SetOut(output);
+		Assert.Equal(0, Program.Main());
+		System.Console.SetOut(console);
+		return output.ToString();
 	}
 }

@@ -36,6 +36,7 @@ public class Tank : Hittable
     private float lastMissileShotTime;
 
     public int CurrentHealth = 10;
+    private int startHealth;
 
     private Color TankColor;
     protected IOPlayer m_Pilot;
@@ -104,7 +105,7 @@ public class Tank : Hittable
 
     public bool CanKill(Tank t)
     {
-        return true;
+        return t.IsAlive;
     }
 
 
@@ -125,6 +126,7 @@ public class Tank : Hittable
     protected override void Awake()
     {
         base.Awake();
+        startHealth = CurrentHealth;
 
         // Subscribe to when game starts so we can start firing our guns
         IOGameManager.OnGameStarted += OnGameStart;
@@ -422,6 +424,11 @@ public class Tank : Hittable
         transform.position = Vector3.up;
         CanMove = true;
         TankModelGO.SetActive(true);
+        CurrentHealth = startHealth;
+        Pilot.IsAlive = true;
+        Tomb.SetActive(false);
+        LeanTween.scale(InfoDisplayer3D.gameObject, Vector3.one, 0.25f);
+        InvokeRepeating("VacuumGold", 0, 0.1f);
     }
 
     public override void Hit(int damage, Vector3 bulletDirection, Vector3 impactPosition, IOPlayer player = null)

@@ -37,6 +37,8 @@ public class IOLeaderboardItem : MonoBehaviour {
 		if (r <= maxDisplayedRank) {
 			gameObject.SetActive (true);
 			if (DisplayedPlayer.IsAlive) {
+				RankDisplayer.gameObject.SetActive (true);
+				DeadDisplayerGO.SetActive (false);
 				RankDisplayer.text = r.ToString (); 
 				transform.SetSiblingIndex (r); 
 			} else {
