@@ -62,23 +62,13 @@ namespace BansheeGz.BGSpline.Curve
 
 		BGCurvePoint() { } // for Instantiate's copy
 
-		public BGCurvePoint(BGCurve curve, Vector3 position, ControlTypeEnum controlType, Vector3 controlFirst, Vector3 controlSecond, bool useWorldCoordinates = false)
+		public BGCurvePoint(BGCurve curve, Vector3 position, ControlTypeEnum controlType, Vector3 controlFirst, Vector3 controlSecond)
 		{
 			this.curve = curve;
 			this.controlType = controlType;
-			if (useWorldCoordinates)
-			{
-				Transform t = curve.transform;
-				positionLocal = t.InverseTransformPoint(position);
-				controlFirst = t.InverseTransformPoint(position + controlFirst) - positionLocal;
-				controlSecond = t.InverseTransformPoint(position + controlSecond) - positionLocal;
-			}
-			else
-			{
-				positionLocal = position;
-				this.controlFirst = controlFirst;
-				this.controlSecond = controlSecond;
-			}
+			positionLocal = position;
+			this.controlFirst = controlFirst;
+			this.controlSecond = controlSecond;
 		}
 
 		public ControlTypeEnum ControlType { get => controlType; set => controlType = value; }

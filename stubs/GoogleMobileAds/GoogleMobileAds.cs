@@ -1,37 +1,26 @@
 // Stand-in for Google Mobile Ads (AdMob): no network; an ad is there only when a test's own call (TestLoad) puts it there.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
 	public static class MobileAds
 	{
-		public static string AppId { get; private set; }
-		public static void Initialize(string appId) { AppId = appId; }
+		public static void Initialize(string appId) { }
 	}
 
 	public class AdRequest
 	{
-		public readonly List<string> TestDevices = new List<string>();
-
 		public class Builder
 		{
 			readonly AdRequest request = new AdRequest();
-			public Builder AddTestDevice(string deviceId) { request.TestDevices.Add(deviceId); return this; }
+			public Builder AddTestDevice(string deviceId) => this;
 			public AdRequest Build() => request;
 		}
 	}
 
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-		public string Message { get; set; }
-	}
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
-	public class Reward : EventArgs
-	{
-		public string Type { get; set; }
-		public double Amount { get; set; }
-	}
+	public class Reward : EventArgs { }
 
 	// The rewarded video: one shared instance. LoadAd succeeds (OnAdLoaded) only when an ad is there, else OnAdFailedToLoad.
 	public class RewardBasedVideoAd
@@ -45,13 +34,11 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<EventArgs> OnAdClosed;
 
 		bool loaded, watchedToEnd;
-		public string AdUnitId { get; private set; }
 
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
-			AdUnitId = adUnitId;
 			if (loaded) OnAdLoaded?.Invoke(this, EventArgs.Empty);
-			else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+			else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
 		}
 
 		public bool IsLoaded() => loaded;
@@ -61,7 +48,7 @@ namespace GoogleMobileAds.Api
 		{
 			if (!loaded) return;
 			loaded = false;
-			if (watchedToEnd) OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+			if (watchedToEnd) OnAdRewarded?.Invoke(this, new Reward());
 			OnAdClosed?.Invoke(this, EventArgs.Empty);
 		}
 
@@ -86,10 +73,9 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 		public event EventHandler<EventArgs> OnAdClosed;
 
-		public readonly string AdUnitId;
 		bool loaded, destroyed;
 
-		public InterstitialAd(string adUnitId) { AdUnitId = adUnitId; }
+		public InterstitialAd(string adUnitId) { }
 
 		public void LoadAd(AdRequest request)
 		{
@@ -99,7 +85,7 @@ namespace GoogleMobileAds.Api
 				loaded = true;
 				OnAdLoaded?.Invoke(this, EventArgs.Empty);
 			}
-			else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+			else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
 		}
 
 		public bool IsLoaded() => loaded && !destroyed;

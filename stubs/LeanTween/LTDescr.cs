@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public class LTDescr
 {
-	internal enum Kind { Scale, ScaleZ, Move, MoveLocal, MoveLocalX, MoveLocalY, MoveLocalZ, Anchored, Rotate, RotateLocal, RotateZ, RotateAround, Alpha, Color, Value }
+	internal enum Kind { Scale, ScaleZ, Move, MoveLocal, MoveLocalX, MoveLocalY, MoveLocalZ, Rotate, RotateLocal, RotateZ, RotateAround, Alpha, Color, Value }
 
 	public int id { get; private set; }
 	internal readonly GameObject go;
@@ -110,7 +110,6 @@ public class LTDescr
 			case Kind.MoveLocalX: from.x = tr.localPosition.x; break;
 			case Kind.MoveLocalY: from.x = tr.localPosition.y; break;
 			case Kind.MoveLocalZ: from.x = tr.localPosition.z; break;
-			case Kind.Anchored: from = ((RectTransform)tr).anchoredPosition3D; break;
 			case Kind.Rotate: from = tr.eulerAngles; to = Closest(from, to); break;
 			case Kind.RotateLocal: from = tr.localEulerAngles; to = Closest(from, to); break;
 			case Kind.RotateZ: from.x = tr.eulerAngles.z; to.x = Closest(from.x, to.x); break;
@@ -134,7 +133,6 @@ public class LTDescr
 			case Kind.MoveLocalX: { Vector3 p = tr.localPosition; p.x = x; tr.localPosition = p; break; }
 			case Kind.MoveLocalY: { Vector3 p = tr.localPosition; p.y = x; tr.localPosition = p; break; }
 			case Kind.MoveLocalZ: { Vector3 p = tr.localPosition; p.z = x; tr.localPosition = p; break; }
-			case Kind.Anchored: ((RectTransform)tr).anchoredPosition3D = v; break;
 			case Kind.Rotate: tr.eulerAngles = v; break;
 			case Kind.RotateLocal: tr.localEulerAngles = v; break;
 			case Kind.RotateZ: { Vector3 r = tr.eulerAngles; r.z = x; tr.eulerAngles = r; break; }
@@ -175,24 +173,16 @@ public class LTDescr
 	{
 		switch (type)
 		{
-			case LeanTweenType.easeInQuad: return t * t;
 			case LeanTweenType.easeOutQuad: return t * (2 - t);
 			case LeanTweenType.easeInOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
-			case LeanTweenType.easeInCubic: return t * t * t;
 			case LeanTweenType.easeOutCubic: return 1 - (1 - t) * (1 - t) * (1 - t);
 			case LeanTweenType.easeInOutCubic: return t < 0.5f ? 4 * t * t * t : 1 - 4 * (1 - t) * (1 - t) * (1 - t);
-			case LeanTweenType.easeInSine: return 1 - (float)Math.Cos(t * HalfPi);
 			case LeanTweenType.easeOutSine: return (float)Math.Sin(t * HalfPi);
 			case LeanTweenType.easeInOutSine: return (1 - (float)Math.Cos(t * Math.PI)) / 2;
 			case LeanTweenType.easeInExpo: return t <= 0 ? 0 : (float)Math.Pow(2, 10 * (t - 1));
 			case LeanTweenType.easeOutExpo: return t >= 1 ? 1 : 1 - (float)Math.Pow(2, -10 * t);
-			case LeanTweenType.easeInOutExpo:
-				if (t <= 0 || t >= 1) return t <= 0 ? 0 : 1;
-				return t < 0.5f ? (float)Math.Pow(2, 20 * t - 10) / 2 : 1 - (float)Math.Pow(2, 10 - 20 * t) / 2;
 			case LeanTweenType.easeInBack: return t * t * ((Back + 1) * t - Back);
 			case LeanTweenType.easeOutBack: return 1 - Ease(LeanTweenType.easeInBack, 1 - t);
-			case LeanTweenType.easeInOutBack:
-				return t < 0.5f ? Ease(LeanTweenType.easeInBack, 2 * t) / 2 : 0.5f + Ease(LeanTweenType.easeOutBack, 2 * t - 1) / 2;
 			case LeanTweenType.easeInBounce: return 1 - Bounce(1 - t);
 			case LeanTweenType.easeOutBounce: return Bounce(t);
 			case LeanTweenType.easeInOutBounce: return t < 0.5f ? (1 - Bounce(1 - 2 * t)) / 2 : (1 + Bounce(2 * t - 1)) / 2;

@@ -6,11 +6,11 @@ using UnityEngine;
 public enum LeanTweenType
 {
 	notUsed, linear,
-	easeInQuad, easeOutQuad, easeInOutQuad,
-	easeInCubic, easeOutCubic, easeInOutCubic,
-	easeInSine, easeOutSine, easeInOutSine,
-	easeInExpo, easeOutExpo, easeInOutExpo,
-	easeInBack, easeOutBack, easeInOutBack,
+	easeOutQuad, easeInOutQuad,
+	easeOutCubic, easeInOutCubic,
+	easeOutSine, easeInOutSine,
+	easeInExpo, easeOutExpo,
+	easeInBack, easeOutBack,
 	easeInBounce, easeOutBounce, easeInOutBounce,
 	once, clamp, pingPong
 }

@@ -57,7 +57,12 @@ public class BallCutDunkTests : BallTest
 		Go("Net", null, default, typeof(Cloth), typeof(RegisterColliderCloth));
 	});
 
-	static Vector3 ToScreen(float x, float y) => Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
+	// The screen point over (x, y, 0), 10 in front of the camera: ScreenToWorldPoint is linear in x and y at a set depth.
+	static Vector3 ToScreen(float x, float y)
+	{
+		Vector3 o = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 10)), d = Camera.main.ScreenToWorldPoint(new Vector3(1, 1, 10)) - o;
+		return new Vector3((x - o.x) / d.x, (y - o.y) / d.y, 10);
+	}
 
 	void CutSwipe(float x0, float x1)
 	{

@@ -64,7 +64,6 @@ namespace UnityEngine
 			Input.down.Clear();
 			Input.queued.Clear();
 			Input.m_Touches = new Touch[0];
-			Handheld.Reset();
 			Random.InitState(0);
 			Application.targetFrameRate = -1;
 			PhysicsWorld.Reset();

@@ -63,18 +63,16 @@ namespace UnityEngine
 	{
 		public Collider collider { get; }
 		public Rigidbody rigidbody { get; }
-		public Vector3 relativeVelocity { get; }
 		public Transform transform => rigidbody != null ? rigidbody.transform : collider.transform;
 		public GameObject gameObject => transform.gameObject;
-		internal Collision(Collider other, Rigidbody body, Vector3 relVel) { collider = other; rigidbody = body; relativeVelocity = relVel; }
+		internal Collision(Collider other, Rigidbody body) { collider = other; rigidbody = body; }
 	}
 
 	public class Collision2D
 	{
 		public Collider2D collider { get; }
 		public Rigidbody2D rigidbody { get; }
-		public Vector2 relativeVelocity { get; }
-		internal Collision2D(Collider2D other, Rigidbody2D body, Vector2 relVel) { collider = other; rigidbody = body; relativeVelocity = relVel; }
+		internal Collision2D(Collider2D other, Rigidbody2D body) { collider = other; rigidbody = body; }
 	}
 
 	// A world-space shape: a sphere (c, r) or an axis-aligned box (c, half extents h).

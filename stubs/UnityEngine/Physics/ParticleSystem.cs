@@ -5,8 +5,7 @@ namespace UnityEngine
 {
 	public struct ParticleCollisionEvent
 	{
-		internal Vector3 m_Intersection, m_Normal, m_Velocity;
-		internal Component m_Collider;
+		internal Vector3 m_Intersection, m_Velocity;
 		public Vector3 intersection => m_Intersection;
 		public Vector3 velocity => m_Velocity;
 	}
@@ -95,14 +94,14 @@ namespace UnityEngine
 				p.age += dt;
 				float step = p.vel.magnitude * dt;
 				Vector3 dir = p.vel.normalized;
-				Collider best = null; float bestT = float.MaxValue; Vector3 bestN = Vector3.zero;
+				Collider best = null; float bestT = float.MaxValue;
 				foreach (var c in targets)
-					if (c.GetShape().Ray(p.pos, dir, out float t, out Vector3 n, out _) && t <= step && t < bestT) { best = c; bestT = t; bestN = n; }
+					if (c.GetShape().Ray(p.pos, dir, out float t, out _, out _) && t <= step && t < bestT) { best = c; bestT = t; }
 				if (best != null)
 				{
 					var go = best.gameObject;
 					if (!events.TryGetValue(go, out var l)) { events[go] = l = new List<ParticleCollisionEvent>(); hitGOs.Add(go); }
-					l.Add(new ParticleCollisionEvent { m_Intersection = p.pos + dir * bestT, m_Normal = bestN, m_Velocity = p.vel, m_Collider = best });
+					l.Add(new ParticleCollisionEvent { m_Intersection = p.pos + dir * bestT, m_Velocity = p.vel });
 					particles.RemoveAt(i);
 					continue;
 				}

@@ -109,8 +109,8 @@ namespace UnityEngine
 			string msg = (trigger ? "OnTrigger" : "OnCollision") + phase + (is2D ? "2D" : "");
 			object arg;
 			if (trigger) arg = other.col;
-			else if (is2D) arg = new Collision2D((Collider2D)other.col, other.body as Rigidbody2D, other.V - self.V);
-			else arg = new Collision((Collider)other.col, other.body as Rigidbody, other.V - self.V);
+			else if (is2D) arg = new Collision2D((Collider2D)other.col, other.body as Rigidbody2D);
+			else arg = new Collision((Collider)other.col, other.body as Rigidbody);
 			var go = self.col.gameObject;
 			go.Message(msg, arg);
 			if (self.body != null && self.body.gameObject != go) self.body.gameObject.Message(msg, arg);

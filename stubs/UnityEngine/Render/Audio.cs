@@ -6,18 +6,16 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public int samples { get; private set; }
-		public int channels { get; private set; }
 		public int frequency { get; private set; }
 		public float length => frequency > 0 ? (float)samples / frequency : 0f;
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-			new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+			new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float pitch = 1f;
 		public bool loop;
 		bool m_Playing;
 		float m_End;
@@ -34,7 +32,7 @@ namespace UnityEngine
 			if (clip == null) return;
 			played.Add(clip);
 			m_Playing = true;
-			m_End = Time.unscaledTime + clip.length / Mathf.Max(Mathf.Abs(pitch), 0.0001f);
+			m_End = Time.unscaledTime + clip.length;
 		}
 
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)

@@ -3,8 +3,7 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, orthographicSize = 5f;
-		public bool orthographic;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f;
 		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 
 		public static Camera main
@@ -19,7 +18,7 @@ namespace UnityEngine
 		public float aspect => (float)Screen.width / Screen.height;
 
 		// Half the view height at depth d in front of the camera.
-		float HalfHeight(float depth) => orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * depth;
+		float HalfHeight(float depth) => Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * depth;
 
 		// screen.z is the distance in front of the camera (along its forward).
 		public Vector3 ScreenToWorldPoint(Vector3 screen)
@@ -29,19 +28,11 @@ namespace UnityEngine
 			return transform.position + transform.rotation * local;
 		}
 
-		public Vector3 WorldToScreenPoint(Vector3 world)
-		{
-			Vector3 l = Quaternion.Inverse(transform.rotation) * (world - transform.position);
-			float h = HalfHeight(l.z);
-			return new Vector3((l.x / (h * aspect) + 1f) * 0.5f * Screen.width, (l.y / h + 1f) * 0.5f * Screen.height, l.z);
-		}
-
 		// From the near plane, away from the camera through the screen point.
 		public Ray ScreenPointToRay(Vector3 screen)
 		{
 			Vector3 origin = ScreenToWorldPoint(new Vector3(screen.x, screen.y, nearClipPlane));
-			Vector3 dir = orthographic ? transform.rotation * Vector3.forward : origin - transform.position;
-			return new Ray(origin, dir.normalized);
+			return new Ray(origin, (origin - transform.position).normalized);
 		}
 	}
 }

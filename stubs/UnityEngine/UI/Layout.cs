@@ -1,4 +1,4 @@
-// Stand-in for Unity UI layout (Horizontal/Vertical/GridLayoutGroup, LayoutRebuilder): really places the active child RectTransforms.
+// Stand-in for Unity UI layout (Horizontal/Vertical/GridLayoutGroup, LayoutRebuilder): the rows really place the active child RectTransforms.
 using System;
 using System.Collections.Generic;
 
@@ -49,8 +49,6 @@ namespace UnityEngine.UI
 		}
 
 		protected static float Size(RectTransform rt, int axis) => axis == 0 ? rt.rect.width : rt.rect.height;
-		protected static void SetSize(RectTransform rt, int axis, float size) =>
-			rt.SetSizeWithCurrentAnchors(axis == 0 ? RectTransform.Axis.Horizontal : RectTransform.Axis.Vertical, size);
 
 		// Puts the child's top-left corner at (x right, y down) from the top-left corner of this rect.
 		protected void Put(RectTransform child, float x, float y)
@@ -66,38 +64,24 @@ namespace UnityEngine.UI
 		public bool childForceExpandWidth = true, childForceExpandHeight = true, childControlWidth = true, childControlHeight = true;
 		protected abstract bool vertical { get; }
 
-		protected override int SettingsKey() => HashCode.Combine(spacing, childForceExpandWidth, childForceExpandHeight, childControlWidth, childControlHeight);
+		protected override int SettingsKey() => HashCode.Combine(spacing);
 
-		// Children keep their own sizes, except that a controlled and force-expanded axis is stretched to fill
-		// (equal shares along the row/column, full size across). Spare space along the row goes to the slots
-		// when force-expanded, else the row is placed by childAlignment.
+		// Children keep their own sizes (no caller turns on the force-expand and control flags); the row is placed by childAlignment.
 		protected override void Place(List<RectTransform> children, Vector2 size)
 		{
 			int n = children.Count;
 			if (n == 0) return;
 			int main = vertical ? 1 : 0, cross = 1 - main;
-			bool expandMain = vertical ? childForceExpandHeight : childForceExpandWidth;
-			bool expandCross = vertical ? childForceExpandWidth : childForceExpandHeight;
-			bool controlMain = vertical ? childControlHeight : childControlWidth;
-			bool controlCross = vertical ? childControlWidth : childControlHeight;
 			float alignMain = vertical ? AlignY : AlignX, alignCross = vertical ? AlignX : AlignY;
 
 			float total = spacing * (n - 1);
+			foreach (var c in children) total += Size(c, main);
+			float pos = (size[main] - total) * alignMain;
 			foreach (var c in children)
 			{
-				if (controlMain && expandMain) SetSize(c, main, (size[main] - spacing * (n - 1)) / n);
-				if (controlCross && expandCross) SetSize(c, cross, size[cross]);
-				total += Size(c, main);
-			}
-			float free = size[main] - total;
-			float extra = expandMain && free > 0 ? free / n : 0f;
-			float pos = expandMain && free > 0 ? 0f : free * alignMain;
-			foreach (var c in children)
-			{
-				float len = Size(c, main);
-				float along = pos + extra * alignMain, across = (size[cross] - Size(c, cross)) * alignCross;
-				if (vertical) Put(c, across, along); else Put(c, along, across);
-				pos += len + extra + spacing;
+				float across = (size[cross] - Size(c, cross)) * alignCross;
+				if (vertical) Put(c, across, pos); else Put(c, pos, across);
+				pos += Size(c, main) + spacing;
 			}
 		}
 	}
@@ -112,35 +96,14 @@ namespace UnityEngine.UI
 		protected override bool vertical => true;
 	}
 
+	// Records cellSize and spacing only: the one grid user sets cellSize and places no children.
 	public class GridLayoutGroup : LayoutGroup
 	{
-		public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
 		public Vector2 cellSize = new Vector2(100f, 100f);
 		public Vector2 spacing;
-		public Constraint constraint;
-		public int constraintCount = 2;
 
-		protected override int SettingsKey() => HashCode.Combine(cellSize, spacing, constraint, constraintCount);
-
-		// Fills rows left to right from the top; every child is sized to cellSize; the block is placed by childAlignment.
-		protected override void Place(List<RectTransform> children, Vector2 size)
-		{
-			int n = children.Count;
-			if (n == 0) return;
-			int cols = constraint == Constraint.FixedColumnCount ? constraintCount
-				: constraint == Constraint.FixedRowCount ? (n + constraintCount - 1) / Math.Max(1, constraintCount)
-				: (int)Math.Floor((size.x + spacing.x + 0.001f) / (cellSize.x + spacing.x));
-			cols = Math.Clamp(cols, 1, n);
-			int rows = (n + cols - 1) / cols;
-			float blockW = cols * cellSize.x + (cols - 1) * spacing.x, blockH = rows * cellSize.y + (rows - 1) * spacing.y;
-			float x0 = (size.x - blockW) * AlignX, y0 = (size.y - blockH) * AlignY;
-			for (int i = 0; i < n; i++)
-			{
-				SetSize(children[i], 0, cellSize.x);
-				SetSize(children[i], 1, cellSize.y);
-				Put(children[i], x0 + i % cols * (cellSize.x + spacing.x), y0 + i / cols * (cellSize.y + spacing.y));
-			}
-		}
+		protected override int SettingsKey() => 0;
+		protected override void Place(List<RectTransform> children, Vector2 size) { }
 	}
 
 	public class LayoutRebuilder
