@@ -17,15 +17,11 @@ public class SoundManager : MonoBehaviour
     private void Awake()
     {
         Instance = this;
-        if (SFXSource == null)
-        {
-            SFXSource = GetComponent<AudioSource>();
-        }
     }
 
     public void Play(AudioClip clip)
     {
-        if (clip == null || SFXSource == null || !UserConfig.SoundFX)
+        if (!UserConfig.SoundFX)
         {
             return;
         }

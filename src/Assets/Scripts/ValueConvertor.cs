@@ -10,12 +10,11 @@ public static class ValueConvertor
 
     public static string ConvertDoubleToString(double value)
     {
-        string sign = value < 0 ? "-" : "";
-        double v = Math.Abs(value);
+        double v = value;
 
         if (v < 1000)
         {
-            return sign + Math.Floor(v).ToString("0", CultureInfo.InvariantCulture);
+            return Math.Floor(v).ToString("0", CultureInfo.InvariantCulture);
         }
 
         int i = -1;
@@ -26,6 +25,6 @@ public static class ValueConvertor
         }
         // one decimal, cut (not rounded) so that 999999 stays 999.9K
         v = Math.Floor(v * 10) / 10;
-        return sign + v.ToString("0.0", CultureInfo.InvariantCulture) + suffixes[i];
+        return v.ToString("0.0", CultureInfo.InvariantCulture) + suffixes[i];
     }
 }

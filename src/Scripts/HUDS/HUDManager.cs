@@ -3,18 +3,12 @@ using UnityEngine;
 
 public class HUDManager : Singleton<HUDManager> {
 
-    // Elements placed elsewhere than under the manager; its children are found on their own
-    public List<HUDElement> hudElements = new List<HUDElement>();
-
     [System.NonSerialized]
     public Dictionary<GameData.UI_Types, HUDElement> elements = new Dictionary<GameData.UI_Types, HUDElement>();
 
     protected virtual void Awake() {
         foreach (HUDElement element in GetComponentsInChildren<HUDElement>(true)) {
             elements[element.UIType] = element;
-        }
-        foreach (HUDElement element in hudElements) {
-            if (element != null) elements[element.UIType] = element;
         }
     }
 

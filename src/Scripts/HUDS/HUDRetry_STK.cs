@@ -4,9 +4,8 @@ using UnityEngine.UI;
 public class HUDRetry_STK : HUDElement {
 
     public Text TimerText;
-    public Image TimerFill;
 
-    private float timerDuration, timeLeft;
+    private float timeLeft;
     private bool timerOn;
 
     void Update() {
@@ -20,7 +19,6 @@ public class HUDRetry_STK : HUDElement {
     }
 
     public void StartTimer(float timer) {
-        timerDuration = timer;
         timeLeft = timer;
         timerOn = true;
         ShowTime();
@@ -32,6 +30,5 @@ public class HUDRetry_STK : HUDElement {
 
     private void ShowTime() {
         TimerText.text = Mathf.CeilToInt(Mathf.Max(timeLeft, 0)).ToString();
-        if (TimerFill != null) TimerFill.fillAmount = Mathf.Clamp01(timeLeft / timerDuration);
     }
 }

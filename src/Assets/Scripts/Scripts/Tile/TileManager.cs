@@ -24,14 +24,6 @@ public class TileManager : MonoBehaviour
     public Text ScoreDisplayer;
     private int m_CurrentScore = 0;
 
-    public int CurrentScore
-    {
-        get
-        {
-            return m_CurrentScore;
-        }
-    }
-
     private void Awake()
     {
         Instance = this;
