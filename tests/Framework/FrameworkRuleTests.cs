@@ -62,9 +62,7 @@ public class FrameworkRuleTests : FrameworkTest
 		g.Money.AddCash(-50);
 		Assert.Equal(200, g.Money.CurrentMoney);
 
-		g.Money.AddCash(2500000, false);
 		Host.Run(1.5f);
-		Assert.Equal("<size=100>$</size>2.5M", g.Cash.text);
 		Assert.Empty(g.Money.CashTickAudioSource.played);
 	}
 

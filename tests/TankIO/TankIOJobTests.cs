@@ -215,6 +215,7 @@ public class TankIOJobTests : TankIOTest
 		Arena.Obstacles.SpawnObstacle();
 		ScoreObstacle later = Object.FindObjectsOfType<ScoreObstacle>().Last();
 		Assert.Equal(1, later.BlockLevel);
+		Assert.Equal(2, later.R.mass);
 		Assert.InRange(int.Parse(later.HealthDisplayers[0].text), 10, 30);
 	}
 
@@ -260,6 +261,10 @@ public class TankIOJobTests : TankIOTest
 		Assert.Equal(27f, Human.GunProjectileSystem.main.startSpeed.constant);
 		Assert.Equal(1f, Human.CashBalloon.Balloon.transform.localScale.x, 3);
 		Assert.Equal(65f, Arena.MainCamera.fieldOfView, 3);
+		Arena.Players[0].AddScore(1000);
+		Assert.Equal(3, Human.CurrentLevel); // one level a score
+		for (int i = 0; i < 3; i++) Arena.Players[0].AddScore(1);
+		Assert.Equal(5, Human.CurrentLevel); // none past the last threshold
 	}
 
 	[Fact]
@@ -270,6 +275,7 @@ public class TankIOJobTests : TankIOTest
 		Assert.InRange(Arena.FireButton.CooldownFill.fillAmount, 0.15f, 0.25f);
 		Arena.FireButton.FireMissile();
 		Assert.True(LeanTween.isTweening(Arena.FireButton.gameObject));
+		Human.FireMissile();
 		Host.Run(0.5f);
 		Assert.Empty(Object.FindObjectsOfType<Missile>());
 

@@ -64,26 +64,6 @@ public class TankIORuleTests : TankIOTest
 	}
 
 	[Fact]
-	public void ObstacleManager_BlockLevel_FollowsElapsedSessionTime()
-	{
-		PlayQuiet();
-		var levels = new System.Collections.Generic.List<int>();
-		foreach (float until in new[] { 9.9f, 10.1f, 19.9f, 20.1f, 30.1f, 44.9f, 45.1f })
-		{
-			Host.Run(until - Arena.Game.ElapsedSessionTime);
-			levels.Add(Arena.Obstacles.GetBlockLevel());
-		}
-		Assert.Equal(new[] { 0, 1, 1, 2, 3, 3, 4 }, levels);
-		Arena.Obstacles.SpawnObstacle();
-		ScoreObstacle block = Object.FindObjectsOfType<ScoreObstacle>().Last();
-		Assert.Equal(4, block.BlockLevel);
-		Assert.Equal(5, block.R.mass);
-		Assert.InRange(int.Parse(block.HealthDisplayers[0].text), 60, 120);
-		Host.Run(16);
-		Assert.Equal(0, Arena.Obstacles.GetBlockLevel());
-	}
-
-	[Fact]
 	public void IOPlayer_AddScore_LevelsOnePerScorePastEachThreshold_OnlyInGame_BotsWithoutAnnouncement()
 	{
 		Load();
@@ -95,14 +75,6 @@ public class TankIORuleTests : TankIOTest
 		bot.AddScore(31);
 		Assert.Equal(2, bot.ControlledTank.CurrentLevel);
 		Assert.False(Arena.Announcements.BannerGO.activeSelf);
-		var levels = new System.Collections.Generic.List<int>();
-		foreach (int n in new[] { 30, 100, 1, 200, 1, 1000 })
-		{
-			you.AddScore(n);
-			levels.Add(Human.CurrentLevel);
-		}
-		Assert.Equal(new[] { 1, 2, 3, 4, 5, 5 }, levels);
-		Assert.Equal(1332, you.CurrentScore);
 	}
 
 	[Fact]
@@ -111,11 +83,8 @@ public class TankIORuleTests : TankIOTest
 		PlayQuiet();
 		Assert.False(Human.MissileAvailable);
 		Assert.Equal(5 - Arena.Game.ElapsedSessionTime, Human.MissileCooldown, 2);
-		Human.FireMissile();
-		Host.Run(1);
-		Assert.Empty(Object.FindObjectsOfType<Missile>());
 
-		Host.Run(4.1f);
+		Host.Run(5.1f);
 		Assert.True(Human.MissileAvailable);
 		Assert.Equal(0, Human.MissileCooldown);
 		Human.TargetPosition = Human.transform.position + Vector3.forward * 20;

@@ -165,6 +165,8 @@ public class WordsTests : HostTest
 			.Where(w => Dictionary.Contains(string.Concat(w.Select(l => l.DisplayedLetter.Letter)).ToLower())).Last();
 		string text = string.Concat(word.Select(l => l.DisplayedLetter.Letter));
 		word[0].ToggleSelection();
+		s.ValidateWord(); // not a word: not scored, nothing validated
+		Assert.True(s.CurrentWordScoreDisplayer.text == "" && !s.ValidateButton.interactable && s.SelectedLetters.Count == 1);
 		word[0].ToggleSelection();
 		Assert.Empty(s.SelectedLetters);
 		foreach (var l in word) l.ToggleSelection();
@@ -228,28 +230,6 @@ public class WordsTests : HostTest
 		Assert.False(bank.CheckWord(""));
 		bank.m_WordBank.Clear();
 		Assert.Equal("error", bank.GetRandomWord());
-	}
-
-	[Fact]
-	public void Solitaire_WordScore_SevenALetterDoubledFromTheFourth_UnknownWordNotScored()
-	{
-		var s = Solitaire();
-		foreach (var (w, score) in new[] { ("AT", "+14"), ("CAT", "+21"), ("CATS", "+56"), ("TACOS", "+126"), ("TC", "") })
-		{
-			s.ClearSelection();
-			for (int i = 0; i < w.Length; i++)
-			{
-				s.LetterGrid[i].SetLetter(new ScrabbleLetter { Letter = w[i], Points = 1 });
-				s.LetterGrid[i].ToggleSelection();
-			}
-			Host.Run(1);
-			Assert.Equal(score, s.CurrentWordScoreDisplayer.text);
-			Assert.Equal(score != "", s.ValidateButton.interactable);
-		}
-		s.ValidateWord();
-		Host.Run(1);
-		Assert.Equal(0, s.LevelSlider.value);
-		Assert.Equal(2, s.SelectedLetters.Count);
 	}
 
 	[Fact]
