@@ -64,7 +64,7 @@ public class TankIORuleTests : TankIOTest
 	}
 
 	[Fact]
-	public void IOPlayer_AddScore_LevelsOnePerScorePastEachThreshold_OnlyInGame_BotsWithoutAnnouncement()
+	public void IOPlayer_AddScore_OnlyInGame_BotsLevelWithoutAnnouncement()
 	{
 		Load();
 		IOPlayer you = Arena.Players[0], bot = Arena.Players[1];
@@ -78,7 +78,7 @@ public class TankIORuleTests : TankIOTest
 	}
 
 	[Fact]
-	public void Tank_Missile_CoolsDown_NotFiredEarly_FreezesTheTankWhileFiring()
+	public void Tank_Missile_CoolsDown_FreezesTheTankWhileFiring()
 	{
 		PlayQuiet();
 		Assert.False(Human.MissileAvailable);
