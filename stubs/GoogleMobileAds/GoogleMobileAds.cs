@@ -77,7 +77,8 @@ namespace GoogleMobileAds.Api
 		public static void TestReset() { instance = new RewardBasedVideoAd(); }
 	}
 
-	// An interstitial: its LoadAd succeeds only if a test made one available (TestLoad), else OnAdFailedToLoad.
+	// An interstitial: its LoadAd succeeds only if a test made one available (TestLoad), else OnAdFailedToLoad;
+	// as from the SDK's own thread, the outcome is reported on the next frame, after LoadAd has returned.
 	public class InterstitialAd
 	{
 		static int available;
@@ -91,7 +92,7 @@ namespace GoogleMobileAds.Api
 
 		public InterstitialAd(string adUnitId) { AdUnitId = adUnitId; }
 
-		public void LoadAd(AdRequest request)
+		public void LoadAd(AdRequest request) => UnityEngine.Host.Post(() =>
 		{
 			if (!destroyed && available > 0)
 			{
@@ -100,7 +101,7 @@ namespace GoogleMobileAds.Api
 				OnAdLoaded?.Invoke(this, EventArgs.Empty);
 			}
 			else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-		}
+		});
 
 		public bool IsLoaded() => loaded && !destroyed;
 

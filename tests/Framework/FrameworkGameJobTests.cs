@@ -133,17 +133,18 @@ public class FrameworkGameJobTests : FrameworkTest
 	public void F6_Interstitials_RetriedAfterFailedLoad_ShownAfterFrequency_ReloadedAfterClose()
 	{
 		var g = LoadGame();
+		Host.Step(3);
 		Assert.False(g.Ads.AdmobInterstitial.IsLoaded());
 		InterstitialAd.TestLoad();
 		InterstitialAd.TestLoad();
-		Host.Step();
+		Host.Step(2);
 		g.Ads.ShowInterstitial();
 		Assert.Empty(GameAnalytics.DesignEvents);
 
 		Host.Run(30.1f);
 		g.Ads.ShowInterstitial();
 		Assert.Equal(new[] { "Interstitial:Displayed" }, GameAnalytics.DesignEvents);
-		Host.Step();
+		Host.Step(2);
 		Assert.True(g.Ads.AdmobInterstitial.IsLoaded());
 		g.Ads.ShowInterstitial();
 		Assert.Single(GameAnalytics.DesignEvents);

@@ -211,7 +211,7 @@ public class FrameworkToolJobTests : FrameworkTest
 			monitor = Add<DEBUG_SDKMonitor>("SDKMonitor");
 			monitor.Text_AdmobInterstitialReady = Add<Text>("Interstitial", monitor);
 		});
-		Host.Step();
+		Host.Step(2);
 
 		repeater.CloneTarget();
 		Transform row = repeater.Target.transform.parent;

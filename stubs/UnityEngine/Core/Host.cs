@@ -38,6 +38,9 @@ namespace UnityEngine
 		}
 		public static void Run(float seconds) => Step(Mathf.CeilToInt(seconds / Time.FrameTime - 0.001f));
 
+		// What a plugin reports from its own thread: the game sees it on the next frame (run as that frame begins).
+		public static void Post(Action report) => World.posted.Add(report);
+
 		public static void Press(KeyCode key) => Input.queued.Add(key);
 		public static void Hold(KeyCode key, bool held)
 		{
@@ -55,6 +58,7 @@ namespace UnityEngine
 			World.objects.Clear();
 			World.destroyQueue.Clear();
 			World.invokes.Clear();
+			World.posted.Clear();
 			World.scene = null;
 			World.reloadPending = false;
 			Exceptions.Clear();
@@ -79,6 +83,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<(Object obj, float time)> destroyQueue = new List<(Object, float)>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
+		internal static readonly List<Action> posted = new List<Action>();
 		internal static Action scene;
 		internal static bool holding, reloadPending;
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -203,6 +208,7 @@ namespace UnityEngine
 		{
 			Time.Advance();
 			Input.BeginFrame();
+			foreach (Action report in posted.ToArray()) { posted.Remove(report); report(); }
 			Broadcast("Start", true);
 			Broadcast("FixedUpdate");
 			PhysicsWorld.Step(Time.fixedDeltaTime);
