@@ -94,7 +94,7 @@ public class FrameworkRuleTests : FrameworkTest
 	}
 
 	[Fact]
-	public void RewardedButtons_TripleCashThenBackToStart_CashOfferPaidOrClosed()
+	public void RewardedButtons_TripleCashThenBackToStartOrToTheWheel_CashOfferPaidOrClosed()
 	{
 		PlayerPrefs.SetString("Key_CurrentMoney", "50");
 		var g = LoadGame();
@@ -123,6 +123,18 @@ public class FrameworkRuleTests : FrameworkTest
 		G.Offer.ShowRewardedVideo("limitedreward");
 		Host.Step();
 		Assert.Equal((false, 210.0), (G.Shown(OFFER_CASH), G.Money.CurrentMoney));
+
+		RewardBasedVideoAd.TestLoad(true);
+		G.GM.StartSession();
+		G.GM.LevelSuccess();
+		G.Triple.ShowRewardedVideo("levelsuccessreward");
+		RewardBasedVideoAd.TestLoad(true);
+		Host.Step();
+		G.Lottery.SpinWheel();
+		Host.Run(3.1f);
+		int won = G.Rewards[0].rewardValue;
+		Assert.Equal((true, "+" + won, 210.0 + won), (G.Shown(LOTTERY), G.Rewards[0].rewardText.text, G.Money.CurrentMoney));
+		Assert.Contains(won, new[] { 75, 150, 225 });
 	}
 
 	[Fact]

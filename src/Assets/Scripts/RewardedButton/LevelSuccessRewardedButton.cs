@@ -26,6 +26,7 @@ public class LevelSuccessRewardedButton : RewardedButton
         if (MonetizationManager.Instance.isRewardedAdAvailable)
         {
             UIController.Instance.ShowPanel(UIPanelName.LOTTERY);
+            LotteryManager.Instance.Initialize();
         }
         else
         {
