@@ -23,6 +23,7 @@ public class DEBUG_SDKMonitor : MonoBehaviour
             Text_AdmobInterstitialReady.text = "Interstitial loaded : " + interstitial.IsLoaded().ToString();
         else
             Text_AdmobInterstitialReady.text = "Interstitial loaded : " + "null ";
+        Text_AdmobRewardedReady.text = "Rewarded loaded : " + RewardBasedVideoAd.Instance.IsLoaded().ToString();
     }
 
     public void ShowInterstitial ()
@@ -34,6 +35,7 @@ public class DEBUG_SDKMonitor : MonoBehaviour
     public void ShowRewarded ()
     {
         Debug.LogError("TRYING SHOW REWARDED ADMOB");
+        RewardBasedVideoAd.Instance.Show();
     }
 
     

@@ -198,6 +198,7 @@ public class FrameworkToolJobTests : FrameworkTest
 	{
 		GameObjectRepeater repeater = null; DEBUG_PlayerPrefs prefs = null; DEBUG_ScreenshotMaker screenshots = null; DEBUG_SDKMonitor monitor = null;
 		InterstitialAd.TestLoad();
+		RewardBasedVideoAd.TestLoad(true);
 		Host.LoadScene(() =>
 		{
 			repeater = Add<GameObjectRepeater>("Repeater");
@@ -209,7 +210,7 @@ public class FrameworkToolJobTests : FrameworkTest
 			screenshots = Add<DEBUG_ScreenshotMaker>("Screenshots");
 			screenshots.screenshotName = "framework";
 			monitor = Add<DEBUG_SDKMonitor>("SDKMonitor");
-			monitor.Text_AdmobInterstitialReady = Add<Text>("Interstitial", monitor);
+			(monitor.Text_AdmobInterstitialReady, monitor.Text_AdmobRewardedReady) = (Add<Text>("Interstitial", monitor), Add<Text>("Rewarded", monitor));
 		});
 		Host.Step(2);
 
@@ -227,10 +228,11 @@ public class FrameworkToolJobTests : FrameworkTest
 		Assert.Equal((1, 1), (shots.Length, screenshots.currentScreenshot));
 		File.Delete(shots[0]);
 
-		Assert.Equal("Interstitial loaded : True", monitor.Text_AdmobInterstitialReady.text);
+		Assert.Equal(("Interstitial loaded : True", "Rewarded loaded : True"), (monitor.Text_AdmobInterstitialReady.text, monitor.Text_AdmobRewardedReady.text));
 		monitor.ShowInterstitial();
+		monitor.ShowRewarded();
 		Host.Step();
-		Assert.Equal("Interstitial loaded : False", monitor.Text_AdmobInterstitialReady.text);
+		Assert.Equal(("Interstitial loaded : False", "Rewarded loaded : False"), (monitor.Text_AdmobInterstitialReady.text, monitor.Text_AdmobRewardedReady.text));
 
 		var list = Enumerable.Range(0, 10).ToList();
 		list.Shuffle();
