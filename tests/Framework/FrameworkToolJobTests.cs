@@ -134,7 +134,7 @@ public class FrameworkToolJobTests : FrameworkTest
 	[Fact]
 	public void F12_PlacementHelpers_FollowCompensateClampGridAndSortingLayer()
 	{
-		Transform target = null, wheel = null; var f = new FollowGameObject[4];
+		Transform target = null, wheel = null; var f = new FollowGameObject[5];
 		RotationCompensator label = null; GridLayoutGroup grid = null; SetRendererSortingGroupLayer sorting = null;
 		Host.LoadScene(() =>
 		{
@@ -148,6 +148,11 @@ public class FrameworkToolJobTests : FrameworkTest
 			(f[1].LimitX, f[1].LimitXFactor) = (true, 0.5f);
 			f[2].OneWay_Y = true;
 			(f[3].SmoothMove, f[3].SmoothFollowMaxSpeed) = (true, 6);
+			var turret = Add<Transform>("Turret");
+			turret.Rotate(0, 90, 0);
+			f[4] = Add<FollowGameObject>("Barrel", turret);
+			(f[4].Target, f[4].X, f[4].Y, f[4].Z, f[4].Follow_Local) = (Add<Transform>("Sight", turret), true, true, true, true);
+			f[4].transform.localPosition = new Vector3(0, 1, -2);
 			wheel = Add<Transform>("Wheel");
 			label = Add<RotationCompensator>("Label", wheel);
 			var tools = Add<ScreenTools>("ScreenTools");
@@ -165,7 +170,9 @@ public class FrameworkToolJobTests : FrameworkTest
 		Host.Step();
 		target.position = new Vector3(4, 3, 2);
 		wheel.Rotate(0, 90, 0);
+		f[4].Target.localPosition = new Vector3(1, 0, 0);
 		Host.Step();
+		Assert.Equal(new Vector3(1, 1, -2), f[4].transform.localPosition);
 		Assert.Equal(new Vector3(4, 8, -8), f[0].transform.position);
 		Assert.Equal(new Vector3(2, 0, 0), f[1].transform.position);
 		Assert.Equal(new Vector3(4, 3, 0), f[2].transform.position);

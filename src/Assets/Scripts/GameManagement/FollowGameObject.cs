@@ -127,7 +127,7 @@ public class FollowGameObject : MonoBehaviour {
 
     public void StartFollow()
     {
-        offset = Target.transform.position - transform.position;
+        offset = Follow_Local ? Target.transform.localPosition - transform.localPosition : Target.transform.position - transform.position;
         Follow = true;
         enabled = true;
     }
