@@ -74,6 +74,12 @@ public class BallFireTests : BallTest
 		Assert.Equal(drops, Drops());
 		Assert.Equal(new Vector3(0, 0, 100), aim.position);
 		Assert.Equal(1f, canon.transform.forward.z, 3);
+		Spray(0.1f);
+		Host.Run(0.2f);
+		Press(control, 540, 960);
+		Move(control, 640, 1060);
+		Host.Run(0.5f);
+		Assert.Equal(-0.707f, canon.transform.forward.x, 2);
 	}
 
 	[Fact]

@@ -49,7 +49,7 @@ public class ControlManager_STF : Singleton<ControlManager_STF>, IBeginDragHandl
             {
                 canDrag = true;
                 isShooting = true;
-                LeanTween.cancel(gm.canon);
+                LeanTween.cancel(gm.canon.GetComponent<BehaviourCanon_STF>().targetAim.gameObject);
             }
         }
     }
