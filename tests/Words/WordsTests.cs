@@ -269,6 +269,8 @@ public class WordsTests : HostTest
 		var (a, b) = tiles.SelectMany(x => tiles.Where(y => y != x).Select(y => (x, y)))
 			.First(p => Dictionary.Contains(("" + p.x.Letter + p.y.Letter).ToLower()));
 		TileHolder ha = a.ParentHolder, hb = b.ParentHolder;
+		Drag(a, Cell(0, 0));
+		Drag(a, ha);
 		var given = Cell(4, 4).CurrentCard;
 		Drag(a, given);
 		Assert.Same(a, Cell(4, 4).CurrentCard);

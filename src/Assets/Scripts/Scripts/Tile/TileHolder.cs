@@ -113,7 +113,7 @@ public class TileHolder : MonoBehaviour , IDropHandler
             if (CurrentCard == null)
             {
                 Updated = true;
-                if (TileTable.Instance != null)
+                if (TileTable.Instance != null && TileTable.Instance.Tiles.Contains(this))
                 {
                     TileTable.Instance.ModifiedHolders.Add(this);
                 }
