@@ -292,6 +292,8 @@ public class WordsTests : HostTest
 		Tile c = hand[0].CurrentCard, d = hand[1].CurrentCard;
 		Drag(c, Cell(4, 6));
 		d.ToggleSelection();
+		a.ToggleSelection();
+		Assert.Equal((a, d), (Cell(4, 4).CurrentCard, hand[1].CurrentCard));
 		c.ToggleSelection();
 		Host.Run(1);
 		Assert.Same(d, Cell(4, 6).CurrentCard);
@@ -299,6 +301,10 @@ public class WordsTests : HostTest
 		Assert.False(c.gameObject.activeSelf);
 		Assert.All(hand, h => Assert.True(h.CurrentCard));
 		Assert.Equal("87", DeckCount);
+		Tile e = hand[2].CurrentCard;
+		e.ToggleSelection();
+		Cell(4, 7).ApplySelectedCard();
+		Assert.Same(e, Cell(4, 7).CurrentCard);
 		Assert.Empty(Host.Exceptions);
 	}
 

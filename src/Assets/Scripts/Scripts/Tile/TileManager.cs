@@ -67,7 +67,7 @@ public class TileManager : MonoBehaviour
     {
         TileHolder hand = HandCards.SelectedCardHolder;
         TileHolder table = TableCards.SelectedCardHolder;
-        if (hand == null || table == null || hand.CurrentCard == null)
+        if (hand == null || table == null || hand.CurrentCard == null || table.CurrentCard != null && !table.Draggable)
         {
             return;
         }
