@@ -158,18 +158,19 @@ public class FrameworkGameJobTests : FrameworkTest
 	{
 		using (var file = new BinaryWriter(File.Create(Path.Combine(Application.persistentDataPath, "dr.sec"))))
 			file.Write(DateTime.Now.AddMinutes(-30).ToBinary());
-		RewardBasedVideoAd.TestLoad(true);
 		var g = LoadGame();
 		Host.Step();
-		Assert.True(g.OfflinePanel.activeSelf);
-		Assert.Equal("+$300", g.OfflineText.text);
+		Assert.Equal((true, "+$300", false), (g.OfflinePanel.activeSelf, g.OfflineText.text, g.OfflineAd.gameObject.activeSelf));
+		RewardBasedVideoAd.TestLoad(true);
+		Host.Step();
+		Assert.True(g.OfflineAd.gameObject.activeSelf);
 
 		g.OfflineAd.ShowRewardedVideo("offlinereward");
 		Host.Step();
 		Assert.Equal((600.0, false), (g.Money.CurrentMoney, g.OfflinePanel.activeSelf));
 		Host.Press(KeyCode.Escape);
 		Host.Step(2);
-		Assert.Equal(0, OfflineManager.Instance.MinutesSinceLastReward);
+		Assert.Equal((0, false), (OfflineManager.Instance.MinutesSinceLastReward, G.OfflinePanel.activeSelf));
 	}
 
 	[Fact]

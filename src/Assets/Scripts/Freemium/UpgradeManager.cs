@@ -35,6 +35,12 @@ public class UpgradeManager : MonoBehaviour
         Instance = this;
     }
 
+    // the offline panel as the scene starts, whether or not a rewarded ad is ready for its button
+    private void Start()
+    {
+        ShowOfflineReward();
+    }
+
     public void RemoveCash(int n)
     {
         MoneyManager.Instance.RemoveCash(n);
