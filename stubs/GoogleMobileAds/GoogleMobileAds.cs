@@ -64,7 +64,8 @@ namespace GoogleMobileAds.Api
 		public static void TestReset() { instance = new RewardBasedVideoAd(); }
 	}
 
-	// An interstitial: its LoadAd succeeds only if a test made one available (TestLoad), else OnAdFailedToLoad.
+	// An interstitial: its LoadAd succeeds only if a test made one available (TestLoad), else OnAdFailedToLoad;
+	// as from the SDK's own thread, the outcome is reported on the next frame, after LoadAd has returned.
 	public class InterstitialAd
 	{
 		static int available;
@@ -77,7 +78,7 @@ namespace GoogleMobileAds.Api
 
 		public InterstitialAd(string adUnitId) { }
 
-		public void LoadAd(AdRequest request)
+		public void LoadAd(AdRequest request) => UnityEngine.Host.Post(() =>
 		{
 			if (!destroyed && available > 0)
 			{
@@ -86,7 +87,7 @@ namespace GoogleMobileAds.Api
 				OnAdLoaded?.Invoke(this, EventArgs.Empty);
 			}
 			else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
-		}
+		});
 
 		public bool IsLoaded() => loaded && !destroyed;
 
