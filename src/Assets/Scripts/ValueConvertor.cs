@@ -10,21 +10,19 @@ public static class ValueConvertor
 
     public static string ConvertDoubleToString(double value)
     {
-        double v = value;
-
-        if (v < 1000)
+        if (value < 1000)
         {
-            return Math.Floor(v).ToString("0", CultureInfo.InvariantCulture);
+            return Math.Floor(value).ToString("0", CultureInfo.InvariantCulture);
         }
 
         int i = -1;
-        while (v >= 1000 && i < suffixes.Length - 1)
+        while (value >= 1000 && i < suffixes.Length - 1)
         {
-            v /= 1000;
+            value /= 1000;
             i++;
         }
         // one decimal, cut (not rounded) so that 999999 stays 999.9K
-        v = Math.Floor(v * 10) / 10;
-        return v.ToString("0.0", CultureInfo.InvariantCulture) + suffixes[i];
+        value = Math.Floor(value * 10) / 10;
+        return value.ToString("0.0", CultureInfo.InvariantCulture) + suffixes[i];
     }
 }
