@@ -135,6 +135,7 @@ public class TankIOJobTests : TankIOTest
 		PointerEventData e = FingerDown();
 		Drag(e, new Vector2(0, 200), 1.5f);
 		Assert.True(Vector3.Dot(Human.transform.forward, Vector3.right) > 0.99f);
+		Assert.Equal(0f, Human.transform.forward.y, 3); // turned level, not pitched toward the turret's height
 		Assert.True(Human.transform.position.x - start.x > 3);
 		Assert.InRange(Human.transform.position.z, start.z - 1, start.z + 1);
 		Assert.True(Arena.Control.UI_Joystick.gameObject.activeSelf);

@@ -298,7 +298,7 @@ public class Tank : Hittable
 
     public void AimBody(Vector3 position)
     {
-        position.y = GunTurretGO.transform.position.y;
+        position.y = transform.position.y;
 
         Quaternion currentRot = transform.rotation;
         Quaternion lookRotation = Quaternion.LookRotation(position - transform.position, Vector3.up);
