@@ -234,6 +234,7 @@ public static class Arena
 		var joint = reserve.gameObject.AddComponent<ConfigurableJoint>();
 		joint.connectedBody = reserve.BalloonRididbody;
 		joint.linearLimit = new SoftJointLimit { limit = 3 };
+		joint.xMotion = joint.yMotion = joint.zMotion = ConfigurableJointMotion.Limited;
 
 		var info = t.InfoDisplayer3D = Add<IOInfoDisplayer3D>("Label", root.transform, 0, 3, 0);
 		info.gameObject.AddComponent<LookAtCamera>().FlipZ = true;

@@ -99,6 +99,7 @@ namespace UnityEngine
 	}
 
 	public struct SoftJointLimit { public float limit; }
+	public enum ConfigurableJointMotion { Locked, Limited, Free }
 
 	/// <summary>Keeps its connected body within linearLimit.limit of this joint's position.</summary>
 	public class ConfigurableJoint : Component
@@ -107,6 +108,10 @@ namespace UnityEngine
 		[SerializeField] SoftJointLimit m_LinearLimit;
 		public Rigidbody connectedBody { get => m_ConnectedBody; set => m_ConnectedBody = value; }
 		public SoftJointLimit linearLimit { get => m_LinearLimit; set => m_LinearLimit = value; }
+		// The motions are data only: the limit above holds whatever they are.
+		public ConfigurableJointMotion xMotion { get; set; } = ConfigurableJointMotion.Free;
+		public ConfigurableJointMotion yMotion { get; set; } = ConfigurableJointMotion.Free;
+		public ConfigurableJointMotion zMotion { get; set; } = ConfigurableJointMotion.Free;
 		internal override void OnAttached() => PhysicsWorld.joints.Add(this);
 		internal override void OnDetached() => PhysicsWorld.joints.Remove(this);
 
