@@ -114,6 +114,8 @@ public class IOGameManager : MonoBehaviour
     {
         Debug.LogError("StopSession : " + humanDead);
         CancelInvoke("StopSession");
+        CancelInvoke("show30sAnnouncement");
+        CancelInvoke("showCriticalTimeAnnouncement");
         if (humanDead)
         {
             Invoke("delayedKillGameOver",2);
