@@ -398,6 +398,8 @@ public class Tank : Hittable
         LeanTween.scale(InfoDisplayer3D.gameObject, Vector3.zero, 0.25f);
 
         CancelInvoke("VacuumGold");
+        CancelInvoke("fireMissilePart2");
+        FiringMissile = false;
         CurrentHealth = 0;
         r.isKinematic = true;
         CanMove = false;
