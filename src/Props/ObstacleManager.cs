@@ -55,7 +55,8 @@ public class ObstacleManager : MonoBehaviour
 
         if (SpawnGoldRandomly)
         {
-            for (int i = 0; i < Random.Range(20, 40); i++)
+            int batches = Random.Range(20, 40);
+            for (int i = 0; i < batches; i++)
             {
                 SpawnGoldOnRandomNode();
             }
@@ -131,14 +132,15 @@ public class ObstacleManager : MonoBehaviour
     public Color GetColorForHealthLevel(int lvl, int health)
     {
         Vector2 amplitude = GetHealthAmplitude(lvl);
-        float factor = (float)health / (amplitude.y + amplitude.x);
+        float factor = (health - amplitude.x) / (amplitude.y - amplitude.x);
         return BlockColor.Evaluate(factor);
     }
 
     void SpawnGoldOnRandomNode()
     {
         Vector3 pos = AI_Map.CurrentMap.GetRandomNode().transform.position;
-        for (int i = 0; i < Random.Range(1, 4); i++)
+        int parts = Random.Range(1, 4);
+        for (int i = 0; i < parts; i++)
         {
             SpawnGoldPart(pos + Vector3.up * 2, Random.insideUnitSphere * 15);
         }
