@@ -231,8 +231,8 @@ public class AI_Mind : MonoBehaviour {
 		}
 		if (!EnemyTarget.IsAlive || EnemyTarget.CurrentLevel > ControlledTank.CurrentLevel) {
 			CancelInvoke ("CheckEnemyTargetHealth");
-			CurrentMindState = AI_MindState.MOVE_TO_GOLD;
-			CurrentTarget = EnemyTarget.transform;
+			CurrentMindState = EnemyTarget.IsAlive ? AI_MindState.EXPLORING : AI_MindState.MOVE_TO_GOLD;
+			CurrentTarget = EnemyTarget.IsAlive ? AI_Map.CurrentMap.GetRandomNode ().transform : EnemyTarget.transform;
 			EnemiesInSight.Remove (EnemyTarget);
 			EnemyTarget = null;
 		}
@@ -252,12 +252,12 @@ public class AI_Mind : MonoBehaviour {
 		Vector3 scanStart = ControlledTank.transform.position + Vector3.up;
 		int bestDirection = -1;
 		int pointsInDirection = -1;
+		GoldInSight.Clear ();
 		for(int i = 0; i < scanDirections.Length; i++){
 			int points = 0;
 			Vector3 scanDir = scanDirections [i];
 			if(DEBUG)Debug.DrawLine (scanStart, ControlledTank.transform.position + scanDir*GoldScanDistance , Color.red, 1.0f);
 			RaycastHit[] gold = Physics.SphereCastAll(scanStart, GoldScanSphereRadius, scanDir, GoldScanDistance, LayerMask.GetMask(new string[]{"Gold"}));
-			GoldInSight.Clear ();
 			foreach (RaycastHit hit in gold) {
 				if(DEBUG)Debug.LogError (name + " : Seen object" + hit.collider.name);
 				Cash goldBlock = hit.transform.GetComponentInParent<Cash> ();
