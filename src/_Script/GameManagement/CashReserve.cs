@@ -31,8 +31,8 @@ public class CashReserve : MonoBehaviour {
 
 	}
 	
-	// Update is called once per frame
-	void Update () {
+	// FixedUpdate is called once per physics step
+	void FixedUpdate () {
 		BalloonRididbody.AddForce (FloatingForce);
 		BalloonString.SetPosition (0, transform.position);
 		BalloonString.SetPosition (1, BalloonAnchor.position);
