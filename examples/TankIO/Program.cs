@@ -22,14 +22,14 @@ public static class Program
 			switch (w[0])
 			{
 				case "play": Arena.Game.StartSession(); Host.Step(1); break;
-				case "drag": Drag(new Vector2(Num(w, 1), Num(w, 2))); Host.Step(1); break;
+				case "drag" when Nums(w, 2): Drag(new Vector2(Num(w, 1), Num(w, 2))); Host.Step(1); break;
 				case "release": Release(); break;
 				case "missile":
 					if (Arena.FireButton.isActiveAndEnabled) Arena.FireButton.FireMissile();
 					else Console.WriteLine("(the missile button is not on screen)");
 					Host.Step(1);
 					break;
-				case "wait": Host.Step(Mathf.CeilToInt(Num(w, 1) * 60 - 0.001f)); break;
+				case "wait" when Nums(w, 1): Host.Step(Mathf.CeilToInt(Num(w, 1) * 60 - 0.001f)); break;
 				case "state": State(); break;
 				default: Console.WriteLine("unknown command: " + line + " (play, drag DX DY, release, missile, wait SECONDS, state)"); break;
 			}
@@ -55,6 +55,7 @@ public static class Program
 	}
 
 	static float Num(string[] w, int i) => w.Length > i ? float.Parse(w[i], CultureInfo.InvariantCulture) : 0f;
+	static bool Nums(string[] w, int n) => w.Skip(1).Take(n).All(a => float.TryParse(a, CultureInfo.InvariantCulture, out _)); // else the line is an unknown command
 
 	// Finger down on the ControlZone (only while it is on screen), then moved by d pixels from where it went down.
 	// As with Unity's event system, OnDrag comes only when the finger moves; held still, the tank keeps moving.
