@@ -298,7 +298,7 @@ public class Tank : Hittable
 
     public void AimBody(Vector3 position)
     {
-        position.y = GunTurretGO.transform.position.y;
+        position.y = transform.position.y;
 
         Quaternion currentRot = transform.rotation;
         Quaternion lookRotation = Quaternion.LookRotation(position - transform.position, Vector3.up);
@@ -398,6 +398,8 @@ public class Tank : Hittable
         LeanTween.scale(InfoDisplayer3D.gameObject, Vector3.zero, 0.25f);
 
         CancelInvoke("VacuumGold");
+        CancelInvoke("fireMissilePart2");
+        FiringMissile = false;
         CurrentHealth = 0;
         r.isKinematic = true;
         CanMove = false;
