@@ -89,6 +89,7 @@ public class BallCutDunkTests : BallTest
 	public void B4_CutTheRope_CablesHold_SwipeCuts_BallFreedSpunAndCollectsStar()
 	{
 		Load();
+		Go("Stone", null, new Vector3(5, -3, 0), typeof(Rigidbody), typeof(SphereCollider)); // untagged, falls through the star first
 		Host.Run(1);
 		Assert.Equal(1f, ball.transform.position.y, 1);
 		Assert.Equal(Vector3.Distance(left.transform.position, new Vector3(0, 1, 0)), left.Joint.linearLimit.limit, 3);

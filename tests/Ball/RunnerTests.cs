@@ -1,4 +1,6 @@
 using System.Linq;
+using BansheeGz.BGSpline.Components;
+using BansheeGz.BGSpline.Curve;
 using UnityEngine;
 using Xunit;
 
@@ -116,5 +118,22 @@ public class BallRunnerTests : BallTest
 		Host.Run(0.5f);
 		Assert.Equal(1f, ball.transform.position.x, 1);
 		Assert.Equal(0f, ball.velocity.x);
+	}
+
+	[Fact]
+	public void CurveManager_TangentOnTheLastGeneratedCurve()
+	{
+		CurveManager curves = null;
+		Host.LoadScene(() =>
+		{
+			var curve = Go("Straight", Prefabs(), default, typeof(LineRenderer), typeof(BGCurve), typeof(BGCcVisualizationLineRenderer)).GetComponent<BGCurve>();
+			foreach (float z in new[] { 0f, 10f })
+				curve.AddPoint(new BGCurvePoint(curve, new Vector3(0, 0, z), BGCurvePoint.ControlTypeEnum.Absent, default, default));
+			curves = Add<CurveManager>("Curves");
+			curves.AvailableCurves.Add(curve);
+		});
+		Host.Step();
+		Near(Vector3.forward, curves.CalcTangentByDistance(5));
+		Assert.Empty(Host.Exceptions);
 	}
 }

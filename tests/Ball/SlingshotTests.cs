@@ -113,6 +113,14 @@ public class BallSlingshotTests : BallTest
 		Near(new Vector3(-3, 0.5f, -3), player.transform.position);
 		Near(Vector3.one, player.transform.localScale);
 		Assert.False(player.GetComponent<Rigidbody>().isKinematic);
+		Jump(0, 0.5f);
+		float vz = V.z;
+		foreach (bool keep in new[] { true, false })
+		{
+			player.Teleport(Vector3.zero, new Vector3(0, 0.5f, -3), keep);
+			Host.Run(0.8f);
+			Assert.Equal(keep ? vz : 0, V.z, 3);
+		}
 		player.Explode();
 		Host.Run(0.2f);
 		Near(Vector3.zero, player.Sphere.transform.localScale);
@@ -186,6 +194,15 @@ public class BallSlingshotTests : BallTest
 		Host.Run(0.8f);
 		Near(new Vector3(-2, 0, 0), p.transform.position);
 		Near(Vector3.one, p.transform.localScale);
+		p.JumpRight();
+		Host.Step();
+		float vx = V2().x;
+		foreach (bool keep in new[] { true, false })
+		{
+			p.Teleport(Vector3.zero, new Vector3(-2, 0, 0), keep);
+			Host.Run(0.8f);
+			Assert.Equal(keep ? vx : 0, V2().x, 3);
+		}
 		p.Explode();
 		Host.Run(0.2f);
 		Near(Vector3.zero, p.Sphere.transform.localScale);

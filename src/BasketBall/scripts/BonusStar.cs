@@ -25,9 +25,9 @@ public class BonusStar : MovingObject
         if(Collected)
             return;
 
-        Collected = true;
         if(other.tag == "BasketBall")
         {
+            Collected = true;
             CollectParticles.Play();
             VibrationManager.VibrateMedium();
             CutDunkManager.Instance.CollectedStar();

@@ -68,7 +68,7 @@ public class CurveManager : MonoBehaviour
             return Vector3.zero;
         }
         Vector3 tangent = Vector3.zero;
-        for (int i = 0; i < GeneratedCurveDistances.Count - 1; i++)
+        for (int i = 0; i < GeneratedCurveDistances.Count; i++)
         {
             if (d <= GeneratedCurveDistances[i])
             {

@@ -21,7 +21,7 @@ public class SlingshotPlayer : MonoBehaviour
     public Vector2 FixedJumpForce;
     float lr = -1;
     private bool preparingJump;
-    private Vector2 velo;
+    private Vector3 velo;
     private Vector3 angvelo;
 
     #region PlayZone
@@ -194,7 +194,7 @@ public class SlingshotPlayer : MonoBehaviour
                 {
                     r.isKinematic = false;
                     r.angularVelocity = angvelo;
-                    r.velocity = r.velocity;
+                    r.velocity = keepVelocity ? velo : Vector3.zero;
                 });
             });
         });

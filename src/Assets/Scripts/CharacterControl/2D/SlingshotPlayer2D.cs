@@ -188,7 +188,7 @@ public class SlingshotPlayer2D : MonoBehaviour
                 {
                     r.isKinematic = false;
                     r.angularVelocity = angvelo;
-                    r.velocity = r.velocity;
+                    r.velocity = keepVelocity ? velo : Vector2.zero;
                 });
 
             });
