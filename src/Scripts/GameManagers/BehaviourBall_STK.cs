@@ -21,6 +21,7 @@ public class BehaviourBall_STK : MonoBehaviour {
         rigid.isKinematic = true;
         rigid.velocity = Vector3.zero;
         rigid.angularVelocity = Vector3.zero;
+        scored = false;
         // GameManager_STK lines the waiting balls up on the x axis
         transform.position = new Vector3(transform.position.x, 0, 0);
         transform.rotation = Quaternion.identity;

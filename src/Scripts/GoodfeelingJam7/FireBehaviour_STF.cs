@@ -24,7 +24,7 @@ public class FireBehaviour_STF : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.CompareTag("Water"))
+        if (other.CompareTag("Water") && currentCounterWater < waterNeeded)
         {
             currentCounterWater++;
             if (currentCounterWater >= waterNeeded)

@@ -77,6 +77,7 @@ public class TrajectorySimulation : MonoBehaviour
     public void clearPath()
     {
         sightLine.enabled = false;
+        enabled = false;
     }
 
 }

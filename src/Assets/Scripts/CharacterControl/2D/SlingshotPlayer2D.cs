@@ -153,7 +153,7 @@ public class SlingshotPlayer2D : MonoBehaviour
     {
     }
 
-    void OnCollisionExit(Collision c)
+    void OnCollisionExit2D(Collision2D c)
     {
         r.drag = NormalDrag;
     }

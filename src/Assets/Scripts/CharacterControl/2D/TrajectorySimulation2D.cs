@@ -49,14 +49,14 @@ public class TrajectorySimulation2D : MonoBehaviour
         for (int i = 1; i < segmentCount; i++)
         {
             float scale = segVelocity.sqrMagnitude != 0 ? segmentScale / segVelocity.magnitude : 0;
-            segVelocity += Physics.gravity * scale;
+            segVelocity += (Vector3)Physics2D.gravity * scale;
             //Check for collision from segment to segment 
             RaycastHit2D hit = Physics2D.Raycast(segment[i - 1], segVelocity, segmentScale, TrajectoryRaycast);
             if (hit.collider != null&&_hitObject != hit.collider)
             {
                 _hitObject = hit.collider;
                 segment[i] = segment[i - 1] + segVelocity.normalized * hit.distance;
-                segVelocity -= Physics.gravity * (segmentScale - hit.distance) / segVelocity.magnitude;
+                segVelocity -= (Vector3)Physics2D.gravity * (segmentScale - hit.distance) / segVelocity.magnitude;
                 segVelocity = Vector2.Reflect(segVelocity, hit.normal);
             }
             else
@@ -77,6 +77,7 @@ public class TrajectorySimulation2D : MonoBehaviour
     public void clearPath()
     {
         sightLine.enabled = false;
+        enabled = false;
     }
 
 }
