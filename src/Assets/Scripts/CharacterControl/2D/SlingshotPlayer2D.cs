@@ -153,7 +153,7 @@ public class SlingshotPlayer2D : MonoBehaviour
     {
     }
 
-    void OnCollisionExit(Collision c)
+    void OnCollisionExit2D(Collision2D c)
     {
         r.drag = NormalDrag;
     }
@@ -188,7 +188,7 @@ public class SlingshotPlayer2D : MonoBehaviour
                 {
                     r.isKinematic = false;
                     r.angularVelocity = angvelo;
-                    r.velocity = r.velocity;
+                    r.velocity = keepVelocity ? velo : Vector2.zero;
                 });
 
             });
