@@ -136,6 +136,24 @@ public class FrameworkRuleTests : FrameworkTest
 	}
 
 	[Fact]
+	public void Rewarded_TappedWithNoAdLoadedOrWithAdsOff_TimeRunsOnAndNothingThrows()
+	{
+		var g = LoadGame();
+		Host.Step();
+		g.Bonus.ShowRewardedVideo("startreward");
+		Assert.Equal(1f, Time.timeScale);
+
+		Host.Reset();
+		g = LoadGame(s => s.Ads.ActivateAds = false);
+		Host.Step();
+		g.GM.StartSession();
+		g.GM.GameOver();
+		g.Bonus.ShowRewardedVideo("startreward");
+		Assert.Equal((GameState.GAME_OVER, 1f, 0.0), (g.GM.CurrentGameState, Time.timeScale, g.Money.CurrentMoney));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void UnityAds_WhenOverridden_RewardedPaysAndInterstitialWaitsForFrequency()
 	{
 		var g = LoadGame(s => s.Ads.OverrideWithUnityAds = true);

@@ -45,6 +45,7 @@ public class MonetizationManager : MonoBehaviour
     {
         get
         {
+            if (!ActivateAds) return false;
             if (OverrideWithUnityAds)
             {
                 return Advertisement.IsReady();
@@ -274,6 +275,7 @@ public class MonetizationManager : MonoBehaviour
 
     public void ShowRewarded(string type, RewardedButton buttonClicked)
     {
+        if (!ActivateAds) return;
         Time.timeScale = 0;
         lastRewardTypeShowing = type;
         lastRewardedButtonClicked = buttonClicked;
@@ -341,6 +343,7 @@ public class MonetizationManager : MonoBehaviour
         else
         {
             Debug.LogWarning("No rewarded loaded to display");
+            Time.timeScale = 1;
             RequestRewardBasedVideo();
         }
     }
