@@ -162,17 +162,21 @@ public class MonetizationManager : MonoBehaviour
         }
         else
         {
+#if UNITY_IOS
+            interstitialUnitId = AdMobInterstitialIdIos;
+            rewardedUnitId = AdMobRewardedIdIos;
+            AdMobAppId = AdMobAppIdIos;
+#else
             interstitialUnitId = AdMobInterstitialIdAndroid;
             rewardedUnitId = AdMobRewardedIdAndroid;
             AdMobAppId = AdMobAppIdAndroid;
+#endif
 
             if (TestAdPlacementIds)
             {
                 interstitialUnitId = "ca-app-pub-3940256099942544/8691691433";
                 rewardedUnitId = "ca-app-pub-3940256099942544/5224354917";
             }
-
-            AdMobAppId = AdMobAppIdAndroid;
 
             AdmobRewarded = RewardBasedVideoAd.Instance;
 
@@ -208,6 +212,10 @@ public class MonetizationManager : MonoBehaviour
     {
         HideAllRewardedButtons();
         isRewardedLoaded = false;
+        AdmobRewarded.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        AdmobRewarded.OnAdClosed -= HandleRewardBasedVideoClosed;
+        AdmobRewarded.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+        AdmobRewarded.OnAdLoaded -= HandleRewardBasedVideoLoaded;
         AdmobRewarded.OnAdRewarded += HandleRewardBasedVideoRewarded;
         AdmobRewarded.OnAdClosed += HandleRewardBasedVideoClosed;
         AdmobRewarded.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
@@ -359,9 +367,11 @@ public class MonetizationManager : MonoBehaviour
                 break;
             case ShowResult.Skipped:
                 Debug.Log("The ad was skipped before reaching the end.");
+                CloseRewardedBeforeValidation();
                 break;
             case ShowResult.Failed:
                 Debug.LogError("The ad failed to be shown.");
+                CloseRewardedBeforeValidation();
                 break;
         }
     }
@@ -493,6 +503,10 @@ public class MonetizationManager : MonoBehaviour
         else if (lastRewardTypeShowing == "limitedreward")
         {
             GameAnalytics.NewDesignEvent("Rewarded:Closed:LimitedOfferReward");
+        }
+        else if (lastRewardTypeShowing == "boostreward")
+        {
+            GameAnalytics.NewDesignEvent("Rewarded:Closed:BoostReward");
         }
         else
         {
