@@ -46,7 +46,7 @@ public class OfflineReward : MonoBehaviour
             Initialize();
         }
 
-        int timeNow = System.DateTime.Now.DayOfYear * 24 * 60 * 60
+        int timeNow = (System.DateTime.Now - new System.DateTime(2000, 1, 1)).Days * 24 * 60 * 60
             + System.DateTime.Now.Hour * 60 * 60
             + System.DateTime.Now.Minute * 60
             + System.DateTime.Now.Second;
@@ -59,7 +59,7 @@ public class OfflineReward : MonoBehaviour
 
     private void Initialize()
     {
-        int timeNow = System.DateTime.Now.DayOfYear * 24 * 60 * 60
+        int timeNow = (System.DateTime.Now - new System.DateTime(2000, 1, 1)).Days * 24 * 60 * 60
             + System.DateTime.Now.Hour * 60 * 60
             + System.DateTime.Now.Minute * 60
             + System.DateTime.Now.Second;
@@ -71,7 +71,7 @@ public class OfflineReward : MonoBehaviour
 
     public void Save()
     {
-        int timeNow = System.DateTime.Now.DayOfYear * 24 * 60 * 60
+        int timeNow = (System.DateTime.Now - new System.DateTime(2000, 1, 1)).Days * 24 * 60 * 60
           + System.DateTime.Now.Hour * 60 * 60
           + System.DateTime.Now.Minute * 60
           + System.DateTime.Now.Second;

@@ -62,6 +62,7 @@ public class CustomItem : MonoBehaviour
             EquippedGO.SetActive(true);
             PriceDisplayer.text = "";
             PriceDisplayer.color = Color.blue;
+            buttonImage.color = Color.white;
         }
         else if (Owned)
         {
@@ -124,7 +125,8 @@ public class CustomItem : MonoBehaviour
     }
     public void FailedUpgradeAnimation()
     {
-        defaultUpgradeCostColor = PriceDisplayer.color;
+        if (!PriceDisplayer.color.Equals(Color.red))
+            defaultUpgradeCostColor = PriceDisplayer.color;
         PriceDisplayer.color = Color.red;
         if (SoundManager.Instance != null)
         {

@@ -89,6 +89,7 @@ public class FeedbackManager : MonoBehaviour {
             .setEase(LeanTweenType.easeInBack)
             .setOnComplete((fs) => {
                 go.gameObject.SetActive(false);
+                Destroy(go.gameObject);
             });
 
         if (parent != null)
@@ -134,6 +135,7 @@ public class FeedbackManager : MonoBehaviour {
             .setEase(LeanTweenType.easeInBack)
             .setOnComplete((fs) => {
                 go.gameObject.SetActive(false);
+                Destroy(go.gameObject);
             });
 
         if (parent != null)

@@ -16,7 +16,7 @@ public class StartRewardedButton : RewardedButton
         if (MonetizationManager.Instance != null)
         {
             base.EnableButton();
-            startRewardText.text = "+$" + CurrentReward().ToString();
+            startRewardText.text = "+$" + ((int)CurrentReward()).ToString();
         }
     }
 

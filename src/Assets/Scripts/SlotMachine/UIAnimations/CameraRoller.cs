@@ -18,13 +18,13 @@ public class CameraRoller : MonoBehaviour
         {
             if (UseLocalPosition)
             {
-                var relativeAmplitude = (Mathf.Clamp(Target.localPosition.x, -MaxTargetAmplitude, MaxTargetAmplitude) + MaxTargetAmplitude * 0.5f) / MaxTargetAmplitude;
+                var relativeAmplitude = (Mathf.Clamp(Target.localPosition.x, -MaxTargetAmplitude, MaxTargetAmplitude) + MaxTargetAmplitude) * 0.5f / MaxTargetAmplitude;
                 var relativeAngle = Mathf.Lerp(-MaxRollAngle, MaxRollAngle, relativeAmplitude);
                 transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, relativeAngle);
             }
             else
             {
-                var relativeAmplitude = (Mathf.Clamp(Target.position.x, -MaxTargetAmplitude, MaxTargetAmplitude) + MaxTargetAmplitude * 0.5f) / MaxTargetAmplitude;
+                var relativeAmplitude = (Mathf.Clamp(Target.position.x, -MaxTargetAmplitude, MaxTargetAmplitude) + MaxTargetAmplitude) * 0.5f / MaxTargetAmplitude;
                 var relativeAngle = Mathf.Lerp(-MaxRollAngle, MaxRollAngle, relativeAmplitude);
                 transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, relativeAngle);
             }
