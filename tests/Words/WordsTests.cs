@@ -177,8 +177,12 @@ public class WordsTests : HostTest
 		Assert.Equal("+" + score, s.CurrentWordScoreDisplayer.text);
 
 		var before = word.Select(l => l.DisplayedLetter).ToList();
-		s.ValidateWord();
-		Host.Run(2);
+		s.ValidateWord(); // the word is eaten letter by letter, each tile shrinks away and comes back with a new letter
+		Assert.Equal(text, s.CurrentWordDisplayer.text);
+		Host.Run(0.25f);
+		Assert.Equal(text[..^1], s.CurrentWordDisplayer.text);
+		Host.Run(3);
+		Assert.All(word, l => Assert.Equal(Vector3.one, l.LetterGO.transform.localScale));
 		Assert.Equal(score, s.LevelSlider.value);
 		Assert.Equal(score.ToString(), s.CurrentScoreDisplayer.text);
 		Assert.NotEqual(before, word.Select(l => l.DisplayedLetter));

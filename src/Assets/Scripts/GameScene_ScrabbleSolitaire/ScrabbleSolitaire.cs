@@ -197,11 +197,8 @@ public class ScrabbleSolitaire : MonoBehaviour {
 
 			foreach (var x in SelectedLetters)
 			{
-				x.ReplaceLetter(WordBankManager.Instance.RandomScrabbleLetter);
 				x.Deselect();
 			}
-
-			SelectedLetters.Clear();
 
 			validateCurrentWordAnimation(duration);
 		}
