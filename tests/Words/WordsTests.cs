@@ -256,7 +256,7 @@ public class WordsTests : HostTest
 		Drag(a, Cell(0, 0));
 		Drag(a, ha);
 		var given = Cell(4, 4).CurrentCard;
-		Drag(a, given);
+		Drag(a, Cell(4, 4)); // onto the holder of a board tile: the two switch
 		Assert.Same(a, Cell(4, 4).CurrentCard);
 		Assert.Same(given, ha.CurrentCard);
 		Drag(b, Cell(5, 4));
@@ -289,6 +289,13 @@ public class WordsTests : HostTest
 		e.ToggleSelection();
 		Cell(4, 7).ApplySelectedCard();
 		Assert.Same(e, Cell(4, 7).CurrentCard);
+		Tile f = hand[3].CurrentCard;
+		Drag(f, e); // a hand tile dropped onto a new board tile replaces it, and the hand is refilled
+		Host.Run(1);
+		Assert.Same(f, Cell(4, 7).CurrentCard);
+		Assert.False(e.gameObject.activeSelf);
+		Assert.True(hand[3].CurrentCard && hand[3].CurrentCard != e && !hand[3].Replaceable);
+		Assert.Equal("85", DeckCount);
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -154,7 +154,6 @@ public class Tile : MonoBehaviour,
 
 
 			transform.parent = transform.root;
-			ParentHolder.Replaceable = true;
 			Dropping = false;
 			FrontCardRaycastTarget.raycastTarget = false;
 

@@ -134,8 +134,13 @@ public class TileHolder : MonoBehaviour , IDropHandler
                     TileHolder prevHolder = Tile.CurrentlyDragged.ParentHolder;
                     Tile.CurrentlyDragged.Dropping = true;
                     Tile.CurrentlyDragged.FrontCardRaycastTarget.raycastTarget = true;
+                    CurrentCard = null;
                     SetCard(Tile.CurrentlyDragged);
                     prevHolder.SetCard(prevCard);
+                    if (TileTable.Instance != null && TileTable.Instance.Tiles.Contains(this))
+                    {
+                        TileTable.Instance.ModifiedHolders.Add(this);
+                    }
                 }
             }
             if (TileTable.Instance != null)
