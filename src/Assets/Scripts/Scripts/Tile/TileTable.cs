@@ -120,14 +120,19 @@ public class TileTable : MonoBehaviour
             for (int i = 1; i < ModifiedHolders.Count; i++)
             {
                 int space = ModifiedHolders[i].Y - ModifiedHolders[i - 1].Y;
-                if (space == 2)
+                if (space >= 2)
                 {
                     if(filledHole)
                     {
                         Debug.Log("Letters are not together vertically ( 2 gaps)!");
                         return false;
                     }
-                    if (TableState[ModifiedHolders[i].X, ModifiedHolders[i].Y - 1].CurrentCard != null)
+                    bool gapFilled = true;
+                    for (int g = 1; g < space; g++)
+                    {
+                        gapFilled &= TableState[ModifiedHolders[i].X, ModifiedHolders[i].Y - g].CurrentCard != null;
+                    }
+                    if (gapFilled)
                     {
                         filledHole = true;
                     }
@@ -136,11 +141,6 @@ public class TileTable : MonoBehaviour
                         Debug.Log("Letters are not together vertically ( gap with no letter)!");
                         return false;
                     }
-                }
-                else if (space > 2)
-                {
-                    Debug.Log("Letters are not together vertically(big space)!");
-                    return false;
                 }
             }
         }
@@ -152,14 +152,19 @@ public class TileTable : MonoBehaviour
             for (int i = 1; i < ModifiedHolders.Count; i++)
             {
                 int space = ModifiedHolders[i].X - ModifiedHolders[i - 1].X;
-                if (space == 2)
+                if (space >= 2)
                 {
                     if (filledHole)
                     {
                         Debug.Log("Letters are not together horizontally ( 2 gaps)!");
                         return false;
                     }
-                    if (TableState[ModifiedHolders[i].X - 1, ModifiedHolders[i].Y].CurrentCard != null)
+                    bool gapFilled = true;
+                    for (int g = 1; g < space; g++)
+                    {
+                        gapFilled &= TableState[ModifiedHolders[i].X - g, ModifiedHolders[i].Y].CurrentCard != null;
+                    }
+                    if (gapFilled)
                     {
                         filledHole = true;
                     }
@@ -168,11 +173,6 @@ public class TileTable : MonoBehaviour
                         Debug.Log("Letters are not together vertically ( gap with no letter)!");
                         return false;
                     }
-                }
-                else if (space > 2)
-                {
-                    Debug.Log("Letters are not together horizontally(big space)!");
-                    return false;
                 }
             }
         }
