@@ -28,7 +28,7 @@ public class TileTable : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.C))
         {
-            Debug.Log("Table move : " + IsMoveValid());
+            Debug.Log("Table move : " + IsMoveValid(false));
         }
     }
 
@@ -67,7 +67,7 @@ public class TileTable : MonoBehaviour
         }
         Debug.Log(table);
     }
-    public bool IsMoveValid()
+    public bool IsMoveValid(bool addScore = true)
     {
         List<TileHolder> toRemove = new List<TileHolder>();
         foreach (TileHolder t in ModifiedHolders)
@@ -205,7 +205,10 @@ public class TileTable : MonoBehaviour
             }
         }
 
-        TileManager.Instance.AddScore(totalScore);
+        if (addScore)
+        {
+            TileManager.Instance.AddScore(totalScore);
+        }
         return true;
     }
     public int CheckTableRow(int y)
