@@ -177,7 +177,7 @@ public class WordsTests : HostTest
 		Assert.Equal("+" + score, s.CurrentWordScoreDisplayer.text);
 
 		var before = word.Select(l => l.DisplayedLetter).ToList();
-		s.ValidateWord(); // the word is eaten letter by letter, each tile shrinks away and comes back with a new letter
+		s.ValidateWord(); // the word is eaten letter by letter, each new tile shrinks away and comes back
 		Assert.Equal(text, s.CurrentWordDisplayer.text);
 		Host.Run(0.25f);
 		Assert.Equal(text[..^1], s.CurrentWordDisplayer.text);

@@ -197,6 +197,7 @@ public class ScrabbleSolitaire : MonoBehaviour {
 
 			foreach (var x in SelectedLetters)
 			{
+				x.ReplaceLetter(WordBankManager.Instance.RandomScrabbleLetter);
 				x.Deselect();
 			}
 

@@ -130,7 +130,7 @@ public class UILetterDisplayer : MonoBehaviour
     {
         LeanTween.scale(LetterGO, Vector3.zero, 1.0f).setEase(LeanTweenType.easeInBack).setOnComplete((System.Object v) => 
         {
-            ReplaceLetter(WordBankManager.Instance.RandomScrabbleLetter);
+            LeanTween.scale(LetterGO, Vector3.one, 0.5f).setEase(LeanTweenType.easeOutBack);
         });
     }
 
