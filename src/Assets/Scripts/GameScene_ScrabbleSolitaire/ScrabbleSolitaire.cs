@@ -27,6 +27,7 @@ public class ScrabbleSolitaire : MonoBehaviour {
 	public bool CurrentWordValid;
 
 	string currentWordAnimation;
+	List<UILetterDisplayer> lettersToConsume = new List<UILetterDisplayer>();
 
 	[Header("Validate Button")]
 	public Color ValidateAvailableColor;
@@ -201,6 +202,9 @@ public class ScrabbleSolitaire : MonoBehaviour {
 				x.Deselect();
 			}
 
+			lettersToConsume = new List<UILetterDisplayer>(SelectedLetters);
+			SelectedLetters.Clear();
+
 			validateCurrentWordAnimation(duration);
 		}
 	}
@@ -209,6 +213,7 @@ public class ScrabbleSolitaire : MonoBehaviour {
 	{
 
 		DisableValidateButton();
+		LeanTween.cancel(CurrentWordDisplayer.gameObject);
 		currentWordAnimation = CurrentWordDisplayer.text;
 
 		int letterCount = currentWordAnimation.Length;
@@ -226,10 +231,10 @@ public class ScrabbleSolitaire : MonoBehaviour {
 
 	private void part2()
 	{
-		if (SelectedLetters.Count > 0)
+		if (lettersToConsume.Count > 0)
 		{
-			SelectedLetters[SelectedLetters.Count - 1].ConsumeAnimation();
-			SelectedLetters.RemoveAt(SelectedLetters.Count - 1);
+			lettersToConsume[lettersToConsume.Count - 1].ConsumeAnimation();
+			lettersToConsume.RemoveAt(lettersToConsume.Count - 1);
 
 			VibrationManager.VibrateLight();	
 
