@@ -154,6 +154,7 @@ public class Tile : MonoBehaviour,
 
 
 			transform.parent = transform.root;
+			ParentHolder.Replaceable = TileTable.Instance != null && TileTable.Instance.Tiles.Contains(ParentHolder);
 			Dropping = false;
 			FrontCardRaycastTarget.raycastTarget = false;
 
