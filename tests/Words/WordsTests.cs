@@ -177,8 +177,12 @@ public class WordsTests : HostTest
 		Assert.Equal("+" + score, s.CurrentWordScoreDisplayer.text);
 
 		var before = word.Select(l => l.DisplayedLetter).ToList();
-		s.ValidateWord();
-		Host.Run(2);
+		s.ValidateWord(); // the word is eaten letter by letter, each new tile shrinks away and comes back
+		Assert.Equal(text, s.CurrentWordDisplayer.text);
+		Host.Run(0.25f);
+		Assert.Equal(text[..^1], s.CurrentWordDisplayer.text);
+		Host.Run(3);
+		Assert.All(word, l => Assert.Equal(Vector3.one, l.LetterGO.transform.localScale));
 		Assert.Equal(score, s.LevelSlider.value);
 		Assert.Equal(score.ToString(), s.CurrentScoreDisplayer.text);
 		Assert.NotEqual(before, word.Select(l => l.DisplayedLetter));
@@ -252,7 +256,7 @@ public class WordsTests : HostTest
 		Drag(a, Cell(0, 0));
 		Drag(a, ha);
 		var given = Cell(4, 4).CurrentCard;
-		Drag(a, given);
+		Drag(a, Cell(4, 4)); // onto the holder of a board tile: the two switch
 		Assert.Same(a, Cell(4, 4).CurrentCard);
 		Assert.Same(given, ha.CurrentCard);
 		Drag(b, Cell(5, 4));
@@ -285,6 +289,13 @@ public class WordsTests : HostTest
 		e.ToggleSelection();
 		Cell(4, 7).ApplySelectedCard();
 		Assert.Same(e, Cell(4, 7).CurrentCard);
+		Tile f = hand[3].CurrentCard;
+		Drag(f, e); // a hand tile dropped onto a new board tile replaces it, and the hand is refilled
+		Host.Run(1);
+		Assert.Same(f, Cell(4, 7).CurrentCard);
+		Assert.False(e.gameObject.activeSelf);
+		Assert.True(hand[3].CurrentCard && hand[3].CurrentCard != e && !hand[3].Replaceable);
+		Assert.Equal("85", DeckCount);
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -292,6 +303,9 @@ public class WordsTests : HostTest
 	[InlineData("", "34A 44T", true)]
 	[InlineData("44A", "34C 54T", true)]
 	[InlineData("44A", "43C 45T", true)]
+	[InlineData("44A 54T", "34C 64S", true)]
+	[InlineData("44A 45T", "43C 46S", true)]
+	[InlineData("44A", "34C 64S", false)]
 	[InlineData("44A", "", false)]
 	[InlineData("", "33C 44A", false)]
 	[InlineData("", "34C 54T", false)]

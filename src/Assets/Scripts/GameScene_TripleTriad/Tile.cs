@@ -154,7 +154,7 @@ public class Tile : MonoBehaviour,
 
 
 			transform.parent = transform.root;
-			ParentHolder.Replaceable = true;
+			ParentHolder.Replaceable = TileTable.Instance != null && TileTable.Instance.Tiles.Contains(ParentHolder);
 			Dropping = false;
 			FrontCardRaycastTarget.raycastTarget = false;
 
