@@ -31,6 +31,8 @@ public class Hittable : MonoBehaviour
         if (player != null)
         {
             LastHitPlayers.Enqueue(player);
+            if (LastHitPlayers.Count > RememberHits)
+                LastHitPlayers.Dequeue();
         }
 
         impactPosition.y = transform.position.y;

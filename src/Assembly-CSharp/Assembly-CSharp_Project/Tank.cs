@@ -438,6 +438,8 @@ public class Tank : Hittable
         // V2 :
         if (player != null)
             LastHitPlayers.Enqueue(player);
+        if (LastHitPlayers.Count > RememberHits)
+            LastHitPlayers.Dequeue();
 
         // Physical impact on the tank (yo-yo effect)
         impactPosition.y = transform.position.y;
