@@ -220,7 +220,7 @@ public class ScoreObstacle : Hittable
         else
         {
            
-            // Score : Everyone of the last remembered hits contributed to the destruction of it : all get the points. 
+            // Score : Everyone among the last remembered hitters contributed to the destruction of it : all get the points. 
             if (GiveScoreOnHit)
             {
                 foreach (IOPlayer p in LastHitPlayers)
