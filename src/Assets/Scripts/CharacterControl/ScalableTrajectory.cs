@@ -37,7 +37,7 @@ public class ScalableTrajectory : MonoBehaviour
             // Starting point __________________End of the parent arrow
             
             
-            ArrowParts[i].transform.localPosition = Vector3.forward * (float)(i + 1) / ArrowParts.Count * MaxAmplitude * SlingshotPlayer.Instance.CurrentJumpForceRatio;
+            ArrowParts[i].transform.localPosition = Vector3.forward * (i + 1) / ArrowParts.Count * MaxAmplitude * SlingshotPlayer.Instance.CurrentJumpForceRatio;
         }
 
 
