@@ -5,7 +5,7 @@ public class FireBehaviour_STF : MonoBehaviour
     public float waterNeeded = 25;
     float currentCounterWater;
     float lastTime;
-    bool isWate;
+    bool isWatered;
     // Start is called before the first frame update
     void Start()
     {
@@ -17,7 +17,7 @@ public class FireBehaviour_STF : MonoBehaviour
     {
         if (currentCounterWater > 0)
         {
-            if (!isWate && Time.time - lastTime > 1f) { currentCounterWater--; lastTime = Time.time; }
+            if (!isWatered && Time.time - lastTime > 1f) { currentCounterWater--; lastTime = Time.time; }
         }
 
     }
@@ -32,7 +32,7 @@ public class FireBehaviour_STF : MonoBehaviour
                 Destroy(gameObject);
                 Singleton<GameManager_STF>.Instance.ManagefireCount(-1);
             }
-            isWate = true;
+            isWatered = true;
             CancelInvoke("StopWait");
             Invoke("StopWait", 2f);
         }
@@ -40,7 +40,7 @@ public class FireBehaviour_STF : MonoBehaviour
 
     private void StopWait()
     {
-        isWate = false;
+        isWatered = false;
     }
 
 }
