@@ -26,7 +26,7 @@ public class ProgressFaker : MonoBehaviour {
         Random.InitState(117);
         
         float percentage = 100;
-        float p = 100f / (float)LevelsToReachZero;
+        float p = 100f / LevelsToReachZero;
         for(int i =0; i< n; i++)
         {
             percentage -= p * Random.Range(0.75f, 1.25f);
