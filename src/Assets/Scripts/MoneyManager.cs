@@ -33,8 +33,7 @@ public class MoneyManager : MonoBehaviour
             }
             else
             {
-                string v2 = PlayerPrefs.GetString(Key_CurrentMoney, "0");
-                m_currentMoney = double.Parse(v2);
+                m_currentMoney = double.Parse(PlayerPrefs.GetString(Key_CurrentMoney, "0"));
             }
 
             return m_currentMoney;
