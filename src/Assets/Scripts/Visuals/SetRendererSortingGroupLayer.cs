@@ -17,12 +17,12 @@ public class SetRendererSortingGroupLayer : MonoBehaviour {
     [ContextMenu("Apply Layer Name")]
     public void SetLayerSortingGroup()
     {
-        MeshRenderer p = GetComponent<MeshRenderer>();
-        if (p == null)
+        MeshRenderer meshRenderer = GetComponent<MeshRenderer>();
+        if (meshRenderer == null)
         {
             Debug.LogError("No Meshrenderer attached : " + name);
             return;
         }
-        p.sortingLayerName = LayerName;
+        meshRenderer.sortingLayerName = LayerName;
     }
 }
