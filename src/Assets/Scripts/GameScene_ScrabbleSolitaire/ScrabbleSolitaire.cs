@@ -219,17 +219,17 @@ public class ScrabbleSolitaire : MonoBehaviour {
 		int letterCount = currentWordAnimation.Length;
 		float t = duration / letterCount;
 
-		part2();
+		consumeNextLetter();
 	}
 
 	void OnCurrentWordScaledUp(object c)
 	{
 		currentWordAnimation = currentWordAnimation.Remove(currentWordAnimation.Length - 1);
 		CurrentWordDisplayer.text = currentWordAnimation;
-		LeanTween.scale(CurrentWordDisplayer.gameObject,Vector3.one, 0.1f).setOnComplete(part2);
+		LeanTween.scale(CurrentWordDisplayer.gameObject,Vector3.one, 0.1f).setOnComplete(consumeNextLetter);
 	}
 
-	private void part2()
+	private void consumeNextLetter()
 	{
 		if (lettersToConsume.Count > 0)
 		{
@@ -242,7 +242,7 @@ public class ScrabbleSolitaire : MonoBehaviour {
 				(c)=>{
 					currentWordAnimation = currentWordAnimation.Remove(currentWordAnimation.Length - 1);
 					CurrentWordDisplayer.text = currentWordAnimation;
-					LeanTween.scale(CurrentWordDisplayer.gameObject,Vector3.one, 0.1f).setOnComplete(part2);
+					LeanTween.scale(CurrentWordDisplayer.gameObject,Vector3.one, 0.1f).setOnComplete(consumeNextLetter);
 				});
 		}else
 		{
