@@ -59,7 +59,7 @@ public class Tile : MonoBehaviour,
 		return c1.Letter.CompareTo(c2.Letter);
 	}
 
-	public static int CompareByColor(Tile c1, Tile c2)
+	public static int CompareByPoints(Tile c1, Tile c2)
 	{
 		return c1.Points.CompareTo(c2.Points);
 	}
