@@ -29,7 +29,7 @@ public class WordBankManager : MonoBehaviour
     [ContextMenu("Load Words from File")]
     public void LoadDictionaryFromFile ()
     {
-        int v = 0;
+        int wordCount = 0;
         int dictionarySize = 370099;
 
         string bigString = (Resources.Load("words_scrabble", typeof(TextAsset)) as TextAsset).text;
@@ -40,13 +40,13 @@ public class WordBankManager : MonoBehaviour
         using (StringReader reader = new StringReader(bigString))
         {
             string line;
-            while ((line = reader.ReadLine()) != null && v < dictionarySize)
+            while ((line = reader.ReadLine()) != null && wordCount < dictionarySize)
             {
-                v++;
+                wordCount++;
                 m_WordBank.Add(line);
             }
         }
-        Debug.Log("Found words : " + v);
+        Debug.Log("Found words : " + wordCount);
     }
 
     public string GetRandomWord ()
