@@ -75,7 +75,7 @@ public class ScrabbleSolitaire : MonoBehaviour {
 		}
 	}
 
-	public void InitRandomLetter(ScrabbleLetter ls = null, float delay = 0)
+	public void InitRandomLetter(ScrabbleLetter letter = null, float delay = 0)
 	{
 		List<UILetterDisplayer> tryLetters = new List<UILetterDisplayer>();
 		foreach (var x in LetterGrid)
@@ -88,10 +88,10 @@ public class ScrabbleSolitaire : MonoBehaviour {
 		{
 			var randomTile = tryLetters[Random.Range(0, tryLetters.Count)];
 
-			if (ls == null)
+			if (letter == null)
 				randomTile.SetLetter(WordBankManager.Instance.RandomScrabbleLetter);
 			else
-				randomTile.SetLetter(ls);
+				randomTile.SetLetter(letter);
 			
 			randomTile.Show(delay);
 		}
