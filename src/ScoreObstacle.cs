@@ -93,9 +93,9 @@ public class ScoreObstacle : Hittable
 
         // Scale of object goes from 0 to 1
         transform.localScale = Vector3.zero;
-        LeanTween.scale(gameObject, Vector3.one * size, 0.5f).setEase(LeanTweenType.easeOutBack).setOnComplete((System.Action<object>)(tc =>
+        LeanTween.scale(gameObject, Vector3.one * size, 0.5f).setEase(LeanTweenType.easeOutBack).setOnComplete(tc =>
         {
-        }));
+        });
     }
 
 
@@ -123,10 +123,10 @@ public class ScoreObstacle : Hittable
 
         // Pop down the size! 
         LeanTween.cancel(ModelGO);
-        LeanTween.scale(ModelGO, defaultScale * 1.1f, 0.05f).setOnComplete((System.Action<object>)(c =>
+        LeanTween.scale(ModelGO, defaultScale * 1.1f, 0.05f).setOnComplete(c =>
         {
             LeanTween.scale(ModelGO, defaultScale, 0.05f);
-        }));
+        });
     }
 
     private void explodeAnimation()
@@ -139,11 +139,11 @@ public class ScoreObstacle : Hittable
         r.isKinematic = true;
         ModelCollider.enabled = false;
 
-        LeanTween.scale(ModelGO, Vector3.one * 0.75f, 0.15f).setEase(LeanTweenType.easeInOutSine).setOnComplete((System.Action<object>)(c =>
+        LeanTween.scale(ModelGO, Vector3.one * 0.75f, 0.15f).setEase(LeanTweenType.easeInOutSine).setOnComplete(c =>
         {
             ExplodeParticles.Play();
             ModelGO.SetActive(false);
-        }));
+        });
     }
 
     private void updateHealthDisplay(bool instant = false)

@@ -365,7 +365,7 @@ public class Tank : Hittable
         if (LevelUpScale)
             targetScale = 1f + m_currentLevel * 0.33f;
 
-        LeanTween.scale(gameObject, Vector3.one * targetScale, 1f).setEase(LeanTweenType.easeOutBack).setOnComplete((System.Action<object>)(tx =>
+        LeanTween.scale(gameObject, Vector3.one * targetScale, 1f).setEase(LeanTweenType.easeOutBack).setOnComplete(tx =>
         {
             if (LevelUp_BuildUpParticles != null)
                 LevelUp_BuildUpParticles.Stop();
@@ -382,7 +382,7 @@ public class Tank : Hittable
                em.rateOverTimeMultiplier += 1.5f;
 
             CanMove = true;
-        }));
+        });
     }
 
     public void Die()
