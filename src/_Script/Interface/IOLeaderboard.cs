@@ -78,19 +78,19 @@ public class IOLeaderboard : MonoBehaviour {
 	}
 
 	public void CheckGameEnd() { 
-		bool isHumanAlive = false;
+		bool isHumanDead = false;
 		int aliveCount = 0;
 		foreach (IOPlayer p in InGamePlayers) {
 			if (p.IsAlive) {
 				aliveCount++;
 			} else {
 				if (p.HumanPlayer) {
-					isHumanAlive = true;
+					isHumanDead = true;
 				}
 			}
 		}
-		if (aliveCount <= 1 || isHumanAlive) {
-			IOGameManager.Instance.StopSession (isHumanAlive);
+		if (aliveCount <= 1 || isHumanDead) {
+			IOGameManager.Instance.StopSession (isHumanDead);
 		} else {
 			AnnouncementManager.Instance.DisplayAnnouncement (aliveCount + " players remaining!", AnnouncementIconName.REMAINING_PLAYERS);
 		}
