@@ -178,9 +178,9 @@ public class AI_Mind : MonoBehaviour {
 	}
 
 	void ScanForBlocks() {
-		Collider[] enemiesInSight = Physics.OverlapSphere (ControlledTank.ScoreDetectionZone.transform.position, ControlledTank.ScoreDetectionZone.radius, LayerMask.GetMask (new string []{ "Block" }));
+		Collider[] blockColliders = Physics.OverlapSphere (ControlledTank.ScoreDetectionZone.transform.position, ControlledTank.ScoreDetectionZone.radius, LayerMask.GetMask (new string []{ "Block" }));
 		BlocksInSight.Clear ();
-		foreach (Collider c in enemiesInSight) {
+		foreach (Collider c in blockColliders) {
 			ScoreObstacle block = c.GetComponentInParent<ScoreObstacle> ();
 			if (block != null) {
 				BlocksInSight.Add (block);
