@@ -119,11 +119,11 @@ public class ObstacleManager : MonoBehaviour
         Vector2 amplitude = GetHealthAmplitude(lvl);
         int health = (int)Random.Range(amplitude.x, amplitude.y);
 
-        float timeFactor = (health - amplitude.x) / (amplitude.y - amplitude.x);
+        float healthFactor = (health - amplitude.x) / (amplitude.y - amplitude.x);
 
         Vector2 sizeAmp = GetSizeAmplitude(lvl);
 
-        newObs.Init(lvl, health, BlockColor.Evaluate(Random.Range(0f, 1f)), Mathf.Lerp(sizeAmp.x, sizeAmp.y, timeFactor));
+        newObs.Init(lvl, health, BlockColor.Evaluate(Random.Range(0f, 1f)), Mathf.Lerp(sizeAmp.x, sizeAmp.y, healthFactor));
 
         newObs.transform.eulerAngles = new Vector3(0, Random.Range(0f, 360), 0);
         newObs.R.AddForce(Vector3.down * 50, ForceMode.Impulse);
