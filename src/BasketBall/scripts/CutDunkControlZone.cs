@@ -125,8 +125,8 @@ public class CutDunkControlZone : MonoBehaviour, IBeginDragHandler, IDragHandler
 
             if(UI_JoystickHead)
             {
-                Vector2 tt = eventData.position - eventData.pressPosition;
-                UI_JoystickHead.anchoredPosition = (joystickDelta.normalized * Mathf.Min(75, tt.magnitude));
+                Vector2 dragDelta = eventData.position - eventData.pressPosition;
+                UI_JoystickHead.anchoredPosition = (joystickDelta.normalized * Mathf.Min(75, dragDelta.magnitude));
             }
             
         }

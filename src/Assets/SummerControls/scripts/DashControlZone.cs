@@ -101,8 +101,8 @@ public class DashControlZone : MonoBehaviour, IBeginDragHandler, IDragHandler, I
 
             if(UI_JoystickHead)
             {
-                Vector2 t = eventData.position - eventData.pressPosition;
-                UI_JoystickHead.anchoredPosition = (joystickDelta.normalized * Mathf.Min(75, t.magnitude));
+                Vector2 dragDelta = eventData.position - eventData.pressPosition;
+                UI_JoystickHead.anchoredPosition = (joystickDelta.normalized * Mathf.Min(75, dragDelta.magnitude));
             }
             
         }
