@@ -31,7 +31,6 @@ public class MeshDisplacer : MonoBehaviour
         for (int i = 0; i < TargetMesh.vertexCount; ++i)
         {
             v = TargetMesh.vertices[i];
-            float testvar = Time.time;
             v.y = Random.Range(0, Amplitude);
             vertices[i] = v;
         }
