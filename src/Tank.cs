@@ -398,7 +398,7 @@ public class Tank : Hittable
         LeanTween.scale(InfoDisplayer3D.gameObject, Vector3.zero, 0.25f);
 
         CancelInvoke("VacuumGold");
-        CancelInvoke("fireMissilePart2");
+        CancelInvoke("launchMissile");
         FiringMissile = false;
         CurrentHealth = 0;
         r.isKinematic = true;
@@ -549,10 +549,10 @@ public class Tank : Hittable
         if (Missile_BuildParticles != null)
             Missile_BuildParticles.Play();
 
-        this.Invoke("fireMissilePart2", Missile_BuildDuration);
+        this.Invoke("launchMissile", Missile_BuildDuration);
     }
 
-    private void fireMissilePart2()
+    private void launchMissile()
     {
         // Generate a missile
         Missile newMissile = Instantiate(TankManager.Instance.MissileModel);
@@ -568,10 +568,10 @@ public class Tank : Hittable
 
         LeanTween.moveLocalZ(GunTurretGO, -1f, Missile_GunKickbackDuration).setLoopPingPong(1).setEase(LeanTweenType.easeOutCubic);
 
-        this.Invoke("fireMissilePart3", Missile_BuildDuration);
+        this.Invoke("endMissileFiring", Missile_BuildDuration);
     }
 
-    private void fireMissilePart3()
+    private void endMissileFiring()
     {
         FiringMissile = false;
     }
