@@ -17,7 +17,7 @@ public class OfflineReward : MonoBehaviour
     {
         get
         {
-            LoadDailyChallenge();
+            LoadSecondsSinceLastCollection();
             return diffInSeconds;
         }
     }
@@ -25,7 +25,7 @@ public class OfflineReward : MonoBehaviour
     private void Awake()
     {
         Instance = this;
-        LoadDailyChallenge();
+        LoadSecondsSinceLastCollection();
     }
     // Use this for initialization
     void Start()
@@ -39,7 +39,7 @@ public class OfflineReward : MonoBehaviour
 
     }
 
-    public void LoadDailyChallenge()
+    public void LoadSecondsSinceLastCollection()
     {
         if (!PlayerPrefs.HasKey(Key_LastChangeTime))
         {
@@ -51,9 +51,9 @@ public class OfflineReward : MonoBehaviour
             + System.DateTime.Now.Minute * 60
             + System.DateTime.Now.Second;
 
-        int dailyStart = PlayerPrefs.GetInt(Key_LastChangeTime);
+        int lastChangeTime = PlayerPrefs.GetInt(Key_LastChangeTime);
 
-        diffInSeconds = Mathf.Abs(timeNow - dailyStart);
+        diffInSeconds = Mathf.Abs(timeNow - lastChangeTime);
     }
 
 
